@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Each frame moves target to this object's world position, shifted by distance along world z. Does
+/// nothing while target is null.
+/// </summary>
+public class TestDistance : MonoBehaviour
+{
+    public GameObject target;
+    public float distance = 0;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (target == null)
+        {
+            return;
+        }
+        Vector3 newVec = transform.position;
+        newVec.z = newVec.z + distance;
+        target.transform.position = newVec;
+    }
+}
