@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class BigNumberTests
+{
+    [Fact]
+    public void ArithmeticAndShortPrint()
+    {
+        BigNumber n = BigNumber.New("1234");
+        n.Add(BigNumber.New("5678"));
+        Assert.Equal("6912", n.PrintString(2));
+        Assert.Equal("6.9K", n.PrintString(1));
+        n.Mut(BigNumber.New("1000"));
+        Assert.Equal("6.9M", n.PrintString(1));
+        n.Sub(BigNumber.New("912000"));
+        Assert.Equal("6000000", n.PrintString(2));
+        Assert.Equal("6M", n.PrintString(1));
+    }
+
+    [Fact]
+    public void ParsesShortStringWithUnit()
+    {
+        Assert.Equal("1200", BigNumber.New("1.2K").PrintString(2));
+        Assert.Equal("35000000", new BigNumber("35", "M").PrintString(2));
+        Assert.Equal("123.4B", BigNumber.New("123456789012").PrintString(1));
+    }
+
+    [Fact]
+    public void SignsDecideAddSubAndCompare()
+    {
+        BigNumber n = BigNumber.New("5");
+        n.Sub(BigNumber.New("8"));
+        Assert.Equal("-3", n.PrintString(2));
+        Assert.True(n.IsLessThanZero());
+        n.Add(BigNumber.New("-4"));
+        Assert.Equal("-7", n.PrintString(2));
+        n.Add(BigNumber.New("10"));
+        Assert.Equal("3", n.PrintString(2));
+        Assert.Equal(-1, BigNumber.New("-9").Compare(BigNumber.New("2")));
+        Assert.Equal(1, BigNumber.New("100").Compare(BigNumber.New("99")));
+    }
+
+    [Fact]
+    public void DesKeepsTheDecimalOnlyWhenAsked()
+    {
+        BigNumber n = BigNumber.New("10");
+        Assert.Equal(2.5f, n.Des(BigNumber.New("4")));
+        Assert.Equal("10", n.PrintString(2));
+
+        n.Des(BigNumber.New("4"), true);
+        Assert.Equal("2.5", n.PrintString(2));
+
+        BigNumber m = BigNumber.New("10");
+        m.Des(BigNumber.New("4"), false);
+        Assert.Equal("2", m.PrintString(2));
+    }
+}
+
+public class TimerTests : EngineTest
+{
+    [Fact]
+    public void FiresAfterItsDelayAndNotBefore()
+    {
+        int fired = 0;
+        new Timer(0.5f, () => fired++);
+        UnityEngine.Host.Run(0.4f, 0.1f);
+        Assert.Equal(0, fired);
+        UnityEngine.Host.Run(0.2f, 0.1f);
+        Assert.Equal(1, fired);
+        UnityEngine.Host.Run(1f, 0.1f);
+        Assert.Equal(1, fired);
+    }
+
+    [Fact]
+    public void InactiveTimerDoesNotFire()
+    {
+        int fired = 0;
+        Timer t = new Timer(0.1f, () => fired++);
+        t._active = false;
+        UnityEngine.Host.Run(0.5f, 0.1f);
+        Assert.Equal(0, fired);
+    }
+}
+
+public class PriorityQueueTests
+{
+    [Fact]
+    public void PopsLargestFirst()
+    {
+        PriorityQueue<int> q = new PriorityQueue<int>(2);
+        foreach (int v in new[] { 5, 1, 9, 3, 7, 2, 8, 6, 4, 0 }) q.Push(v);
+        List<int> popped = new List<int>();
+        while (q.Count > 0) popped.Add(q.Pop());
+        Assert.Equal(new[] { 9, 8, 7, 6, 5, 4, 3, 2, 1, 0 }, popped);
+        Assert.Throws<System.InvalidOperationException>(() => q.Pop());
+    }
+}
