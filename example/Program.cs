@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using Scene;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public static class Program
 {
@@ -13,9 +14,14 @@ public static class Program
         string assets = Path.Combine(AppContext.BaseDirectory, "Resources");
         if (Directory.Exists(assets)) Host.AssetFolder = assets;
 
-        // The start-up scene: the UI camera, the UI root, and the "Scene" object.
+        // The start-up scene: the UI camera, the UI root (a canvas the UI camera sees), an
+        // EventSystem, and the "Scene" object.
         GameObject uiCamera = new GameObject("UICamera", typeof(Camera), typeof(CameraAjustor));
-        GameObject uiRoot = new GameObject("UIRoot");
+        GameObject uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas));
+        Canvas canvas = uiRoot.GetComponent<Canvas>();
+        canvas.renderMode = RenderMode.ScreenSpaceCamera;
+        canvas.worldCamera = uiCamera.GetComponent<Camera>();
+        new GameObject("EventSystem", typeof(EventSystem));
         GameObject scene = new GameObject("Scene", typeof(StartUpScene));
         Console.WriteLine("scene: {0}, {1} (height {2}), {3}", scene.name, uiCamera.name,
             uiCamera.GetComponent<CameraAjustor>().curHeight, uiRoot.name);

@@ -352,9 +352,9 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
         }
 
         float tmpScale = (scaleDelta + 1) / 2;
-        // scaleDelta is added here as an absolute value, so an original of 2 gives (0.85 + 2) / 2
-        // = 1.425, not a ratio of 2.
-        to_scale = new Vector3((scaleDelta + originalScale.x) / 2, (scaleDelta + originalScale.y) / 2, (scaleDelta + originalScale.z) / 2);
+        // Halfway between the pressed and the original scale, as a ratio: an original of 2 gives
+        // 2 * (0.85 + 1) / 2 = 1.85.
+        to_scale = originalScale * tmpScale;
         timer = 0f;
         start_scale = originalScale + new Vector3(0.15f, 0.15f, 0.15f);
         while (timer <= scaleDeltaTimeBC)

@@ -39,12 +39,12 @@ public class CameraZoomDrive : MonoBehaviour
 
         if (Input.GetKey(KeyCode.A))
         {
-            transform.Translate(new Vector3(speed, 0, 0 * Time.deltaTime));
+            transform.Translate(new Vector3(speed * Time.deltaTime, 0, 0));
         }
 
         if (Input.GetKey(KeyCode.D))
         {
-            transform.Translate(new Vector3(-speed, 0, 0 * Time.deltaTime));
+            transform.Translate(new Vector3(-speed * Time.deltaTime, 0, 0));
         }
 
         //中键

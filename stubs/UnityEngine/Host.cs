@@ -21,6 +21,7 @@ namespace UnityEngine
         internal object wait;
         internal float resumeAt;
         internal bool done;
+        internal int frame;
         internal string method;
     }
 
@@ -52,10 +53,17 @@ namespace UnityEngine
         public static int height { get; internal set; } = 1136;
     }
 
+    public enum KeyCode { None = 0, A = 97, D = 100, S = 115, W = 119 }
+
     public static class Input
     {
         internal static bool[] buttons = new bool[3], down = new bool[3], up = new bool[3];
+        internal static Dictionary<string, float> axes = new Dictionary<string, float>();
+        internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 acceleration { get; internal set; }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetMouseButton(int b) { return buttons[b]; }
         public static bool GetMouseButtonDown(int b) { return down[b]; }
         public static bool GetMouseButtonUp(int b) { return up[b]; }
@@ -105,6 +113,8 @@ namespace UnityEngine
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static bool mouseHeld;
+        static float fixedTime;
+        internal static bool assetMode;
 
         /// <summary>Per-frame work of other stand-in parts (event system, tweens), run after Update.</summary>
         internal static event Action OnUpdate;
@@ -115,6 +125,11 @@ namespace UnityEngine
         public static string AssetFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
+
+        /// <summary>Holds or releases a key, sets an input axis ("Mouse ScrollWheel", "Mouse X"…) or the device's acceleration.</summary>
+        public static void SetKey(KeyCode key, bool held) { if (held) Input.keys.Add(key); else Input.keys.Remove(key); }
+        public static void SetAxis(string name, float value) { Input.axes[name] = value; }
+        public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 
         /// <summary>Moves the mouse to a screen point and holds or releases the left button.</summary>
         public static void SetMouse(Vector2 position, bool held)
@@ -138,7 +153,7 @@ namespace UnityEngine
 
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.onEnabled && !b.started && !b.m_destroyed) { b.started = true; Send(b, "Start"); }
-            Broadcast("FixedUpdate");
+            for (; fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f; fixedTime += Time.fixedDeltaTime) Broadcast("FixedUpdate");
             if (OnEarlyUpdate != null) OnEarlyUpdate();
             Broadcast("Update");
             RunCoroutines(false);
@@ -162,15 +177,16 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear(); invokes.Clear();
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.deltaTime = 0f;
+            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.deltaTime = fixedTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             mouseHeld = false;
             Input.buttons = new bool[3]; Input.down = new bool[3]; Input.up = new bool[3];
+            Input.axes.Clear(); Input.keys.Clear(); Input.acceleration = Vector3.zero;
         }
 
         internal static IEnumerable<GameObject> AllObjects() { return objects.ToArray(); }
-        internal static void Register(GameObject g) { objects.Add(g); }
+        internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
 
         static void Broadcast(string message)
         {
@@ -205,6 +221,8 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject g, Type type, bool lifecycle)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (g.GetComponent(r.m_Type0) == null) AddComponent(g, r.m_Type0, lifecycle);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_go = g;
             if (c is Transform)
@@ -217,7 +235,7 @@ namespace UnityEngine
                 return c;
             }
             g.components.Add(c);
-            if (c is Behaviour)
+            if (c is Behaviour && !g.isAsset)
             {
                 behaviours.Add((Behaviour)c);
                 if (lifecycle) Refresh((Behaviour)c);
@@ -228,7 +246,7 @@ namespace UnityEngine
         /// <summary>Sends Awake, OnEnable and OnDisable as the behaviour's state calls for.</summary>
         internal static void Refresh(Behaviour b)
         {
-            if (b.m_destroyed) return;
+            if (b.m_destroyed || b.gameObject.isAsset) return;
             bool active = b.gameObject.activeInHierarchy;
             if (active && !b.awoken) { b.awoken = true; Send(b, "Awake"); }
             if (b.m_destroyed) return;
@@ -316,6 +334,7 @@ namespace UnityEngine
                 object cur = top.Current;
                 if (cur is IEnumerator) { co.stack.Push((IEnumerator)cur); continue; }
                 co.wait = cur;
+                co.frame = Time.frameCount;
                 if (cur is WaitForSeconds) co.resumeAt = Time.time + ((WaitForSeconds)cur).seconds;
                 return;
             }
@@ -325,7 +344,7 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.done || co.owner.m_destroyed) continue;
+                if (co.done || co.owner.m_destroyed || (!endOfFrame && co.frame == Time.frameCount)) continue;
                 object w = co.wait;
                 bool ready = endOfFrame ? w is WaitForEndOfFrame
                     : w is WaitForSeconds ? Time.time >= co.resumeAt - 1e-5f

@@ -12,7 +12,7 @@ namespace UnityEngine
     public class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
+    public class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type t) { m_Type0 = t; } }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class ExecuteInEditMode : Attribute { }
@@ -32,7 +32,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
-    [AttributeUsage(AttributeTargets.Field)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Property)]
     public class HideInInspector : Attribute { }
 
     public enum Space { World, Self }
@@ -90,6 +90,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal Transform m_transform;
+        internal bool isAsset = Host.assetMode;
         bool m_activeSelf = true;
         public string tag = "Untagged";
         public int layer;

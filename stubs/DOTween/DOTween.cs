@@ -1,0 +1,327 @@
+// Stand-in for DOTween (DG.Tweening): tweens that really interpolate (with DOTween's eases) and
+// advance with the engine's frames; sequences of tweens and intervals; the callbacks onUpdate,
+// onComplete and onKill. Only what the game's code calls.
+using System;
+using System.Collections.Generic;
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace DG.Tweening.Plugins.Options
+{
+    public struct FloatOptions { }
+    public struct VectorOptions { }
+    public struct ColorOptions { }
+}
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+    public delegate void DOSetter<in T>(T pNewValue);
+
+    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    {
+        readonly DOGetter<T1> getter;
+        readonly DOSetter<T1> setter;
+        readonly Func<T1, T2, float, T1> lerp;
+        public T1 startValue;
+        public T2 endValue;
+        internal TweenerCore(DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration, Func<T1, T2, float, T1> lerp)
+        {
+            this.getter = getter; this.setter = setter; this.endValue = endValue; this.duration = duration; this.lerp = lerp;
+        }
+        internal override void Startup() { startValue = getter(); }
+        internal override void Apply(float t) { setter(lerp(startValue, endValue, t)); }
+    }
+}
+
+namespace DG.Tweening
+{
+    public delegate void TweenCallback();
+
+    public enum Ease
+    {
+        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
+        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, InOutCirc,
+        InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce,
+        Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
+    }
+
+    public enum LoopType { Restart, Yoyo, Incremental }
+
+    public abstract class Tween
+    {
+        public TweenCallback onUpdate, onComplete, onKill, onStart;
+        public object target;
+        internal float duration, delay, position, delayed;
+        internal int loops = 1;
+        internal LoopType loopType;
+        internal Ease easeType = Ease.OutQuad;
+        internal AnimationCurve easeCurve;
+        internal bool playing = true, complete, killed, started, autoKill = true, unscaled;
+        internal Sequence sequence;
+
+        internal virtual void Startup() { }
+        internal virtual void Apply(float t) { }
+        internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : duration * loops; } }
+
+        /// <summary>Puts the tween at pos seconds after its delay, firing the callbacks it passes.</summary>
+        internal virtual void Render(float pos)
+        {
+            if (killed) return;
+            if (!started) { started = true; Startup(); if (onStart != null) onStart(); }
+            bool done = pos >= FullDuration;
+            position = done ? FullDuration : pos;
+            float frac = 1f;
+            if (duration > 0f && !done)
+            {
+                int loop = (int)(position / duration);
+                frac = (position - loop * duration) / duration;
+                if (loopType == LoopType.Yoyo && loop % 2 == 1) frac = 1f - frac;
+            }
+            else if (loopType == LoopType.Yoyo && loops % 2 == 0) frac = 0f;
+            Apply(Evaluate(frac));
+            if (onUpdate != null) onUpdate();
+            if (done && !complete)
+            {
+                complete = true;
+                playing = false;
+                if (onComplete != null) onComplete();
+                if (autoKill && sequence == null) Kill();
+            }
+        }
+
+        internal void Tick(float dt)
+        {
+            if (killed || !playing || complete) return;
+            if (delayed < delay) { delayed += dt; if (delayed < delay) return; dt = delayed - delay; }
+            Render(position + dt);
+        }
+
+        float Evaluate(float t)
+        {
+            if (easeCurve != null)
+            {
+                Keyframe[] k = easeCurve.keys;
+                return easeCurve.Evaluate(t * (k != null && k.Length > 0 ? k[k.Length - 1].time : 1f));
+            }
+            return EaseValue(easeType, t);
+        }
+
+        internal static float EaseValue(Ease e, float t)
+        {
+            const float s = 1.70158f, s2 = s * 1.525f;
+            float p = Mathf.PI;
+            switch (e)
+            {
+                case Ease.Linear: case Ease.Flash: case Ease.InFlash: case Ease.OutFlash: case Ease.InOutFlash: return t;
+                case Ease.InSine: return 1f - Mathf.Cos(t * p / 2f);
+                case Ease.OutSine: return Mathf.Sin(t * p / 2f);
+                case Ease.InOutSine: return -(Mathf.Cos(p * t) - 1f) / 2f;
+                case Ease.InQuad: return t * t;
+                case Ease.Unset: case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
+                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - Mathf.Pow(-2f * t + 2f, 2f) / 2f;
+                case Ease.InCubic: return t * t * t;
+                case Ease.OutCubic: return 1f - Mathf.Pow(1f - t, 3f);
+                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 3f) / 2f;
+                case Ease.InQuart: return t * t * t * t;
+                case Ease.OutQuart: return 1f - Mathf.Pow(1f - t, 4f);
+                case Ease.InOutQuart: return t < 0.5f ? 8f * t * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 4f) / 2f;
+                case Ease.InQuint: return t * t * t * t * t;
+                case Ease.OutQuint: return 1f - Mathf.Pow(1f - t, 5f);
+                case Ease.InOutQuint: return t < 0.5f ? 16f * t * t * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 5f) / 2f;
+                case Ease.InExpo: return t == 0f ? 0f : Mathf.Pow(2f, 10f * t - 10f);
+                case Ease.OutExpo: return t == 1f ? 1f : 1f - Mathf.Pow(2f, -10f * t);
+                case Ease.InOutExpo: return t == 0f || t == 1f ? t : t < 0.5f ? Mathf.Pow(2f, 20f * t - 10f) / 2f : (2f - Mathf.Pow(2f, -20f * t + 10f)) / 2f;
+                case Ease.InCirc: return 1f - Mathf.Sqrt(1f - t * t);
+                case Ease.OutCirc: return Mathf.Sqrt(1f - (t - 1f) * (t - 1f));
+                case Ease.InOutCirc: return t < 0.5f ? (1f - Mathf.Sqrt(1f - 4f * t * t)) / 2f : (Mathf.Sqrt(1f - Mathf.Pow(-2f * t + 2f, 2f)) + 1f) / 2f;
+                case Ease.InElastic: return t == 0f || t == 1f ? t : -Mathf.Pow(2f, 10f * t - 10f) * Mathf.Sin((t * 10f - 10.75f) * 2f * p / 3f);
+                case Ease.OutElastic: return t == 0f || t == 1f ? t : Mathf.Pow(2f, -10f * t) * Mathf.Sin((t * 10f - 0.75f) * 2f * p / 3f) + 1f;
+                case Ease.InOutElastic:
+                    if (t == 0f || t == 1f) return t;
+                    return t < 0.5f ? -(Mathf.Pow(2f, 20f * t - 10f) * Mathf.Sin((20f * t - 11.125f) * 2f * p / 4.5f)) / 2f
+                        : Mathf.Pow(2f, -20f * t + 10f) * Mathf.Sin((20f * t - 11.125f) * 2f * p / 4.5f) / 2f + 1f;
+                case Ease.InBack: return (s + 1f) * t * t * t - s * t * t;
+                case Ease.OutBack: return 1f + (s + 1f) * Mathf.Pow(t - 1f, 3f) + s * Mathf.Pow(t - 1f, 2f);
+                case Ease.InOutBack:
+                    return t < 0.5f ? Mathf.Pow(2f * t, 2f) * ((s2 + 1f) * 2f * t - s2) / 2f
+                        : (Mathf.Pow(2f * t - 2f, 2f) * ((s2 + 1f) * (t * 2f - 2f) + s2) + 2f) / 2f;
+                case Ease.InBounce: return 1f - Bounce(1f - t);
+                case Ease.OutBounce: return Bounce(t);
+                case Ease.InOutBounce: return t < 0.5f ? (1f - Bounce(1f - 2f * t)) / 2f : (1f + Bounce(2f * t - 1f)) / 2f;
+                case Ease.INTERNAL_Zero: return 1f;
+                default: return t;
+            }
+        }
+
+        static float Bounce(float t)
+        {
+            const float n = 7.5625f, d = 2.75f;
+            if (t < 1f / d) return n * t * t;
+            if (t < 2f / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
+            if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
+            t -= 2.625f / d; return n * t * t + 0.984375f;
+        }
+
+        public void Kill(bool complete = false)
+        {
+            if (killed) return;
+            if (complete && !this.complete) Render(FullDuration);
+            killed = true;
+            playing = false;
+            DOTween.tweens.Remove(this);
+            if (onKill != null) onKill();
+        }
+    }
+
+    public class Tweener : Tween { }
+
+    public sealed class Sequence : Tween
+    {
+        readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
+        float lastStart;
+        internal Sequence() { easeType = Ease.Linear; }
+
+        internal void Add(float at, Tween t)
+        {
+            if (t != null)
+            {
+                DOTween.tweens.Remove(t);
+                t.sequence = this;
+                items.Add(new KeyValuePair<float, Tween>(at, t));
+            }
+            lastStart = at;
+            duration = Mathf.Max(duration, at + (t == null ? 0f : t.delay + t.FullDuration));
+        }
+        internal void AddInterval(float interval) { lastStart = duration; duration += interval; }
+        internal float LastStart { get { return lastStart; } }
+
+        internal override void Render(float pos)
+        {
+            if (killed) return;
+            float local = duration > 0f && loops != 1 && pos < FullDuration ? pos % duration : Mathf.Min(pos, duration);
+            foreach (KeyValuePair<float, Tween> i in items)
+            {
+                float childPos = local - i.Key - i.Value.delay;
+                if (childPos >= 0f && (!i.Value.complete || childPos < i.Value.FullDuration)) i.Value.Render(childPos);
+            }
+            base.Render(pos);
+        }
+    }
+
+    public static class DOTween
+    {
+        internal static readonly List<Tween> tweens = new List<Tween>();
+        public static Ease defaultEaseType = Ease.OutQuad;
+
+        static DOTween()
+        {
+            Host.OnUpdate += () =>
+            {
+                foreach (Tween t in tweens.ToArray())
+                {
+                    UnityEngine.Object o = t.target as UnityEngine.Object;
+                    if (!ReferenceEquals(o, null) && o == null) { t.killed = true; tweens.Remove(t); continue; }
+                    t.Tick(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
+                }
+            };
+        }
+
+        internal static T Add<T>(T t, object target) where T : Tween
+        {
+            t.target = target;
+            t.easeType = defaultEaseType;
+            tweens.Add(t);
+            return t;
+        }
+
+        public static Sequence Sequence()
+        {
+            Sequence s = new Sequence();
+            tweens.Add(s);
+            return s;
+        }
+
+        public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        {
+            return Add(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t), null);
+        }
+
+        internal static TweenerCore<Vector3, Vector3, VectorOptions> Vector(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        {
+            return Add(new TweenerCore<Vector3, Vector3, VectorOptions>(getter, setter, endValue, duration, Vector3.LerpUnclamped), target);
+        }
+
+        internal static TweenerCore<Color, Color, ColorOptions> Alpha(object target, DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration)
+        {
+            return Add(new TweenerCore<Color, Color, ColorOptions>(getter, setter, new Color(0, 0, 0, endValue), duration,
+                (a, b, t) => new Color(a.r, a.g, a.b, a.a + (b.a - a.a) * t)), target);
+        }
+
+        public static int Kill(object target, bool complete = false)
+        {
+            int n = 0;
+            foreach (Tween t in tweens.ToArray()) if (t.target == target) { t.Kill(complete); n++; }
+            return n;
+        }
+    }
+
+    public static class TweenSettingsExtensions
+    {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.easeType = ease; t.easeCurve = null; return t; }
+        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.easeCurve = curve; return t; }
+        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
+        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
+        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
+        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
+        public static Sequence Append(this Sequence s, Tween t) { s.Add(s.duration, t); return s; }
+        public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
+        public static Sequence Join(this Sequence s, Tween t) { s.Add(s.LastStart, t); return s; }
+        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t); return s; }
+    }
+
+    public static class TweenExtensions
+    {
+        public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
+        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
+        public static void Complete(this Tween t) { if (!t.complete) t.Render(t.FullDuration); }
+        public static bool IsPlaying(this Tween t) { return t.playing && !t.killed; }
+        public static bool IsActive(this Tween t) { return !t.killed; }
+        public static void Restart(this Tween t)
+        {
+            t.complete = false; t.position = 0f; t.delayed = 0f; t.playing = true; t.Render(0f);
+            if (!t.killed && t.sequence == null && !DOTween.tweens.Contains(t)) DOTween.tweens.Add(t);
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            return DOTween.Vector(target, () => target.position, x => target.position = x, endValue, duration);
+        }
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            return DOTween.Vector(target, () => target.localPosition, x => target.localPosition = x, endValue, duration);
+        }
+        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+    }
+
+    public static class DOTweenModuleUI
+    {
+        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Image target, float endValue, float duration)
+        {
+            return DOTween.Alpha(target, () => target.color, x => target.color = x, endValue, duration);
+        }
+        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Text target, float endValue, float duration)
+        {
+            return DOTween.Alpha(target, () => target.color, x => target.color = x, endValue, duration);
+        }
+    }
+}

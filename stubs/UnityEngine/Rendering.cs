@@ -1,0 +1,213 @@
+// Stand-in for Unity's rendering and layout classes: they keep the values set on them and draw
+// nothing. RectTransform's anchors sit at the parent's centre, so anchoredPosition is the local
+// position's x and y. A ParticleSystem plays for its duration as frames are stepped.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Shader shader;
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source.shader; color = source.color; }
+    }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+        public static Shader Find(string name)
+        {
+            Shader s;
+            if (!shaders.TryGetValue(name, out s)) shaders[name] = s = new Shader { name = name };
+            return s;
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+        public Material material = new Material((Shader)null);
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX, flipY;
+    }
+
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class TrailRenderer : Renderer
+    {
+        public float time = 5f;
+        public void Clear() { }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public float duration = 5f;
+        public bool loop;
+        public bool playOnAwake = true;
+        float m_time;
+        bool playing, stopped = true, begun;
+        static readonly List<ParticleSystem> systems = new List<ParticleSystem>();
+
+        static ParticleSystem() { Host.OnUpdate += Tick; }
+
+        public struct MainModule
+        {
+            readonly ParticleSystem ps;
+            internal MainModule(ParticleSystem ps) { this.ps = ps; }
+            public float duration { get { return ps.duration; } set { ps.duration = value; } }
+            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
+        }
+        public MainModule main { get { return new MainModule(this); } }
+        public float time { get { return m_time; } set { m_time = value; } }
+        public bool isPlaying { get { return playing; } }
+        public bool isStopped { get { return stopped; } }
+        public void Play() { Play(true); }
+        public void Play(bool withChildren)
+        {
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            {
+                p.begun = true; p.playing = true; p.stopped = false; p.m_time = 0f;
+                if (!systems.Contains(p)) systems.Add(p);
+            }
+        }
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren)
+        {
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            { p.begun = true; p.playing = false; p.stopped = true; }
+        }
+        public void Clear() { }
+        public void Simulate(float t) { m_time = t; }
+
+        static void Tick()
+        {
+            foreach (GameObject g in Host.AllObjects())
+                foreach (ParticleSystem p in g.GetComponents<ParticleSystem>())
+                    if (!p.begun && p.playOnAwake && g.activeInHierarchy) p.Play(false);
+            foreach (ParticleSystem p in systems.ToArray())
+            {
+                if (p.m_destroyed) { systems.Remove(p); continue; }
+                if (!p.playing || !p.gameObject.activeInHierarchy) continue;
+                p.m_time += Time.deltaTime;
+                if (p.m_time >= p.duration)
+                {
+                    if (p.loop) p.m_time -= p.duration;
+                    else { p.m_time = p.duration; p.playing = false; p.stopped = true; }
+                }
+            }
+        }
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
+        public Camera worldCamera;
+        public int sortingOrder;
+        public bool overrideSorting;
+        public string sortingLayerName = "Default";
+        /// <summary>The camera that sees this canvas; null for an overlay canvas (screen points are world points).</summary>
+        internal Camera eventCamera { get { return renderMode == RenderMode.ScreenSpaceOverlay ? null : worldCamera; } }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha = 1f;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta = new Vector2(100, 100);
+        public Vector2 pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
+        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
+        public Vector2 anchoredPosition
+        {
+            get { return new Vector2(localPosition.x, localPosition.y); }
+            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
+        }
+        public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+    }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>Where the ray through the screen point (from the camera, or straight on with none) meets the rect's plane.</summary>
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            Vector3 origin = cam == null ? new Vector3(screenPoint.x, screenPoint.y, -1000f) : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 0));
+            Vector3 dir = cam == null ? Vector3.forward : cam.transform.forward;
+            Vector3 normal = rect.rotation * Vector3.back;
+            float d = Vector3.Dot(dir, normal);
+            worldPoint = Vector2.zero;
+            if (Mathf.Abs(d) < 1e-6f) return false;
+            worldPoint = origin + dir * (Vector3.Dot(rect.position - origin, normal) / d);
+            return true;
+        }
+
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 world;
+            localPoint = Vector2.zero;
+            if (!ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out world)) return false;
+            localPoint = rect.InverseTransformPoint(world);
+            return true;
+        }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            Vector2 local;
+            return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out local) && rect.rect.Contains(local);
+        }
+    }
+
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+        public Keyframe(float time, float value, float inTangent, float outTangent)
+        {
+            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
+        }
+    }
+
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
+        {
+            float s = (v1 - v0) / (t1 - t0);
+            return new AnimationCurve(new Keyframe(t0, v0, s, s), new Keyframe(t1, v1, s, s));
+        }
+
+        /// <summary>Hermite interpolation between the keys around t, by their tangents; clamped outside them.</summary>
+        public float Evaluate(float t)
+        {
+            if (keys == null || keys.Length == 0) return 0f;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+            {
+                Keyframe a = keys[i - 1], b = keys[i];
+                if (t > b.time) continue;
+                float dt = b.time - a.time, s = (t - a.time) / dt, s2 = s * s, s3 = s2 * s;
+                return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent
+                    + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+            }
+            return keys[keys.Length - 1].value;
+        }
+    }
+}
