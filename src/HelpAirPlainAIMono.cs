@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataModel;
 using DG.Tweening;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameDataModel;
 using DG.Tweening;
 using SLua;
 /// <summary>

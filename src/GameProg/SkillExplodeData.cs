@@ -1,13 +1,7 @@
-using GameData;
-using Package;
-using client_data;
 using System;
 using UnityEngine.Assertions;
 using DG.Tweening;
-using Torbedex.Net;
-using Message;
 using UnityEngine;
-using Torbedex.Net.Protocol;
 using LitJson;
 
 namespace GameProg {

@@ -1,5 +1,4 @@
 using SLua;
-using Logic;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

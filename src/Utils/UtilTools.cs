@@ -1,4 +1,6 @@
 global using Utils;
+global using GameProg;
+global using BloodText = Utils.UtilTools.BloodText;
 using System.Collections.Generic;
 
 namespace Utils

@@ -49,11 +49,13 @@ namespace DG.Tweening
     }
 
     public enum LoopType { Restart, Yoyo, Incremental }
+    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public abstract class Tween
     {
         public TweenCallback onUpdate, onComplete, onKill, onStart;
         public object target;
+        public object id;
         internal float duration, delay, position, delayed;
         internal int loops = 1;
         internal LoopType loopType;
@@ -310,7 +312,47 @@ namespace DG.Tweening
         {
             return DOTween.Vector(target, () => target.localPosition, x => target.localPosition = x, endValue, duration);
         }
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.Vector(target, () => target.localScale, x => target.localScale = x, endValue, duration);
+        }
+        public static Tweener DOScale(this Transform target, float endValue, float duration) { return target.DOScale(Vector3.one * endValue, duration); }
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        {
+            return DOTween.Vector(target, () => target.eulerAngles, x => target.eulerAngles = x, endValue, duration);
+        }
+        /// <summary>Moves through the way points (from where it is) at an even speed along the path.</summary>
+        public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration)
+        {
+            Vector3[] points = null;
+            return DOTween.Add(new TweenerCore<float, float, FloatOptions>(() => 0f, k =>
+            {
+                if (points == null) { points = new Vector3[path.Length + 1]; points[0] = target.localPosition; path.CopyTo(points, 1); }
+                float total = 0f;
+                for (int i = 1; i < points.Length; i++) total += Vector3.Distance(points[i - 1], points[i]);
+                float at = k * total;
+                for (int i = 1; i < points.Length; i++)
+                {
+                    float len = Vector3.Distance(points[i - 1], points[i]);
+                    if (at <= len || i == points.Length - 1) { target.localPosition = Vector3.LerpUnclamped(points[i - 1], points[i], len > 0f ? at / len : 1f); return; }
+                    at -= len;
+                }
+            }, 1f, duration, (a, b, t) => t), target);
+        }
+        public static TweenerCore<Color, Color, ColorOptions> DOFade(this SpriteRenderer target, float endValue, float duration)
+        {
+            return DOTween.Alpha(target, () => target.color, x => target.color = x, endValue, duration);
+        }
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static int DOPause(this Component target) { return Each(target, t => t.Pause()); }
+        public static int DOPlayForward(this Component target) { return Each(target, t => t.Play()); }
+        public static int DORestart(this Component target) { return Each(target, t => t.Restart()); }
+        static int Each(object target, Action<Tween> action)
+        {
+            int n = 0;
+            foreach (Tween t in DOTween.tweens.ToArray()) if (t.target == target) { action(t); n++; }
+            return n;
+        }
     }
 
     public static class DOTweenModuleUI

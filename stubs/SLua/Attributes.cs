@@ -7,3 +7,9 @@ namespace SLua
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Enum | AttributeTargets.Interface)]
     public class CustomLuaClassAttribute : Attribute { }
 }
+
+namespace SLua
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
+    public class CustomExLuaClassAttribute : Attribute { }
+}

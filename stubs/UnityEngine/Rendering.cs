@@ -211,3 +211,36 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    public class Texture2D : Object
+    {
+        readonly Color[] pixels;
+        public int width { get; private set; }
+        public int height { get; private set; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
+        public void SetPixel(int x, int y, Color c) { pixels[y * width + x] = c; }
+        public void Apply() { }
+    }
+
+    public static class GUI
+    {
+        public static void DrawTexture(Rect position, Texture2D image) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        public float speed = 1f;
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    public static class Assert { }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager { }
+}

@@ -1,0 +1,6 @@
+namespace assetloader
+{
+    public class AssetSingleton<T> : Utils.Singleton<T> where T : AssetSingleton<T>
+    {
+    }
+}
