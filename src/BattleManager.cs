@@ -536,7 +536,7 @@ public class BattleManager : Utils.Singleton<BattleManager>
                 {
                     tmpPos.y = screenHalf - 2 * ratio;
                 }
-                else if (tmpPos.y < 0 && tmpPos.y + ratio < -screenHalf)
+                else if (tmpPos.y < 0 && tmpPos.y - ratio < -screenHalf)
                 {
                     tmpPos.y = -screenHalf + 2 * ratio;
                 }

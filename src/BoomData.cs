@@ -61,9 +61,8 @@ public class BoomData
         tmpV3.y = 0;
         tfSmoke1.localPosition = tmpV3;
 
-        // The smoke scale x is always negative here (-0.9 at t=0), so the clamp zeroes it on every
-        // frame.
-        tmpV3.x = -0.3f - tmpValue * 0.6f;
+        // The smoke grows as it drifts, from 0.9 at t=0.
+        tmpV3.x = 0.3f + tmpValue * 0.6f;
         tmpV3.y = 0;
         if (tmpV3.x < 0.05f)
         {

@@ -251,8 +251,10 @@ public class BuffSys
         tmpData.nType = nType;
         tmpData.dir = dir;
         tmpData.fTime = fTime;
-        // The blink fields are not reset here, so a reused pickup keeps the blink state it ended
-        // with.
+        // A reused pickup starts its blink afresh.
+        tmpData.fBlinkSpeed = -2;
+        tmpData.nBlinkCount = 7;
+        tmpData.fCurAlpha = 1;
         tmpData.fUsedTime = 0;
         int sortingOrder = GetBuffSortinOrder();
 

@@ -164,7 +164,7 @@ public class BulletSys
 			}
 
             // 先处理已有的
-            value += bulletArray._list.Count;
+            value = bulletArray._list.Count;
 			// value now counts the bullets held after the pool was drained, so only the shortfall
 			// up to count is created.
 			for (int i = value; i < count; i++)
@@ -622,7 +622,7 @@ public class BulletSys
 		{
 			// Each row holds its own BigNumber so that later power changes don't affect rows
 			// already fired.
-			arrayBullet.power = new BigNumber(power.PrintString(1));
+			arrayBullet.power = new BigNumber(power);
 		}
 		else
 		{

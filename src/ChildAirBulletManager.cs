@@ -600,7 +600,7 @@ public class ChildAirBulletManager
 	{
 		tmpDir = (targetPos - tfFly.localPosition).normalized;
 		Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, tmpDir);
-		tmpAngle1 = Vector3.Angle(tfFly.forward, tmpDir);
+		tmpAngle1 = Vector3.Angle(tfFly.up, tmpDir);
 		// Only stepType is used: it shows whether the angle exceeds one frame's turn.
 		StepValue(0f, tmpAngle1, fRotateSpeed * Time.deltaTime, out stepType);
 		tmpDis = Vector3.Distance(targetPos, tfFly.localPosition);

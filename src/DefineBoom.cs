@@ -349,6 +349,7 @@ public class BulletBoomSys
             // Stores the id so OnFinishPList can look the instance up by iParam.
             tmpData.plistMono.iParam = tmpData.id;
             tmpData.fDestoryTime = destroyTime;
+            tmpData.usedTime = 0;
             tmpData.fAutoDestroy = autoDestory;
             if (tmpData.fAutoDestroy)
             {

@@ -82,6 +82,7 @@ public class FaSheBingDuMono : MonoBehaviour
             listKeyFrameSkill.Add(tmpData);
             tmpData = new KeyFrameData();
             tmpData.time = 0f;
+            tmpData.value = 1.2f;
             tmpData.isEvent = true;
             listKeyFrameSkill.Add(tmpData);
             tmpData = new KeyFrameData();

@@ -220,6 +220,7 @@ public class PListMonoSpriteRender : MonoBehaviour
             nFrame = frameCount - nFrame - 1;
         }
 
+        nShowFrame = nFrame;
         if (nFrame == -1)
         {
             spriteRenderFirst.transform.localPosition = farAwayPos;            
@@ -371,6 +372,11 @@ public class PListMonoSpriteRender : MonoBehaviour
                         onFinish(gameObject, iParam);
                     }
                 }
+                else
+                {
+                    // Another pass of the frames.
+                    nCurFrame = 0;
+                }
             }
             else
             {
@@ -511,6 +517,7 @@ public class PListMonoSpriteRender : MonoBehaviour
     /// </summary>
     Dictionary<int, SpriteRenderer> dicSpriteRender = new Dictionary<int, SpriteRenderer>();
     Color tmpColor = Color.white;
+    int nShowFrame;     // the frame on screen (its index in dicFrames)
 
     void UpdateCurFrameAlpha()
     {
@@ -518,7 +525,7 @@ public class PListMonoSpriteRender : MonoBehaviour
             return;
 
         tmpColor.a = fCurAlpha;
-        SetAlpha(nCurFrame, tmpColor);
+        SetAlpha(nShowFrame, tmpColor);
     }
 
     void SetAlpha(int nFrame, Color col)
@@ -578,7 +585,7 @@ public class PListMonoSpriteRender : MonoBehaviour
             bBlinking = false;
             return;
         }
-        SetAlpha(nCurFrame, tmpColor);
+        SetAlpha(nShowFrame, tmpColor);
     }
 
     #endregion

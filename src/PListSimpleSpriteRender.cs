@@ -192,6 +192,11 @@ public class PListSimpleSpriteRender : MonoBehaviour
                         onFinish(gameObject, iParam);                        
                     }
                 }
+                else
+                {
+                    // Another pass of the frames.
+                    nCurFrame = 0;
+                }
             }
             else
             {

@@ -124,12 +124,17 @@ public class RotationMono : MonoBehaviour
 
     public void SetDir(int dir)
     {
-        curDir = dir;
+        if (dir != curDir)
+            ChangeDir();
     }
 
     public void ChangeDir()
     {
         curDir = curDir * -1;
+        // The direction lives in the target speeds (folded in by Awake), so they turn with it.
+        speed1 = -speed1;
+        speed2 = -speed2;
+        speed3 = -speed3;
     }
 
     /// <summary>
@@ -216,7 +221,7 @@ public class RotationMono : MonoBehaviour
             }
             else if (bSleep1)
             {
-                // fDuration is in accumulated degrees and fSleep is in seconds. The pause is
+                // fDuration is in accumulated degrees (either way round) and fSleep is in seconds. The pause is
                 // scaled by the rate, so with a rate of 2 and fSleep of 1 the pause lasts 0.5 s.
                 if (fAngleCount1 >= fDuration1)
                 {
@@ -232,7 +237,7 @@ public class RotationMono : MonoBehaviour
                 else
                 {
                     curSpeed1 = UpdateSpeed(curSpeed1, speed1, changeSpeed);
-                    fAngleCount1 += Time.deltaTime * curSpeed1;
+                    fAngleCount1 += Mathf.Abs(Time.deltaTime * curSpeed1);
                     UpdateRotation(target1, Time.deltaTime * curSpeed1);
                 }
             }
@@ -259,7 +264,7 @@ public class RotationMono : MonoBehaviour
                 else
                 {
                     curSpeed2 = UpdateSpeed(curSpeed2, speed2, changeSpeed);
-                    fAngleCount2 += Time.deltaTime * curSpeed2;
+                    fAngleCount2 += Mathf.Abs(Time.deltaTime * curSpeed2);
                     UpdateRotation(target2, Time.deltaTime * curSpeed2);
                 }
             }
@@ -286,7 +291,7 @@ public class RotationMono : MonoBehaviour
                 else
                 {
                     curSpeed3 = UpdateSpeed(curSpeed3, speed3, changeSpeed);
-                    fAngleCount3 += Time.deltaTime * curSpeed3;
+                    fAngleCount3 += Mathf.Abs(Time.deltaTime * curSpeed3);
                     UpdateRotation(target3, Time.deltaTime * curSpeed3);
                 }
             }

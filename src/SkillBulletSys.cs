@@ -481,7 +481,7 @@ public class SkillBulletSys
         eulerAngle.z += tmpAngle;
         tfFly.localEulerAngles = eulerAngle;
 
-        tmpMoveStep = tfFly.forward * fMoveSpeed * Time.deltaTime;
+        tmpMoveStep = tfFly.up * fMoveSpeed * Time.deltaTime;
         // The fly snaps onto the target once a single step covers the remaining gap on both x and
         // y. This keeps it from overshooting and oscillating around the target.
         if (Mathf.Abs(tmpMoveStep.x) >= Mathf.Abs(targetPos.x - tfFly.localPosition.x) && Mathf.Abs(tmpMoveStep.y) >= Mathf.Abs(targetPos.y - tfFly.localPosition.y))
@@ -915,8 +915,8 @@ public class SkillBulletSys
             }
 
             // The missile's side cull bound is ±340, which is wider than the ±320 used by the
-            // other shots.
-            if (tmpData.obj.localPosition.x < -340 - tmpData.radius || tmpData.obj.localPosition.x > 340 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
+            // other shots. One that exploded above is already queued for recycling.
+            else if (tmpData.obj.localPosition.x < -340 - tmpData.radius || tmpData.obj.localPosition.x > 340 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
             {
                 _tmpList.Add(tmpData);
                 ClearExpoldeData();
@@ -1458,7 +1458,7 @@ public class SkillBulletSys
         }
         else
         {
-            Debug.LogError("left bullet nil");
+            Debug.LogError("right bullet nil");
         }
 
         Action1_RightStoringEnergy();

@@ -497,7 +497,7 @@ public class VirusData
                 if (percent == 1)//1% hack
                 {
                     BigNumber tmpBlood = new BigNumber(bloodHole);
-                    tmpBlood.Des(BigNumber.New("100"));
+                    tmpBlood.Des(BigNumber.New("100"), false);
                     blood.Add(tmpBlood);
                     bloodText.ShowBlood(blood);
                     Utils.Singleton<BattleManager>.getInstance().virusSys.AddTotalBlood(tmpBlood);
@@ -508,7 +508,7 @@ public class VirusData
                     // Amount is bloodHole * percent / 100; with bloodHole 500 and percent 20 that
                     // is 100.
                     tmpBlood.Mut(BigNumber.New(percent.ToString()));
-                    tmpBlood.Des(BigNumber.New("100"));
+                    tmpBlood.Des(BigNumber.New("100"), false);
                     blood.Add(tmpBlood);
                     bloodText.ShowBlood(blood);
                     Utils.Singleton<BattleManager>.getInstance().virusSys.AddTotalBlood(tmpBlood);

@@ -1708,6 +1708,7 @@ public class VirusSys
         _dicVirus.Clear();
         _dicCollisionVirus.Clear();
         _virusToRemove.Clear();
+        _virusToRemoveLocal.Clear();
         DianShiChengJinClear();
         tmpData = null;
         tmpData2 = null;
