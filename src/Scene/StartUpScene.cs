@@ -1,3 +1,4 @@
+using UI.Controller;
 using UnityEngine;
 
 namespace Scene
@@ -5,7 +6,7 @@ namespace Scene
     /// <summary>
     /// The start-up scene's "Scene" object: it finds the scene's cameras, the UI camera on the
     /// scene's "UICamera" object and the scene camera on the main camera (the UI camera where
-    /// there is none).
+    /// there is none), and the UI root ("UIRoot").
     /// </summary>
     public class StartUpScene : MonoBehaviour
     {
@@ -17,6 +18,7 @@ namespace Scene
             GameSceneManager.uiCameraObj = GameObject.Find("UICamera");
             _uiCamera = GameSceneManager.uiCameraObj.GetComponent<Camera>();
             _sceneCamera = Camera.main != null ? Camera.main : _uiCamera;
+            UIManager.uiRoot = GameObject.Find("UIRoot");
         }
     }
 }

@@ -1,0 +1,75 @@
+// The engine's part of the start (what Unity's scene file and the game's Lua scripts did): lays
+// out the start-up scene and starts a battle the way the game's Lua starts one.
+using Scene;
+using UI.Controller;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.U2D;
+
+public static class StartUp
+{
+    /// <summary>The start-up scene: the UI camera, the UI root (a canvas the UI camera sees), an
+    /// EventSystem, and the "Scene" object.</summary>
+    public static GameObject LayScene()
+    {
+        GameObject uiCamera = new GameObject("UICamera", typeof(Camera), typeof(CameraAjustor));
+        uiCamera.transform.position = new Vector3(0, 0, -100);
+        GameObject uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas));
+        Canvas canvas = uiRoot.GetComponent<Canvas>();
+        canvas.renderMode = RenderMode.ScreenSpaceCamera;
+        canvas.worldCamera = uiCamera.GetComponent<Camera>();
+        new GameObject("EventSystem", typeof(EventSystem));
+        return new GameObject("Scene", typeof(StartUpScene));
+    }
+
+    static Transform Child(Transform parent, string name)
+    {
+        Transform t = new GameObject(name).transform;
+        t.SetParent(parent, false);
+        return t;
+    }
+
+    static T Load<T>(string path) where T : Object { return Resources.Load<T>(path); }
+
+    /// <summary>
+    /// Sets every battle system up with its templates, the plane at the bottom centre, and starts
+    /// the battle: what the game's Lua Battle script does. onCoinArrived hears of each silver coin
+    /// that reaches the counter.
+    /// </summary>
+    public static BattleManager StartBattle(SliverCoinManager.MoveOverCallback onCoinArrived)
+    {
+        BattleManager bm = BattleManager.getInstance();
+        Transform root = Child(UIManager.uiRoot.transform, "Battle");
+        Transform background = Child(root, "Background");
+        Transform virusRoot = Child(root, "Viruses"), bulletRoot = Child(root, "Bullets"), boomRoot = Child(root, "Booms");
+        Transform buffRoot = Child(root, "Buffs"), coinRoot = Child(root, "Coins");
+        Transform plane = Child(root, "Plane");
+        plane.localPosition = new Vector3(0, -400, 0);
+
+        bm.bulletCollisionDetection.Init();
+        bm.virusSys.Init(virusRoot, bm.skillBulletSys, bm.bulletCollisionDetection, bm.bulletBoomSys);
+        bm.bulletBoomSys.Init(Load<GameObject>("UI/Battle/Boom").transform, 20, boomRoot);
+        bm.bulletBoomSys.InitDeadEffect(Load<GameObject>("UI/Battle/DeadBoom").transform, 4, boomRoot);
+        bm.bulletBoomSys.InitDefinePool("Fire", Load<GameObject>("UI/Battle/Fire"), 2);
+        bm.bulletSys.Init(bulletRoot, Load<GameObject>("UI/Battle/Bullet").transform, 40, 8, Load<SpriteAtlas>("UI/Battle/BulletAtlas"),
+            bm.bulletCollisionDetection, bm.virusSys, bm.bulletBoomSys);
+        bm.bulletSys.SetFireSpeed(6, 12f, 3, 0);
+        bm.bulletSys.SetBulletPower(BigNumber.New("40"));
+        bm.skillBulletSys.Init(bm.virusSys, bm.bulletBoomSys);
+        bm.skillBulletSys.InitPool(Load<GameObject>("UI/Battle/SkillBullet").transform, 4);
+        bm.childAirBulletSys.Init(bulletRoot, bm.virusSys, bm.bulletBoomSys);
+        bm.childAirBulletSys.InitPool(Load<GameObject>("UI/Battle/ChildBullet").transform, 8);
+        bm.buffSys.Init(Load<GameObject>("UI/Battle/Buff").transform, 4, Load<SpriteAtlas>("UI/Battle/BuffAtlas"), buffRoot, 100f, 30f);
+        SliverCoinManager.getInstance().InitSliverCoin(Load<GameObject>("UI/Battle/Coin").transform, coinRoot, 4, onCoinArrived);
+
+        bm.InitBattleUIRoot(root);
+        bm.InitShakeRoot(root, background);
+        bm.SelectPlain(plane);
+        bm.InitNumAtlas("UI/Battle/NumAtlas");
+        bm.InitVirusColors(Color.green, Color.blue, Color.red, null);
+        bm.InitVirusColorsLevel(BigNumber.New("100"), BigNumber.New("1000"), BigNumber.New("1000000"), null);
+        bm.BattleStart();
+        bm.BattlePause(false);
+        return bm;
+    }
+}
