@@ -44,3 +44,38 @@ public abstract class UiTest : EngineTest
 
     protected static void Click(float x, float y) { Mouse(x, y, true); Mouse(x, y, false); }
 }
+
+/// <summary>A battle started as the program starts one (the example's start-up scene and battle
+/// set-up), with the plane at (0, -400) of the battle root, whose local space is the world's.</summary>
+public abstract class BattleTest : EngineTest
+{
+    protected const float Frame = 1f / 30f;
+    protected BattleManager bm;
+    protected readonly Transform plane;
+    protected readonly System.Collections.Generic.List<int> coins = new System.Collections.Generic.List<int>();
+
+    protected BattleTest()
+    {
+        StartUp.LayScene();
+        Host.Step(Frame);
+        bm = StartUp.StartBattle((i, s) => coins.Add(i));
+        plane = GameObject.Find("Plane").transform;
+    }
+
+    /// <summary>Creates a virus and steps the frames until it is on the field and has moved once.</summary>
+    protected VirusData Spawn(int id, int nType, string blood, Vector3 pos, float speed = 0f, System.Action<VirusData> setUp = null)
+    {
+        VirusData v = bm.virusSys.CreateVirus(id, nType, BigNumber.New(blood), 1, 90f, pos, new Vector2(0, -1), speed, 10, 0);
+        if (setUp != null) setUp(v);
+        for (int i = 0; i < 5 && v.state == VirusState.Creating; i++) Host.Step(Frame);
+        Host.Step(Frame);
+        return v;
+    }
+
+    /// <summary>Holds or releases the mouse over a point of the battle field.</summary>
+    protected static void Press(Vector3 world, bool held)
+    {
+        Host.SetMouse(new Vector2(world.x + 320, world.y + 568), held);
+        Host.Step(Frame);
+    }
+}
