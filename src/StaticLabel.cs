@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Resolves key to display text from the LuaText table, falling back to GameText.
+/// Resolves key to display text from the LuaText table, falling back to GameText, and shows it on
+/// the object's Text.
 /// </summary>
 [DisallowMultipleComponent]
 public class StaticLabel : MonoBehaviour {
@@ -41,6 +42,7 @@ public class StaticLabel : MonoBehaviour {
                 }
             }
         }
+        GetComponent<Text>().text = text;
     }
 	
 }

@@ -20,5 +20,16 @@ namespace Scene
             _sceneCamera = Camera.main != null ? Camera.main : _uiCamera;
             UIManager.uiRoot = GameObject.Find("UIRoot");
         }
+
+        void Start()
+        {
+            StartUp();
+        }
+
+        /// <summary>Enters the game: starts the Lua state and its main script.</summary>
+        public void StartUp()
+        {
+            Utils.Singleton<sluaAux.luaSvrManager>.getInstance().StartLua();
+        }
     }
 }

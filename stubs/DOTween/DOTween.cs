@@ -246,6 +246,12 @@ namespace DG.Tweening
             return s;
         }
 
+        /// <summary>A tween that hands its eased progress (0 to 1) to apply.</summary>
+        internal static Tweener Custom(object target, float duration, Action<float> apply)
+        {
+            return Add(new TweenerCore<float, float, FloatOptions>(() => 0f, k => apply(k), 1f, duration, (a, b, t) => t), target);
+        }
+
         public static TweenerCore<float, float, FloatOptions> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return Add(new TweenerCore<float, float, FloatOptions>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t), null);
@@ -325,7 +331,7 @@ namespace DG.Tweening
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration)
         {
             Vector3[] points = null;
-            return DOTween.Add(new TweenerCore<float, float, FloatOptions>(() => 0f, k =>
+            return DOTween.Custom(target, duration, k =>
             {
                 if (points == null) { points = new Vector3[path.Length + 1]; points[0] = target.localPosition; path.CopyTo(points, 1); }
                 float total = 0f;
@@ -337,7 +343,7 @@ namespace DG.Tweening
                     if (at <= len || i == points.Length - 1) { target.localPosition = Vector3.LerpUnclamped(points[i - 1], points[i], len > 0f ? at / len : 1f); return; }
                     at -= len;
                 }
-            }, 1f, duration, (a, b, t) => t), target);
+            });
         }
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this SpriteRenderer target, float endValue, float duration)
         {
@@ -364,6 +370,54 @@ namespace DG.Tweening
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this Text target, float endValue, float duration)
         {
             return DOTween.Alpha(target, () => target.color, x => target.color = x, endValue, duration);
+        }
+
+        static Tweener V2(RectTransform t, DOGetter<Vector2> get, DOSetter<Vector2> set, Vector2 end, float duration)
+        {
+            return DOTween.Add(new TweenerCore<Vector2, Vector2, VectorOptions>(get, set, end, duration, Vector2.LerpUnclamped), t);
+        }
+        public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false) { return V2(t, () => t.anchoredPosition, v => t.anchoredPosition = v, endValue, duration); }
+        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false) { return V2(t, () => t.anchoredPosition, v => t.anchoredPosition = v, new Vector2(endValue, t.anchoredPosition.y), duration); }
+        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false) { return V2(t, () => t.anchoredPosition, v => t.anchoredPosition = v, new Vector2(t.anchoredPosition.x, endValue), duration); }
+        public static Tweener DOAnchorPos3D(this RectTransform t, Vector3 endValue, float duration, bool snapping = false) { return DOTween.Vector(t, () => t.anchoredPosition3D, v => t.anchoredPosition3D = v, endValue, duration); }
+        public static Tweener DOAnchorPos3DX(this RectTransform t, float endValue, float duration, bool snapping = false) { Vector3 p = t.anchoredPosition3D; p.x = endValue; return t.DOAnchorPos3D(p, duration); }
+        public static Tweener DOAnchorPos3DY(this RectTransform t, float endValue, float duration, bool snapping = false) { Vector3 p = t.anchoredPosition3D; p.y = endValue; return t.DOAnchorPos3D(p, duration); }
+        public static Tweener DOAnchorPos3DZ(this RectTransform t, float endValue, float duration, bool snapping = false) { Vector3 p = t.anchoredPosition3D; p.z = endValue; return t.DOAnchorPos3D(p, duration); }
+        public static Tweener DOAnchorMax(this RectTransform t, Vector2 endValue, float duration, bool snapping = false) { return V2(t, () => t.anchorMax, v => t.anchorMax = v, endValue, duration); }
+        public static Tweener DOAnchorMin(this RectTransform t, Vector2 endValue, float duration, bool snapping = false) { return V2(t, () => t.anchorMin, v => t.anchorMin = v, endValue, duration); }
+        public static Tweener DOPivot(this RectTransform t, Vector2 endValue, float duration) { return V2(t, () => t.pivot, v => t.pivot = v, endValue, duration); }
+        public static Tweener DOPivotX(this RectTransform t, float endValue, float duration) { return t.DOPivot(new Vector2(endValue, t.pivot.y), duration); }
+        public static Tweener DOPivotY(this RectTransform t, float endValue, float duration) { return t.DOPivot(new Vector2(t.pivot.x, endValue), duration); }
+        public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration, bool snapping = false) { return V2(t, () => t.sizeDelta, v => t.sizeDelta = v, endValue, duration); }
+
+        /// <summary>Swings about where it is by punch, vibrato times, dying out, and ends where it began.</summary>
+        public static Tweener DOPunchAnchorPos(this RectTransform t, Vector2 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+        {
+            Vector2 start = t.anchoredPosition;
+            return DOTween.Custom(t, duration, k => t.anchoredPosition = start + punch * (Mathf.Sin(k * vibrato * Mathf.PI) * (1f - k)));
+        }
+        /// <summary>Jumps to random points within strength of where it is (less and less with fadeOut), and ends where it began.</summary>
+        public static Tweener DOShakeAnchorPos(this RectTransform t, float duration, Vector2 strength, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
+        {
+            Vector2 start = t.anchoredPosition;
+            return DOTween.Custom(t, duration, k =>
+            {
+                float s = k >= 1f ? 0f : fadeOut ? 1f - k : 1f;
+                t.anchoredPosition = start + Vector2.Scale(strength, new Vector2(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f))) * s;
+            }).SetEase(Ease.Linear);
+        }
+        public static Tweener DOShakeAnchorPos(this RectTransform t, float duration, float strength = 100f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
+        {
+            return t.DOShakeAnchorPos(duration, new Vector2(strength, strength), vibrato, randomness, snapping, fadeOut);
+        }
+        /// <summary>Moves to endValue in numJumps hops of jumpPower height.</summary>
+        public static Sequence DOJumpAnchorPos(this RectTransform t, Vector2 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        {
+            Vector2 start = t.anchoredPosition;
+            Tweener hop = DOTween.Custom(t, duration, k => t.anchoredPosition = Vector2.LerpUnclamped(start, endValue, k) + new Vector2(0, jumpPower * Mathf.Abs(Mathf.Sin(k * numJumps * Mathf.PI)))).SetEase(Ease.Linear);
+            Sequence s = DOTween.Sequence();
+            s.target = t;
+            return s.Append(hop);
         }
     }
 }

@@ -13,3 +13,18 @@ namespace SLua
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct)]
     public class CustomExLuaClassAttribute : Attribute { }
 }
+
+namespace SLua
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class CustomSingletonLuaClassAttribute : Attribute { }
+
+    /// <summary>Marks a class whose static GetBindList() lists wrappers' reg functions; lists run in
+    /// ascending order of the number.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class LuaBinderAttribute : Attribute
+    {
+        public int order;
+        public LuaBinderAttribute(int order) { this.order = order; }
+    }
+}

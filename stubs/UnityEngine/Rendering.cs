@@ -141,6 +141,55 @@ namespace UnityEngine
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
+        public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
+        public Vector2 offsetMin
+        {
+            get { return anchoredPosition - Vector2.Scale(sizeDelta, pivot); }
+            set { Vector2 max = offsetMax; sizeDelta = max - value; anchoredPosition = value + Vector2.Scale(sizeDelta, pivot); }
+        }
+        public Vector2 offsetMax
+        {
+            get { return anchoredPosition + Vector2.Scale(sizeDelta, Vector2.one - pivot); }
+            set { Vector2 min = offsetMin; sizeDelta = value - min; anchoredPosition = min + Vector2.Scale(sizeDelta, pivot); }
+        }
+
+        public enum Axis { Horizontal, Vertical }
+        public enum Edge { Left, Right, Top, Bottom }
+
+        /// <summary>Corners bottom-left, top-left, top-right, bottom-right.</summary>
+        public void GetLocalCorners(Vector3[] corners)
+        {
+            Rect r = rect;
+            corners[0] = new Vector3(r.xMin, r.yMin); corners[1] = new Vector3(r.xMin, r.yMax);
+            corners[2] = new Vector3(r.xMax, r.yMax); corners[3] = new Vector3(r.xMax, r.yMin);
+        }
+        public void GetWorldCorners(Vector3[] corners)
+        {
+            GetLocalCorners(corners);
+            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
+        }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size);
+        }
+        /// <summary>Sizes the rect on the edge's axis and places it inset from that edge of the parent.</summary>
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            Rect p = parent is RectTransform ? ((RectTransform)parent).rect : new Rect(0, 0, 0, 0);
+            Vector2 pos = anchoredPosition;
+            if (edge == Edge.Left || edge == Edge.Right)
+            {
+                SetSizeWithCurrentAnchors(Axis.Horizontal, size);
+                pos.x = edge == Edge.Left ? p.xMin + inset + size * pivot.x : p.xMax - inset - size * (1 - pivot.x);
+            }
+            else
+            {
+                SetSizeWithCurrentAnchors(Axis.Vertical, size);
+                pos.y = edge == Edge.Bottom ? p.yMin + inset + size * pivot.y : p.yMax - inset - size * (1 - pivot.y);
+            }
+            anchoredPosition = pos;
+        }
+        public void ForceUpdateRectTransforms() { }
     }
 
     public static class RectTransformUtility

@@ -1,0 +1,7 @@
+namespace effect
+{
+    /// <summary>An effect instance, as EffectDelegate reports it.</summary>
+    public class EffectObject
+    {
+    }
+}
