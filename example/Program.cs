@@ -16,6 +16,8 @@ public static class Program
         string assets = Path.Combine(AppContext.BaseDirectory, "Resources");
         if (Directory.Exists(assets)) Host.AssetFolder = assets;
         UnityEngine.Random.InitState(7);
+        // The main Lua script, when one is given (none ships with the project).
+        if (args.Length > 0) sluaAux.luaSvrManager.mainScript = Path.GetFullPath(args[0]);
 
         GameObject scene = StartUp.LayScene();
         Host.Step(Frame);

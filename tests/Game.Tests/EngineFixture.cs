@@ -79,3 +79,31 @@ public abstract class BattleTest : EngineTest
         Host.Step(Frame);
     }
 }
+
+/// <summary>The program started with a main Lua script, as `dotnet run --project example -- main.lua` starts it.</summary>
+public abstract class LuaTest : EngineTest
+{
+    protected const float Frame = 1f / 30f;
+    readonly string script = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid() + ".lua");
+    protected SLua.LuaState state;
+
+    protected void StartWith(string lua)
+    {
+        System.IO.File.WriteAllText(script, lua);
+        sluaAux.luaSvrManager.mainScript = script;
+        try
+        {
+            StartUp.LayScene();
+            Host.Step(Frame);
+        }
+        finally
+        {
+            sluaAux.luaSvrManager.mainScript = string.Empty;
+            System.IO.File.Delete(script);
+        }
+        state = sluaAux.luaSvrManager.getInstance().GetLuaState();
+    }
+
+    /// <summary>A value the script left in its global table R.</summary>
+    protected object R(string key) { return state.getTable("R")[key]; }
+}
