@@ -19,9 +19,16 @@ public static class Program
         // The main Lua script, when one is given (none ships with the project).
         if (args.Length > 0) sluaAux.luaSvrManager.mainScript = Path.GetFullPath(args[0]);
 
+        // The version server on this machine, at the address the client's settings name.
+        using VersionServer.Server server = new VersionServer.Server(VersionServer.Server.DataFolder, new Uri(ClientSettings.Get("urlSettings")).Port);
         GameObject scene = StartUp.LayScene();
         Host.Step(Frame);
         Console.WriteLine("scene: {0}, UI camera height {1}", scene.name, Scene.GameSceneManager.uiCameraObj.GetComponent<CameraAjustor>().curHeight);
+        // The version check runs first; the game (Lua) starts once the client is up to date.
+        for (int i = 0; i < 600 && !sluaAux.luaSvrManager.getInstance().IsLoaded; i++) { Host.Step(Frame); System.Threading.Thread.Sleep(5); }
+        UnityEngine.UI.Text tip = GameObject.Find("VersionCheck").transform.Find("Container/BoxLoading/CheckTip/Text").GetComponent<UnityEngine.UI.Text>();
+        Console.WriteLine("version check: {0} (v{1}.{2}){3}", sluaAux.luaSvrManager.getInstance().IsLoaded ? "up to date, game started" : "did not pass",
+            ClientDefine.LOCAL_PROGRAM_VERSION, VersionData.GetLocalVersion(), tip.text.Length > 0 ? " " + tip.text : "");
 
         int coins = 0;
         BattleManager bm = StartUp.StartBattle((i, s) => coins++);

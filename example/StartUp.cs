@@ -8,18 +8,20 @@ using UnityEngine.U2D;
 
 public static class StartUp
 {
-    /// <summary>The start-up scene: the UI camera, the UI root (a canvas the UI camera sees), an
-    /// EventSystem, and the "Scene" object.</summary>
+    /// <summary>The start-up scene: the UI camera, the UI root (a canvas the UI camera sees) with the
+    /// version-check panel, an EventSystem, and the "Scene" object.</summary>
     public static GameObject LayScene()
     {
-        GameObject uiCamera = new GameObject("UICamera", typeof(Camera), typeof(CameraAjustor));
+        GameObject uiCamera = new GameObject("UICamera", typeof(Camera), typeof(CameraAjustor), typeof(JARUtilTools));
         uiCamera.transform.position = new Vector3(0, 0, -100);
         GameObject uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas));
         Canvas canvas = uiRoot.GetComponent<Canvas>();
         canvas.renderMode = RenderMode.ScreenSpaceCamera;
         canvas.worldCamera = uiCamera.GetComponent<Camera>();
         new GameObject("EventSystem", typeof(EventSystem));
-        return new GameObject("Scene", typeof(StartUpScene));
+        GameObject scene = new GameObject("Scene", typeof(StartUpScene));
+        Object.Instantiate(Resources.Load<GameObject>("UI/VersionCheck"), uiRoot.transform).name = "VersionCheck";
+        return scene;
     }
 
     static Transform Child(Transform parent, string name)

@@ -436,7 +436,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
                 tfBoxChecking.gameObject.SetActive(false);
                 tfBoxLoading.gameObject.SetActive(true);
                 loadingTip.text = string.Empty;
-                loadingCheckTipPanel.SetActive(false);
+                loadingCheckTipPanel.SetActive(true);
                 loadingCheckTip.text = string.Format("检测版本中断，请稍后重试。({0})", error);
                 tfOKButton.gameObject.SetActive(true);
                 tfSlider.gameObject.SetActive(false);

@@ -21,11 +21,6 @@ namespace Scene
             UIManager.uiRoot = GameObject.Find("UIRoot");
         }
 
-        void Start()
-        {
-            StartUp();
-        }
-
         /// <summary>Enters the game: starts the Lua state and its main script.</summary>
         public void StartUp()
         {

@@ -124,6 +124,9 @@ namespace UnityEngine
         /// <summary>The folder that Resources loads from (src/Resources, copied beside the program).</summary>
         public static string AssetFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
+        /// <summary>The folder behind Application.persistentDataPath.</summary>
+        public static string DataFolder = Path.Combine(Path.GetTempPath(), "virus-shooter-data");
+
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
         /// <summary>Holds or releases a key, sets an input axis ("Mouse ScrollWheel", "Mouse X"…) or the device's acceleration.</summary>
@@ -458,5 +461,18 @@ namespace UnityEngine
             }
             return v;
         }
+    }
+}
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        /// <summary>The program's own data folder (Host.DataFolder).</summary>
+        public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.DataFolder); return Host.DataFolder; } }
+        /// <summary>There is no browser here: the address is logged.</summary>
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+        /// <summary>The host decides when the program ends: a request to quit is logged.</summary>
+        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 }

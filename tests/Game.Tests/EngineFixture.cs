@@ -80,10 +80,59 @@ public abstract class BattleTest : EngineTest
     }
 }
 
-/// <summary>The program started with a main Lua script, as `dotnet run --project example -- main.lua` starts it.</summary>
-public abstract class LuaTest : EngineTest
+/// <summary>The start-up scene laid out with the version server on this machine serving a copy of its
+/// data folder, and the program's data folder fresh.</summary>
+public abstract class StartTest : EngineTest, System.IDisposable
 {
     protected const float Frame = 1f / 30f;
+    protected readonly string served = Fresh("served");
+    readonly string data = Fresh("data");
+    VersionServer.Server server;
+
+    static string Fresh(string what)
+    {
+        string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + what + "-" + System.Guid.NewGuid());
+        System.IO.Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    protected StartTest()
+    {
+        foreach (string f in System.IO.Directory.GetFiles(VersionServer.Server.DataFolder))
+            System.IO.File.Copy(f, System.IO.Path.Combine(served, System.IO.Path.GetFileName(f)));
+        Host.DataFolder = data;
+        VersionData._versionChecked = false;
+    }
+
+    protected void Serve(bool on)
+    {
+        if (on) server = new VersionServer.Server(served, new System.Uri(ClientSettings.Get("urlSettings")).Port);
+        else if (server != null) { server.Dispose(); server = null; }
+    }
+
+    /// <summary>Steps frames (giving the network real time) until the condition holds.</summary>
+    protected static bool WaitFor(System.Func<bool> condition)
+    {
+        for (int i = 0; i < 1000 && !condition(); i++) { Host.Step(Frame); System.Threading.Thread.Sleep(5); }
+        return condition();
+    }
+
+    protected static bool GameStarted() { return sluaAux.luaSvrManager.getInstance().IsLoaded; }
+
+    public new void Dispose()
+    {
+        Serve(false);
+        base.Dispose();
+        System.IO.Directory.Delete(served, true);
+        System.IO.Directory.Delete(data, true);
+    }
+
+    void System.IDisposable.Dispose() { Dispose(); }
+}
+
+/// <summary>The program started with a main Lua script, as `dotnet run --project example -- main.lua` starts it.</summary>
+public abstract class LuaTest : StartTest
+{
     readonly string script = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid() + ".lua");
     protected SLua.LuaState state;
 
@@ -91,10 +140,11 @@ public abstract class LuaTest : EngineTest
     {
         System.IO.File.WriteAllText(script, lua);
         sluaAux.luaSvrManager.mainScript = script;
+        Serve(true);
         try
         {
             StartUp.LayScene();
-            Host.Step(Frame);
+            WaitFor(GameStarted);
         }
         finally
         {

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+
+namespace EventManager
+{
+    public enum EventID
+    {
+        SHOW_LOGIN_BTN,
+    }
+
+    /// <summary>The values an event carries.</summary>
+    public class EventMultiArgs
+    {
+    }
+
+    public delegate void EventCallback(EventMultiArgs args);
+
+    /// <summary>The game's events: handlers register by event id, and raising an event calls them.</summary>
+    public class EventSystem
+    {
+        private static Dictionary<EventID, EventCallback> _handlers = new Dictionary<EventID, EventCallback>();
+
+        public static void RegisterEvent(EventID id, EventCallback callback)
+        {
+            EventCallback handlers;
+            _handlers.TryGetValue(id, out handlers);
+            _handlers[id] = handlers + callback;
+        }
+
+        public static void SendEvent(EventID id, EventMultiArgs args)
+        {
+            EventCallback handlers;
+            if (_handlers.TryGetValue(id, out handlers) && handlers != null)
+            {
+                handlers(args);
+            }
+        }
+
+        public static void Dispose()
+        {
+            _handlers.Clear();
+        }
+    }
+}
