@@ -4,13 +4,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a fresh engine: no objects, the clock at 0, a 640x1136 screen.</summary>
+/// <summary>Each test starts on a fresh engine: no objects, the clock at 0, a 640x1136 screen, the
+/// program's data in a folder of the tests'.</summary>
 public abstract class EngineTest : IDisposable
 {
     protected EngineTest()
     {
         Host.Reset();
         Host.SetScreen(640, 1136);
+        Host.DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-data");
     }
 
     public void Dispose() { Host.Reset(); }
