@@ -126,30 +126,17 @@ end
     {
         internal LuaTable(Lua lua, int p) : base(lua, p) { }
 
-        public object this[string key]
-        {
-            get
-            {
-                Lua lua = LuaState.main;
-                Push(lua);
-                lua.GetField(-1, key);
-                object v = LuaObject.ToCS(lua, -1, typeof(object));
-                lua.Pop(2);
-                return v;
-            }
-        }
+        public object this[string key] { get { return Get(lua => lua.GetField(-1, key)); } }
+        public object this[int index] { get { return Get(lua => lua.RawGetInteger(-1, index)); } }
 
-        public object this[int index]
+        object Get(Func<Lua, LuaType> field)
         {
-            get
-            {
-                Lua lua = LuaState.main;
-                Push(lua);
-                lua.RawGetInteger(-1, index);
-                object v = LuaObject.ToCS(lua, -1, typeof(object));
-                lua.Pop(2);
-                return v;
-            }
+            Lua lua = LuaState.main;
+            Push(lua);
+            field(lua);
+            object v = LuaObject.ToCS(lua, -1, typeof(object));
+            lua.Pop(2);
+            return v;
         }
 
         /// <summary>Calls the table's function as a method (table:func(args)); false when it has none.</summary>
