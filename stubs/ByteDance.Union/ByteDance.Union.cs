@@ -80,6 +80,7 @@ namespace ByteDance.Union
 
         static AdNative()
         {
+            Host.OnReset += () => requests.Clear();
             Host.OnUpdate += () =>
             {
                 KeyValuePair<AdSlot, IRewardVideoAdListener>[] served = requests.ToArray();

@@ -220,6 +220,7 @@ namespace DG.Tweening
 
         static DOTween()
         {
+            Host.OnReset += () => tweens.Clear();
             Host.OnUpdate += () =>
             {
                 foreach (Tween t in tweens.ToArray())

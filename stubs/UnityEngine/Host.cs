@@ -120,6 +120,8 @@ namespace UnityEngine
         internal static event Action OnUpdate;
         /// <summary>Runs before the behaviours' Update (input handling of the event system).</summary>
         internal static event Action OnEarlyUpdate;
+        /// <summary>Drops what other stand-in parts hold for the objects of the run being reset (tweens, ad requests).</summary>
+        internal static event Action OnReset;
 
         /// <summary>The folder that Resources loads from (src/Resources, copied beside the program).</summary>
         public static string AssetFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -178,7 +180,10 @@ namespace UnityEngine
         /// <summary>Destroys every object and sets the clock back to 0 (a fresh start for each test).</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            // Destroying may make objects (a singleton asked for in OnDestroy); they go in the next pass.
+            for (int pass = 0; pass < 5 && objects.Count > 0; pass++)
+                foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
+            if (OnReset != null) OnReset();
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear(); invokes.Clear();
             Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.deltaTime = fixedTime = 0f;
             Time.frameCount = 0;
