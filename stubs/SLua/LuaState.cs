@@ -2,6 +2,7 @@
 // Lua side of the type binding (class tables, instance lookups, the leading-flag check), tables
 // read from C#, and Lua functions called from C#. A Lua error in a call from C# is logged.
 using System;
+using System.Collections.Generic;
 using KeraLua;
 using UnityEngine;
 
@@ -113,12 +114,19 @@ end
     /// <summary>A Lua value held from C# (a reference in the registry).</summary>
     public abstract class LuaRef
     {
+        // References given up by the garbage collector (on its own thread), freed on the next use.
+        static readonly System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<Lua, int>> released = new System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<Lua, int>>();
+        readonly Lua owner;
         readonly int reference;
         internal LuaRef(Lua lua, int p)
         {
+            owner = LuaState.main;
+            KeyValuePair<Lua, int> r;
+            while (released.TryDequeue(out r)) if (r.Key == owner) owner.Unref(LuaRegistry.Index, r.Value);
             lua.PushCopy(p);
             reference = lua.Ref(LuaRegistry.Index);
         }
+        ~LuaRef() { released.Enqueue(new KeyValuePair<Lua, int>(owner, reference)); }
         internal void Push(Lua lua) { lua.RawGetInteger(LuaRegistry.Index, reference); }
     }
 
