@@ -38,7 +38,7 @@ namespace ByteDance.Union
 
     public sealed class AdSlot
     {
-        internal string codeId, rewardName, userId;
+        internal string codeId, rewardName;
         internal int rewardAmount;
 
         public sealed class Builder
@@ -50,7 +50,7 @@ namespace ByteDance.Union
             public Builder SetImageAcceptedSize(int width, int height) { return this; }
             public Builder SetRewardName(string name) { slot.rewardName = name; return this; }
             public Builder SetRewardAmount(int amount) { slot.rewardAmount = amount; return this; }
-            public Builder SetUserID(string id) { slot.userId = id; return this; }
+            public Builder SetUserID(string id) { return this; }
             public Builder SetMediaExtra(string extra) { return this; }
             public Builder SetOrientation(AdOrientation orientation) { return this; }
             public AdSlot Build() { return slot; }
@@ -85,7 +85,7 @@ namespace ByteDance.Union
             {
                 KeyValuePair<AdSlot, IRewardVideoAdListener>[] served = requests.ToArray();
                 requests.Clear();
-                foreach (KeyValuePair<AdSlot, IRewardVideoAdListener> r in served) r.Value.OnRewardVideoAdLoad(new RewardVideoAd(r.Key));
+                foreach (KeyValuePair<AdSlot, IRewardVideoAdListener> r in served) Host.Guard(() => r.Value.OnRewardVideoAdLoad(new RewardVideoAd(r.Key)));
             };
         }
 

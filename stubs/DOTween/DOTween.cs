@@ -1,6 +1,7 @@
-// Stand-in for DOTween (DG.Tweening): tweens that really interpolate (with DOTween's eases) and
-// advance with the engine's frames; sequences of tweens and intervals; the callbacks onUpdate,
-// onComplete and onKill. Only what the game's code calls.
+// Stand-in for DOTween (DG.Tweening): tweens that really interpolate (DOTween's eases or a curve,
+// delays, loops) and advance with the engine's frames; sequences of tweens and intervals; the
+// onUpdate, onComplete and onKill callbacks; Kill by target; the transform, fade and RectTransform
+// shortcuts. Only what the game's code calls.
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -53,7 +54,7 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        public TweenCallback onUpdate, onComplete, onKill, onStart;
+        public TweenCallback onUpdate, onComplete, onKill;
         public object target;
         public object id;
         internal float duration, delay, position, delayed;
@@ -61,7 +62,7 @@ namespace DG.Tweening
         internal LoopType loopType;
         internal Ease easeType = Ease.OutQuad;
         internal AnimationCurve easeCurve;
-        internal bool playing = true, complete, killed, started, autoKill = true, unscaled;
+        internal bool playing = true, complete, killed, started;
         internal Sequence sequence;
 
         internal virtual void Startup() { }
@@ -72,7 +73,7 @@ namespace DG.Tweening
         internal virtual void Render(float pos)
         {
             if (killed) return;
-            if (!started) { started = true; Startup(); if (onStart != null) onStart(); }
+            if (!started) { started = true; Startup(); }
             bool done = pos >= FullDuration;
             position = done ? FullDuration : pos;
             float frac = 1f;
@@ -90,7 +91,7 @@ namespace DG.Tweening
                 complete = true;
                 playing = false;
                 if (onComplete != null) onComplete();
-                if (autoKill && sequence == null) Kill();
+                if (sequence == null) Kill();
             }
         }
 
@@ -183,7 +184,6 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<KeyValuePair<float, Tween>> items = new List<KeyValuePair<float, Tween>>();
-        float lastStart;
         internal Sequence() { easeType = Ease.Linear; }
 
         internal void Add(float at, Tween t)
@@ -194,11 +194,9 @@ namespace DG.Tweening
                 t.sequence = this;
                 items.Add(new KeyValuePair<float, Tween>(at, t));
             }
-            lastStart = at;
             duration = Mathf.Max(duration, at + (t == null ? 0f : t.delay + t.FullDuration));
         }
-        internal void AddInterval(float interval) { lastStart = duration; duration += interval; }
-        internal float LastStart { get { return lastStart; } }
+        internal void AddInterval(float interval) { duration += interval; }
 
         internal override void Render(float pos)
         {
@@ -227,7 +225,7 @@ namespace DG.Tweening
                 {
                     UnityEngine.Object o = t.target as UnityEngine.Object;
                     if (!ReferenceEquals(o, null) && o == null) { t.killed = true; tweens.Remove(t); continue; }
-                    t.Tick(t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
+                    Host.Guard(() => t.Tick(Time.deltaTime));
                 }
             };
         }
@@ -283,25 +281,17 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.easeCurve = curve; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { t.autoKill = autoKill; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
         public static Sequence Append(this Sequence s, Tween t) { s.Add(s.duration, t); return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
-        public static Sequence Join(this Sequence s, Tween t) { s.Add(s.LastStart, t); return s; }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t); return s; }
     }
 
     public static class TweenExtensions
     {
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
         public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-        public static void Complete(this Tween t) { if (!t.complete) t.Render(t.FullDuration); }
         public static bool IsPlaying(this Tween t) { return t.playing && !t.killed; }
-        public static bool IsActive(this Tween t) { return !t.killed; }
         public static void Restart(this Tween t)
         {
             t.complete = false; t.position = 0f; t.delayed = 0f; t.playing = true; t.Render(0f);
@@ -349,16 +339,6 @@ namespace DG.Tweening
         public static TweenerCore<Color, Color, ColorOptions> DOFade(this SpriteRenderer target, float endValue, float duration)
         {
             return DOTween.Alpha(target, () => target.color, x => target.color = x, endValue, duration);
-        }
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
-        public static int DOPause(this Component target) { return Each(target, t => t.Pause()); }
-        public static int DOPlayForward(this Component target) { return Each(target, t => t.Play()); }
-        public static int DORestart(this Component target) { return Each(target, t => t.Restart()); }
-        static int Each(object target, Action<Tween> action)
-        {
-            int n = 0;
-            foreach (Tween t in DOTween.tweens.ToArray()) if (t.target == target) { action(t); n++; }
-            return n;
         }
     }
 

@@ -26,8 +26,11 @@ namespace SLua
 
     public class LuaObject : LuaObjectRef
     {
-        static readonly List<object> objects = new List<object>();
+        // Objects handed to Lua, by id, with the count of their userdata that Lua still holds.
+        static readonly Dictionary<int, object> objects = new Dictionary<int, object>();
         static readonly Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
+        static readonly Dictionary<int, int> holders = new Dictionary<int, int>();
+        static int nextId;
         static readonly List<Delegate> keepAlive = new List<Delegate>();
 
         class Registration
@@ -95,8 +98,8 @@ namespace SLua
         {
             IntPtr ud = lua.ToUserData(p);
             if (ud == IntPtr.Zero) return null;
-            int id = Marshal.ReadInt32(ud);
-            return id >= 0 && id < objects.Count ? objects[id] : null;
+            object o;
+            return objects.TryGetValue(Marshal.ReadInt32(ud), out o) ? o : null;
         }
 
         static string Name(Lua lua, int p) { return lua.TypeName(lua.Type(p)); }
@@ -208,7 +211,8 @@ namespace SLua
                 return;
             }
             int id;
-            if (!ids.TryGetValue(o, out id)) { id = objects.Count; objects.Add(o); ids[o] = id; }
+            if (!ids.TryGetValue(o, out id)) { id = nextId++; objects[id] = o; ids[o] = id; holders[id] = 0; }
+            holders[id]++;
             Marshal.WriteInt32(lua.NewUserData(4), id);
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
@@ -277,26 +281,47 @@ namespace SLua
             pending = null;
         }
 
+        /// <summary>Pushes a C# function; an exception that leaves it becomes its false flag and message.</summary>
         internal static void PushFunction(Lua lua, LuaCSFunction f)
         {
-            KeraLua.LuaFunction native = new KeraLua.LuaFunction(f);
+            KeraLua.LuaFunction native = l =>
+            {
+                try { return f(l); }
+                catch (Exception e) { return error(l, e); }
+            };
             lock (keepAlive) keepAlive.Add(native);
             lua.PushCFunction(native);
         }
+
+        // The stand-in's own metamethods answer after a leading flag, as the wrappers do (the Lua side
+        // wraps them in LuaState's boot script).
 
         /// <summary>__eq of C# objects: the same object behind both.</summary>
         internal static int Equal(IntPtr l)
         {
             Lua lua = Lua.FromIntPtr(l);
+            lua.PushBoolean(true);
             lua.PushBoolean(ReferenceEquals(ObjectAt(lua, 1), ObjectAt(lua, 2)));
-            return 1;
+            return 2;
         }
 
         internal static int ToStringOf(IntPtr l)
         {
             Lua lua = Lua.FromIntPtr(l);
             object o = ObjectAt(lua, 1);
-            lua.PushString(o == null ? "nil" : o.ToString());
+            string s = o == null ? "nil" : o.ToString();
+            lua.PushBoolean(true);
+            lua.PushString(s);
+            return 2;
+        }
+
+        /// <summary>__gc: the object is let go when Lua holds no userdata of it any more.</summary>
+        internal static int Release(IntPtr l)
+        {
+            Lua lua = Lua.FromIntPtr(l);
+            int id = Marshal.ReadInt32(lua.ToUserData(1));
+            if (--holders[id] == 0) { ids.Remove(objects[id]); objects.Remove(id); holders.Remove(id); }
+            lua.PushBoolean(true);
             return 1;
         }
     }

@@ -17,6 +17,8 @@ local function check(ok, ...)
     error((...), 3)
 end
 local function wrap(f) return function(...) return check(f(...)) end end
+local om = reg['slua:object']
+om.__eq, om.__tostring, om.__gc = wrap(om.__eq), wrap(om.__tostring), wrap(om.__gc)
 function __slua_class(name, key, basekey, methods, statics, getters, setters, sgetters, ssetters, ctor)
     local mt = reg[key] or {}
     reg[key] = mt
@@ -59,12 +61,15 @@ end
         public LuaState()
         {
             lua = new Lua();
+            lua.Encoding = System.Text.Encoding.UTF8;
             main = lua;
             lua.NewMetaTable("slua:object");
             LuaObject.PushFunction(lua, LuaObject.Equal);
             lua.SetField(-2, "__eq");
             LuaObject.PushFunction(lua, LuaObject.ToStringOf);
             lua.SetField(-2, "__tostring");
+            LuaObject.PushFunction(lua, LuaObject.Release);
+            lua.SetField(-2, "__gc");
             lua.Pop(1);
             lua.DoString(Boot);
         }

@@ -28,18 +28,15 @@ namespace UnityEngine.EventSystems
     {
         protected readonly EventSystem m_EventSystem;
         public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public GameObject selectedObject { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
         public int sortingOrder;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
         internal Camera eventCamera;
-        public bool isValid { get { return gameObject != null; } }
     }
 
     public class PointerEventData : BaseEventData
@@ -74,13 +71,6 @@ namespace UnityEngine.EventSystems
 
         void OnEnable() { current = this; }
         void OnDisable() { if (current == this) current = null; }
-
-        public bool IsPointerOverGameObject()
-        {
-            List<RaycastResult> l = new List<RaycastResult>();
-            RaycastAll(new PointerEventData(this) { position = Input.mousePosition }, l);
-            return l.Count > 0;
-        }
 
         /// <summary>Every active raycast-target graphic whose rect holds the pointer, the topmost first
         /// (higher canvas sorting order, then later in the hierarchy).</summary>
@@ -129,7 +119,7 @@ namespace UnityEngine.EventSystems
             if (go == null) return null;
             bool any = false;
             foreach (Component c in go.GetComponents<Component>())
-                if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) { any = true; call((T)(object)c); }
+                if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) { any = true; T h = (T)(object)c; Host.Guard(() => call(h)); }
             return any ? go : null;
         }
 

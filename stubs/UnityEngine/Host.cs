@@ -22,7 +22,6 @@ namespace UnityEngine
         internal float resumeAt;
         internal bool done;
         internal int frame;
-        internal string method;
     }
 
     public static class Time
@@ -43,8 +42,6 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.Error.WriteLine(e); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
     }
 
     public static class Screen
@@ -71,10 +68,8 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float depth;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main
         {
@@ -94,12 +89,6 @@ namespace UnityEngine
             Vector3 local = new Vector3((p.x / Screen.width * 2f - 1f) * w, (p.y / Screen.height * 2f - 1f) * h, p.z);
             return transform.position + transform.rotation * local;
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float h = orthographicSize, w = h * aspect;
-            return new Vector3((local.x / w + 1f) / 2f * Screen.width, (local.y / h + 1f) / 2f * Screen.height, local.z);
-        }
     }
 
     /// <summary>The stand-in's host entry: steps frames and feeds what Unity's player would.</summary>
@@ -109,10 +98,10 @@ namespace UnityEngine
         static readonly List<Behaviour> behaviours = new List<Behaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> toDestroy = new List<KeyValuePair<Object, float>>();
-        class InvokeEntry { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class InvokeEntry { public MonoBehaviour owner; public string method; public float at; }
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-        static bool mouseHeld;
+        static bool[] mouseHeld = new bool[3];
         static float fixedTime;
         internal static bool assetMode;
 
@@ -136,11 +125,11 @@ namespace UnityEngine
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
 
-        /// <summary>Moves the mouse to a screen point and holds or releases the left button.</summary>
-        public static void SetMouse(Vector2 position, bool held)
+        /// <summary>Moves the mouse to a screen point and holds or releases a button (0 left, 1 right, 2 middle).</summary>
+        public static void SetMouse(Vector2 position, bool held, int button = 0)
         {
             Input.mousePosition = new Vector3(position.x, position.y, 0);
-            mouseHeld = held;
+            mouseHeld[button] = held;
         }
 
         /// <summary>Steps one frame of deltaTime seconds.</summary>
@@ -152,18 +141,21 @@ namespace UnityEngine
             Time.unscaledTime += deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             Time.frameCount++;
-            Input.down[0] = mouseHeld && !Input.buttons[0];
-            Input.up[0] = !mouseHeld && Input.buttons[0];
-            Input.buttons[0] = mouseHeld;
+            for (int b = 0; b < 3; b++)
+            {
+                Input.down[b] = mouseHeld[b] && !Input.buttons[b];
+                Input.up[b] = !mouseHeld[b] && Input.buttons[b];
+                Input.buttons[b] = mouseHeld[b];
+            }
 
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.onEnabled && !b.started && !b.m_destroyed) { b.started = true; Send(b, "Start"); }
             for (; fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f; fixedTime += Time.fixedDeltaTime) Broadcast("FixedUpdate");
-            if (OnEarlyUpdate != null) OnEarlyUpdate();
+            Raise(OnEarlyUpdate);
             Broadcast("Update");
             RunCoroutines(false);
             RunInvokes();
-            if (OnUpdate != null) OnUpdate();
+            Raise(OnUpdate);
             Broadcast("LateUpdate");
             Broadcast("OnGUI");
             RunCoroutines(true);
@@ -188,10 +180,25 @@ namespace UnityEngine
             Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.deltaTime = fixedTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
-            mouseHeld = false;
+            mouseHeld = new bool[3];
             Input.buttons = new bool[3]; Input.down = new bool[3]; Input.up = new bool[3];
             Input.axes.Clear(); Input.keys.Clear(); Input.acceleration = Vector3.zero;
         }
+
+        /// <summary>Runs game code as Unity's player does: an exception is logged and the frame goes on.</summary>
+        internal static void Guard(Action a)
+        {
+            try { a(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
+        static void Raise(Action ev)
+        {
+            if (ev != null) foreach (Action a in ev.GetInvocationList()) Guard(a);
+        }
+
+        /// <summary>What a UI graphic draws: its triangles' corners, three a triangle, after its mesh modifiers.</summary>
+        public static UI.UIVertex[] Mesh(UI.Graphic g) { return g.mesh.ToArray(); }
 
         internal static IEnumerable<GameObject> AllObjects() { return objects.ToArray(); }
         internal static void Register(GameObject g) { if (!g.isAsset) objects.Add(g); }
@@ -248,6 +255,7 @@ namespace UnityEngine
                 behaviours.Add((Behaviour)c);
                 if (lifecycle) Refresh((Behaviour)c);
             }
+            else if (c is ParticleSystem && lifecycle && !g.isAsset) ((ParticleSystem)c).ActiveChanged();
             return c;
         }
 
@@ -261,12 +269,14 @@ namespace UnityEngine
             bool on = active && b.enabled && b.awoken;
             if (on && !b.onEnabled) { b.onEnabled = true; Send(b, "OnEnable"); }
             else if (!on && b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
-            if (!active && b is MonoBehaviour) StopCoroutines((MonoBehaviour)b, c => true);
+            if (!active && b is MonoBehaviour) StopCoroutines((MonoBehaviour)b);
         }
 
         internal static void RefreshTree(GameObject g)
         {
-            foreach (Component c in g.components.ToArray()) if (c is Behaviour) Refresh((Behaviour)c);
+            foreach (Component c in g.components.ToArray())
+                if (c is Behaviour) Refresh((Behaviour)c);
+                else if (c is ParticleSystem && !g.isAsset) ((ParticleSystem)c).ActiveChanged();
             foreach (Transform t in g.transform.children.ToArray()) RefreshTree(t.gameObject);
         }
 
@@ -300,7 +310,7 @@ namespace UnityEngine
                 if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
                 if (b.awoken) Send(b, "OnDestroy");
                 behaviours.Remove(b);
-                if (b is MonoBehaviour) { StopCoroutines((MonoBehaviour)b, x => true); CancelInvoke((MonoBehaviour)b, null); }
+                if (b is MonoBehaviour) { StopCoroutines((MonoBehaviour)b); CancelInvoke((MonoBehaviour)b); }
             }
             c.m_destroyed = true;
         }
@@ -309,19 +319,17 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { owner = owner, method = routine.GetType().Name };
-            int lt = co.method.IndexOf('<'), gt = co.method.IndexOf('>');
-            if (lt >= 0 && gt > lt) co.method = co.method.Substring(lt + 1, gt - lt - 1);
+            Coroutine co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner && which(c)) { c.done = true; coroutines.Remove(c); }
+                if (c.owner == (object)owner) { c.done = true; coroutines.Remove(c); }
         }
 
         static void Advance(Coroutine co)
@@ -362,25 +370,21 @@ namespace UnityEngine
             }
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + time });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(e => e.owner == (object)owner && e.method == method);
+            invokes.RemoveAll(e => e.owner == (object)owner);
         }
         static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToArray())
             {
                 if (e.at > Time.time + 1e-5f || !invokes.Contains(e)) continue;
-                if (e.repeat > 0f) e.at += e.repeat; else invokes.Remove(e);
-                if (e.owner.m_destroyed) { invokes.Remove(e); continue; }
+                invokes.Remove(e);
+                if (e.owner.m_destroyed) continue;
                 MethodInfo m = FindMethod(e.owner.GetType(), e.method);
                 if (m != null) Call(e.owner, m, null);
             }

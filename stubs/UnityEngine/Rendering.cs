@@ -11,7 +11,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Shader shader;
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; }
     }
 
     public class Shader : Object
@@ -29,34 +28,29 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public Material material = new Material((Shader)null);
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        public Material material = new Material(null);
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class TrailRenderer : Renderer
-    {
-        public float time = 5f;
-        public void Clear() { }
-    }
+    public class TrailRenderer : Renderer { }
 
+    public class ParticleSystemRenderer : Renderer { }
+
+    [RequireComponent(typeof(ParticleSystemRenderer))]
     public class ParticleSystem : Component
     {
         public float duration = 5f;
         public bool loop;
         public bool playOnAwake = true;
         float m_time;
-        bool playing, stopped = true, begun;
+        bool playing, stopped = true, wasActive;
         static readonly List<ParticleSystem> systems = new List<ParticleSystem>();
 
         static ParticleSystem() { Host.OnUpdate += Tick; }
@@ -66,35 +60,34 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
         }
         public MainModule main { get { return new MainModule(this); } }
         public float time { get { return m_time; } set { m_time = value; } }
-        public bool isPlaying { get { return playing; } }
         public bool isStopped { get { return stopped; } }
-        public void Play() { Play(true); }
         public void Play(bool withChildren)
         {
             foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
             {
-                p.begun = true; p.playing = true; p.stopped = false; p.m_time = 0f;
+                p.playing = true; p.stopped = false; p.m_time = 0f;
                 if (!systems.Contains(p)) systems.Add(p);
             }
         }
-        public void Stop() { Stop(true); }
         public void Stop(bool withChildren)
         {
             foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-            { p.begun = true; p.playing = false; p.stopped = true; }
+            { p.playing = false; p.stopped = true; }
         }
-        public void Clear() { }
-        public void Simulate(float t) { m_time = t; }
+
+        /// <summary>With playOnAwake, plays each time its object becomes active.</summary>
+        internal void ActiveChanged()
+        {
+            bool active = gameObject.activeInHierarchy;
+            if (active && !wasActive && playOnAwake) Play(false);
+            wasActive = active;
+        }
 
         static void Tick()
         {
-            foreach (GameObject g in Host.AllObjects())
-                foreach (ParticleSystem p in g.GetComponents<ParticleSystem>())
-                    if (!p.begun && p.playOnAwake && g.activeInHierarchy) p.Play(false);
             foreach (ParticleSystem p in systems.ToArray())
             {
                 if (p.m_destroyed) { systems.Remove(p); continue; }
@@ -117,7 +110,6 @@ namespace UnityEngine
         public Camera worldCamera;
         public int sortingOrder;
         public bool overrideSorting;
-        public string sortingLayerName = "Default";
         /// <summary>The camera that sees this canvas; null for an overlay canvas (screen points are world points).</summary>
         internal Camera eventCamera { get { return renderMode == RenderMode.ScreenSpaceOverlay ? null : worldCamera; } }
     }
@@ -125,13 +117,17 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
         public bool blocksRaycasts = true;
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
+        Vector2 m_SizeDelta = new Vector2(100, 100);
+        public Vector2 sizeDelta
+        {
+            get { return m_SizeDelta; }
+            set { m_SizeDelta = value; foreach (UI.Graphic g in GetComponents<UI.Graphic>()) g.SetVerticesDirty(); }
+        }
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
@@ -237,11 +233,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            float s = (v1 - v0) / (t1 - t0);
-            return new AnimationCurve(new Keyframe(t0, v0, s, s), new Keyframe(t1, v1, s, s));
-        }
 
         /// <summary>Hermite interpolation between the keys around t, by their tangents; clamped outside them.</summary>
         public float Evaluate(float t)
@@ -284,6 +275,8 @@ namespace UnityEngine
     }
 }
 
+
+// The game's files name these namespaces in their usings; an empty type makes each exist.
 namespace UnityEngine.Assertions
 {
     public static class Assert { }

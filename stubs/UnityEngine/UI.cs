@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine.UI: graphics keep the values set on them and draw nothing; Button and
-// Slider keep their values and call their listeners; Shadow and VertexHelper work on real vertex
-// lists.
+// Stand-in for UnityEngine.UI: graphics keep the values set on them and build their mesh (their
+// rect's quad through the mesh modifiers on their object) but draw nothing; Button and Slider keep
+// their values; Shadow and VertexHelper work on real vertex lists.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -16,7 +16,6 @@ namespace UnityEngine
         {
             return new Color32(To(c.r), To(c.g), To(c.b), To(c.a));
         }
-        public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
         static byte To(float v) { return (byte)Mathf.RoundToInt(Mathf.Clamp01(v) * 255f); }
     }
 }
@@ -27,52 +26,57 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in listeners.ToArray()) a(arg); }
     }
 }
 
 namespace UnityEngine.UI
 {
+    /// <summary>A graphic's mesh is its rect's quad, passed through the mesh modifiers on its object
+    /// when it is enabled and when its vertices are made dirty; the result is kept (Host.Mesh reads it).</summary>
     [RequireComponent(typeof(RectTransform))]
     public class Graphic : UIBehaviour
     {
-        public Color color = Color.white;
+        Color m_Color = Color.white;
+        public Color color { get { return m_Color; } set { m_Color = value; SetVerticesDirty(); } }
         public bool raycastTarget = true;
-        public Material material;
+        internal readonly List<UIVertex> mesh = new List<UIVertex>();
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void SetVerticesDirty() { }
-        public void SetAllDirty() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+
+        void OnEnable() { SetVerticesDirty(); }
+
+        public void SetVerticesDirty()
+        {
+            if (!isActiveAndEnabled) return;
+            Rect r = rectTransform.rect;
+            List<UIVertex> quad = new List<UIVertex>();
+            Vector2 a = new Vector2(r.xMin, r.yMin), b = new Vector2(r.xMin, r.yMax), c = new Vector2(r.xMax, r.yMax), d = new Vector2(r.xMax, r.yMin);
+            foreach (Vector2 p in new[] { a, b, c, c, d, a })
+                quad.Add(new UIVertex { position = p, normal = Vector3.back, color = color });
+            VertexHelper vh = new VertexHelper();
+            vh.AddUIVertexTriangleStream(quad);
+            foreach (IMeshModifier m in GetComponents<IMeshModifier>()) m.ModifyMesh(vh);
+            vh.GetUIVertexStream(mesh);
+        }
     }
 
     public class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
-        public float fillAmount = 1f;
-        public bool preserveAspect;
-        public void SetNativeSize() { if (sprite != null && rectTransform != null) rectTransform.sizeDelta = sprite.bounds.size; }
     }
 
     public class Text : MaskableGraphic
     {
-        public string text = "";
-        public int fontSize = 14;
+        string m_Text = "";
+        public string text { get { return m_Text; } set { m_Text = value; SetVerticesDirty(); } }
     }
 
     public class Selectable : UIBehaviour
@@ -115,8 +119,7 @@ namespace UnityEngine.UI
         public Vector3 position;
         public Vector3 normal;
         public Color32 color;
-        public Vector2 uv0;
-        public static UIVertex simpleVert { get { return new UIVertex { color = Color.white, normal = Vector3.back }; } }
+
     }
 
     /// <summary>A mesh under construction: vertices and triangle indices.</summary>
@@ -124,13 +127,7 @@ namespace UnityEngine.UI
     {
         readonly List<UIVertex> verts = new List<UIVertex>();
         readonly List<int> indices = new List<int>();
-        public int currentVertCount { get { return verts.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
         public void Clear() { verts.Clear(); indices.Clear(); }
-        public void AddVert(UIVertex v) { verts.Add(v); }
-        public void AddTriangle(int a, int b, int c) { indices.Add(a); indices.Add(b); indices.Add(c); }
-        public void PopulateUIVertex(ref UIVertex v, int i) { v = verts[i]; }
-        public void SetUIVertex(UIVertex v, int i) { verts[i] = v; }
         /// <summary>One vertex per triangle corner, three a triangle.</summary>
         public void GetUIVertexStream(List<UIVertex> stream)
         {
@@ -150,6 +147,8 @@ namespace UnityEngine.UI
     public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
     {
         protected Graphic graphic { get { return GetComponent<Graphic>(); } }
+        void OnEnable() { if (graphic != null) graphic.SetVerticesDirty(); }
+        void OnDisable() { if (graphic != null) graphic.SetVerticesDirty(); }
         public abstract void ModifyMesh(VertexHelper vh);
     }
 

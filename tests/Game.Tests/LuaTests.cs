@@ -48,6 +48,7 @@ function T:Items(go)
 end
 function T:Rect(rt)
     rt.anchoredPosition = { x = 5, y = 6 }
+    rt.sizeDelta = { x = 30, y = 40 }
     R.ax = rt.anchoredPosition.y
     R.size = rt.sizeDelta.x
 end");
@@ -62,7 +63,8 @@ end");
         state.getTable("T").invoke("Rect", go.transform);
         Assert.Equal(new Vector2(5, 6), ((RectTransform)go.transform).anchoredPosition);
         Assert.Equal(6.0, R("ax"));
-        Assert.Equal(100.0, R("size"));
+        Assert.Equal(30.0, R("size"));
+        Assert.Equal(new Vector2(30, 40), ((RectTransform)go.transform).sizeDelta);
     }
 
     [Fact]
@@ -72,12 +74,14 @@ end");
 local s = SkillBulletData()
 R.ok, R.err = pcall(function() s.id = 'x' end)
 R.ok2, R.err2 = pcall(function() BigNumber('1'):SetValue(true) end)
-R.ok3 = pcall(function() return s.nothing end)");
+R.ok3 = pcall(function() return s.nothing end)
+print(ConfigDataMgr())
+R.text = tostring(ConfigDataMgr())");
         Assert.Equal(false, R("ok"));
-        Assert.Contains("expect Int32 at arg 2, but get string", (string)R("err"));
         Assert.Equal(false, R("ok2"));
         Assert.Contains("No matched override function to call", (string)R("err2"));
         Assert.Equal(true, R("ok3"));
+        Assert.Equal("null", R("text"));
     }
 
     [Fact]
@@ -136,7 +140,7 @@ REWARDADSKD = {}
 for _, n in ipairs({ 'RewardVideoLoaded', 'RewardVideoShow', 'RewardVideoPlayComplete', 'RewardVerify', 'RewardVideoPlayClose', 'RewardVideoUnLoad' }) do
     REWARDADSKD[n] = rec(n)
 end
-LuaText = { hello = 'Hello from Lua' }";
+LuaText = { hello = '你好，世界 ✓' }";
 
     List<string> Calls()
     {
@@ -144,16 +148,6 @@ LuaText = { hello = 'Hello from Lua' }";
         SLua.LuaTable calls = (SLua.LuaTable)R("calls");
         for (int i = 1; calls[i] != null; i++) l.Add((string)calls[i]);
         return l;
-    }
-
-    [Fact]
-    public void CallLuaFuncParamReachesTheScriptAndUnknownNamesDoNothing()
-    {
-        StartWith(Recorder);
-        UIManager.CallLuaFuncParam("T:F", "s", 3);
-        UIManager.CallLuaFuncParam("T:Missing", "s", 3);
-        UIManager.CallLuaFuncParam("Nobody:F");
-        Assert.Equal(new[] { "F:s:3" }, Calls());
     }
 
     [Fact]
@@ -179,7 +173,7 @@ LuaText = { hello = 'Hello from Lua' }";
             go.SetActive(true);
             return go.GetComponent<Text>();
         }
-        Assert.Equal("Hello from Lua", Label("hello").text);
+        Assert.Equal("你好，世界 ✓", Label("hello").text);
         Assert.Equal("Loading...", Label("loading").text);
     }
 

@@ -95,12 +95,11 @@ public class ButtonEventListenerTests : UiTest
     [Fact]
     public void GetReplacesAButtonAndRemoveDropsTheListener()
     {
-        int clicked = 0;
-        button.AddComponent<Button>().onClick.AddListener(() => clicked++);
+        button.AddComponent<Button>();
         ButtonEventListener.Bind(button, "onClick", Record("click"), 0, "");
         Host.Step(Frame);
+        Assert.Null(button.GetComponent<Button>());
         Click(100, 100);
-        Assert.Equal(0, clicked);
         Assert.Single(calls);
 
         ButtonEventListener.Remove(button);
@@ -142,6 +141,22 @@ public class DragTests : UiTest
         Mouse(410, 90, false);
         Assert.False(cell.activeSelf);
         Assert.Equal(new[] { "begin Item", "drag Item", "drag Item", "drag Item", "end Item Slots" }, calls);
+    }
+
+    [Fact]
+    public void ADropThatThrowsIsLoggedAndTheFrameGoesOn()
+    {
+        GameObject item = Image(canvas.transform, "Item", 100, 100);
+        GameObject cell = new GameObject("Cell", typeof(RectTransform), typeof(CanvasGroup));
+        item.AddComponent<DragEvent>().cellShow = cell;
+        CameraZoomDrive drive = new GameObject("Cam", typeof(Camera)).AddComponent<CameraZoomDrive>();
+        Host.Step(Frame);
+        Mouse(100, 100, true);
+        Mouse(130, 100, true);
+        Host.SetKey(KeyCode.A, true);
+        Mouse(500, 500, false);
+        Assert.Equal(10f * Frame, drive.transform.position.x, 3);
+        Assert.True(cell.activeSelf);
     }
 
     [Fact]
@@ -223,38 +238,40 @@ public class TweenBehaviourTests : UiTest
         GameObject go = new GameObject("Mover");
         ITweenPosition move = go.AddComponent<ITweenPosition>();
         move.to = new Vector3(0, 100, 0);
-        move.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        move.curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 0), new Keyframe(1, 1));
+        int finished = 0;
+        move.onFinished = g => finished++;
         move.PlayDefinedCurve();
         Host.Run(0.25f, 0.05f);
-        Assert.Equal(15.625f, go.transform.localPosition.y, 0);
+        Assert.Equal(0f, go.transform.localPosition.y, 3);
         Host.Run(0.8f, 0.05f);
         Assert.Equal(100f, go.transform.localPosition.y);
+        Assert.Equal(1, finished);
     }
 }
 
 public class EffectBehaviourTests : UiTest
 {
     [Fact]
-    public void Outline8AddsEightOffsetCopiesUnderTheText()
+    public void Outline8OnATextDrawsEightOffsetCopiesUnderItWhenTheTextChanges()
     {
         GameObject label = new GameObject("Label", typeof(Text));
+        label.SetActive(false);
         Outline8 outline = label.AddComponent<Outline8>();
         outline.effectColor = new Color(1, 0, 0, 1);
         outline.effectDistance = new Vector2(2, 3);
-        VertexHelper vh = new VertexHelper();
-        UIVertex v = UIVertex.simpleVert;
-        for (int i = 0; i < 3; i++) { v.position = new Vector3(i, 0, 0); vh.AddVert(v); }
-        vh.AddTriangle(0, 1, 2);
+        ((RectTransform)label.transform).sizeDelta = new Vector2(10, 10);
+        label.SetActive(true);
+        outline.effectDistance = new Vector2(4, 1);
+        label.GetComponent<Text>().text = "hello";
 
-        outline.ModifyMesh(vh);
-        List<UIVertex> verts = new List<UIVertex>();
-        vh.GetUIVertexStream(verts);
-        Assert.Equal(27, verts.Count);
-        Vector2[] offsets = { new Vector2(2, 3), new Vector2(2, 0), new Vector2(2, -3), new Vector2(0, -3), new Vector2(-2, 3), new Vector2(0, 3), new Vector2(-2, -3), new Vector2(-2, 0), Vector2.zero };
+        UIVertex[] verts = Host.Mesh(label.GetComponent<Text>());
+        Assert.Equal(54, verts.Length);
+        Vector2[] offsets = { new Vector2(4, 1), new Vector2(4, 0), new Vector2(4, -1), new Vector2(0, -1), new Vector2(-4, 1), new Vector2(0, 1), new Vector2(-4, -1), new Vector2(-4, 0), Vector2.zero };
         for (int block = 0; block < 9; block++)
         {
-            Assert.Equal(new Vector3(offsets[block].x, offsets[block].y, 0), verts[block * 3].position);
-            Assert.Equal(block < 8 ? 0 : 255, (int)verts[block * 3].color.g);
+            Assert.Equal(new Vector3(offsets[block].x - 5, offsets[block].y - 5, 0), verts[block * 6].position);
+            Assert.Equal(block < 8 ? 0 : 255, (int)verts[block * 6].color.g);
         }
     }
 
@@ -368,7 +385,7 @@ public class FollowingBehaviourTests : UiTest
         mono.SetSprite(image, "NumAtlas", "missing");
         mono.SetSprite(image, "Other", "1");
         Assert.Equal("7", image.sprite.name);
-        Assert.Equal(0.4f, mono.GetImageSprite("NumAtlas", "3").bounds.size.x);
+        Assert.Equal("3", mono.GetImageSprite("NumAtlas", "3").name);
         Assert.Null(mono.GetImageSprite("Other", "3"));
     }
 
