@@ -1,13 +1,9 @@
-using System.Collections.Generic;
-
-/// <summary>The callbacks waiting for the game server's messages, by message id.</summary>
+/// <summary>The callbacks waiting for the game server's messages; there is no game server here, so
+/// none wait.</summary>
 public class MsgCallManager
 {
-    private static Dictionary<int, System.Action<object>> _callbacks = new Dictionary<int, System.Action<object>>();
-
     public static void RemoveAllCallback()
     {
-        _callbacks.Clear();
     }
 
     public static void Dispose()

@@ -521,12 +521,10 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
         }
         else if (eState == VersionData.VersionType.UTYPE_ERROR)
         {
-            _versionData = new VersionData();
-            tfBoxChecking.gameObject.SetActive(true);
-            tfBoxLoading.gameObject.SetActive(false);
-            _isDownloading = true;
-            _versionData.StartUpdateVersion();
-            _needCheckVersion = true;
+            // A retry is a fresh check: the panel starts from checking, and nothing downloads before it is asked for.
+            _eCurType = VersionData.VersionType.UTYPE_CHECKING;
+            _isDownloading = false;
+            Init();
         }
     }
 

@@ -14,7 +14,7 @@ namespace EventManager
 
     public delegate void EventCallback(EventMultiArgs args);
 
-    /// <summary>The game's events: handlers register by event id, and raising an event calls them.</summary>
+    /// <summary>The game's events: handlers register by event id.</summary>
     public class EventSystem
     {
         private static Dictionary<EventID, EventCallback> _handlers = new Dictionary<EventID, EventCallback>();
@@ -24,15 +24,6 @@ namespace EventManager
             EventCallback handlers;
             _handlers.TryGetValue(id, out handlers);
             _handlers[id] = handlers + callback;
-        }
-
-        public static void SendEvent(EventID id, EventMultiArgs args)
-        {
-            EventCallback handlers;
-            if (_handlers.TryGetValue(id, out handlers) && handlers != null)
-            {
-                handlers(args);
-            }
         }
 
         public static void Dispose()

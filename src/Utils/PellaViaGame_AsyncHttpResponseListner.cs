@@ -45,10 +45,5 @@ namespace Utils
         {
             onFinishAbstract();
         }
-
-        public void onRetry(string msg)
-        {
-            onRetryAbstract();
-        }
     }
 }

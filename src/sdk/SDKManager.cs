@@ -63,7 +63,7 @@ namespace sdk
                 {
                     XmlDocument doc = new XmlDocument();
                     doc.LoadXml(done.Result);
-                    VersionListUrl = doc.SelectSingleNode("/urls/versionList").InnerText;
+                    VersionListUrl = new System.Uri(doc.SelectSingleNode("/urls/versionList").InnerText).AbsoluteUri;
                     PackageDownloadWeb = doc.SelectSingleNode("/urls/packageDownloadWeb").InnerText;
                     PackageDownloadUrl = doc.SelectSingleNode("/urls/packageDownloadUrl").InnerText;
                 }

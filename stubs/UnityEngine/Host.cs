@@ -120,10 +120,11 @@ namespace UnityEngine
 
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
-        /// <summary>Holds or releases a key, sets an input axis ("Mouse ScrollWheel", "Mouse X"…) or the device's acceleration.</summary>
+        /// <summary>Holds or releases a key, sets an input axis ("Mouse ScrollWheel", "Mouse X"…), the device's acceleration or its network.</summary>
         public static void SetKey(KeyCode key, bool held) { if (held) Input.keys.Add(key); else Input.keys.Remove(key); }
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
+        public static void SetNetwork(NetworkReachability value) { Application.internetReachability = value; }
 
         /// <summary>Moves the mouse to a screen point and holds or releases a button (0 left, 1 right, 2 middle).</summary>
         public static void SetMouse(Vector2 position, bool held, int button = 0)
@@ -183,6 +184,7 @@ namespace UnityEngine
             mouseHeld = new bool[3];
             Input.buttons = new bool[3]; Input.down = new bool[3]; Input.up = new bool[3];
             Input.axes.Clear(); Input.keys.Clear(); Input.acceleration = Vector3.zero;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
 
         /// <summary>Runs game code as Unity's player does: an exception is logged and the frame goes on.</summary>
@@ -475,8 +477,12 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
+        /// <summary>The device's network (Host.SetNetwork); a local area network unless the host says otherwise.</summary>
+        public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>The program's own data folder (Host.DataFolder).</summary>
         public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.DataFolder); return Host.DataFolder; } }
         /// <summary>There is no browser here: the address is logged.</summary>
