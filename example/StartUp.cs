@@ -1,6 +1,7 @@
 // The engine's part of the start (what Unity's scene file and the game's Lua scripts did): lays
 // out the start-up scene and starts a battle the way the game's Lua starts one.
 using Scene;
+using DG.Tweening;
 using UI.Controller;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -33,9 +34,26 @@ public static class StartUp
 
     static T Load<T>(string path) where T : Object { return Resources.Load<T>(path); }
 
+    /// <summary>The skill mounts on the plane ("Plane/Skills"): the black hole's bodies, the saws'
+    /// wings and the shield's bind ("Plane/Skills/Shield"), handed to the skill system.</summary>
+    static void MountSkills(SkillBulletSys skills, Transform plane)
+    {
+        Transform mount = Object.Instantiate(Load<GameObject>("UI/Battle/SkillMount"), plane).transform;
+        mount.name = "Skills";
+        skills.airBodyLeft = mount.Find("LeftBody");
+        skills.airBodyRight = mount.Find("RightBody");
+        skills.leftAnimation = skills.airBodyLeft.GetComponent<DOTweenAnimation>();
+        skills.rightAnimation = skills.airBodyRight.GetComponent<DOTweenAnimation>();
+        skills.leftWing = mount.Find("LeftWing");
+        skills.rightWing = mount.Find("RightWing");
+        skills.leftSawtooth = mount.Find("LeftWing/Sawtooth");
+        skills.rightSawtooth = mount.Find("RightWing/Sawtooth");
+    }
+
     /// <summary>
-    /// Sets every battle system up with its templates, the plane at the bottom centre, and starts
-    /// the battle: what the game's Lua Battle script does. onCoinArrived hears of each silver coin
+    /// Sets every battle system up with its templates, the plane at the bottom centre with its skill
+    /// mounts, the helper plane waiting below, and starts the battle: what the game's Lua Battle
+    /// script does. onCoinArrived hears of each silver coin
     /// that reaches the counter.
     /// </summary>
     public static BattleManager StartBattle(SliverCoinManager.MoveOverCallback onCoinArrived)
@@ -59,6 +77,8 @@ public static class StartUp
         bm.bulletSys.SetBulletPower(BigNumber.New("40"));
         bm.skillBulletSys.Init(bm.virusSys, bm.bulletBoomSys);
         bm.skillBulletSys.InitPool(Load<GameObject>("UI/Battle/SkillBullet").transform, 4);
+        bm.skillBulletSys.InitExplodePool(Load<GameObject>("UI/Battle/SkillBlast").transform, 4, 1);
+        MountSkills(bm.skillBulletSys, plane);
         bm.childAirBulletSys.Init(bulletRoot, bm.virusSys, bm.bulletBoomSys);
         bm.childAirBulletSys.InitPool(Load<GameObject>("UI/Battle/ChildBullet").transform, 8);
         bm.buffSys.Init(Load<GameObject>("UI/Battle/Buff").transform, 4, Load<SpriteAtlas>("UI/Battle/BuffAtlas"), buffRoot, 100f, 30f);
@@ -67,6 +87,9 @@ public static class StartUp
         bm.InitBattleUIRoot(root);
         bm.InitShakeRoot(root, background);
         bm.SelectPlain(plane);
+        Transform helper = Object.Instantiate(Load<GameObject>("UI/Battle/HelpPlane"), root).transform;
+        helper.name = "HelpPlane";
+        bm.InitHelpPlain(helper);
         bm.InitNumAtlas("UI/Battle/NumAtlas");
         bm.InitVirusColors(Color.green, Color.blue, Color.red, null);
         bm.InitVirusColorsLevel(BigNumber.New("100"), BigNumber.New("1000"), BigNumber.New("1000000"), null);

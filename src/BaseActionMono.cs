@@ -32,7 +32,6 @@ public class BaseActionMono : MonoBehaviour {
 
     public void MoveTo(Transform target)
     {
-        // Translate adds target.position as an offset in local space.
-        this.gameObject.transform.Translate(target.position);
+        this.gameObject.transform.position = target.position;
     }
 }

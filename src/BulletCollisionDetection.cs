@@ -232,9 +232,10 @@ public class BulletCollisionDetection
 
         data.pos = pos;
         data.radius = radius;
-        // Only the circle shape is built here. Cells are written on the first TargetUpdate that
-        // sees a move.
+        // The circle shape is built and the target's cells are written, so a target that never
+        // moves can still be hit.
         ResetTargetCircle(targetID, radius);
+        SetMapMask(targetID, false);
 
     }
 

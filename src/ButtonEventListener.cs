@@ -333,9 +333,10 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
     }
 
     /// <summary>
-    /// Release runs three phases, each scaleDeltaTime long: overshoot to original + 0.15 per axis,
-    /// then to the average of scaleDelta and original, then back. Original 1 and scaleDelta 0.85
-    /// give 1.15, then 0.925, then 1.
+    /// Release runs three phases: over scaleDeltaTimeAB an overshoot to original + 0.15 per axis,
+    /// then over scaleDeltaTimeBC to the original scaled by the average of scaleDelta and 1, then
+    /// over scaleDeltaTimeBC back. Original 1 and scaleDelta 0.85 give 1.15, then 0.925, then 1;
+    /// original 2 gives 2.15, then 1.85, then 2.
     /// </summary>
     IEnumerator ScaleAnimation(float scaleDeltaTimeAB,float scaleDeltaTimeBC)
     {

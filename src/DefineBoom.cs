@@ -393,37 +393,25 @@ public class BulletBoomSys
     {
         tmpDeltaTime = Time.deltaTime;
 
-        // At most one finished item is recovered per frame, the last finished one seen; while
-        // other items are still finished, tmpIndex stays set and the recovery is spread across
-        // later frames.
-        tmpIndex = -1;
+        // Every item that finishes is recovered in the frame it finishes; the index steps back
+        // after a removal so the next item is not skipped.
         for (int i = 0; i < _boomList.Count; i++)
         {
-            if (!_boomList[i].Update(tmpDeltaTime) && tmpIndex != 0)
+            if (!_boomList[i].Update(tmpDeltaTime))
             {
-                tmpIndex = i;
+                RecoveryBoom(_boomList[i]);
+                _boomList.RemoveAt(i--);
             }
-        }
-        // Removal happens after the loop, so the list is not changed while it is being indexed.
-        if (tmpIndex > -1)
-        {
-            RecoveryBoom(_boomList[tmpIndex]);
-            _boomList.RemoveAt(tmpIndex);
         }
 
         ///////////////////////////////
-        tmpIndex = -1;
         for (int i = 0; i < _deadBoomList.Count; i++)
         {
-            if (!_deadBoomList[i].Update(tmpDeltaTime) && tmpIndex != 0)
+            if (!_deadBoomList[i].Update(tmpDeltaTime))
             {
-                tmpIndex = i;
+                RecoveryDeadBoom(_deadBoomList[i]);
+                _deadBoomList.RemoveAt(i--);
             }
-        }
-        if (tmpIndex > -1)
-        {
-            RecoveryDeadBoom(_deadBoomList[tmpIndex]);
-            _deadBoomList.RemoveAt(tmpIndex);
         }
 
         /////////////////////////////////

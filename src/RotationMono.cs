@@ -24,6 +24,7 @@ public class RotationMono : MonoBehaviour
     private float curSpeed3 = 1;
     private float changeSpeed = 1;//改变速度
     private float tmpValue;
+    [SerializeField]
     private int curDir = 1;
     private bool bSleep1;
     private bool bSleep2;
@@ -56,17 +57,16 @@ public class RotationMono : MonoBehaviour
             target1 = transform;
         }
 
-        if (randomDir)
-        {
-            // Direction comes from frame parity, so all instances that wake on the same frame
-            // share one direction.
-            curDir = Time.frameCount % 2 == 0 ? -1 : 1;
-        }
-           
+        // Direction comes from frame parity, so all instances that wake on the same frame
+        // share one direction. A clone keeps its original's direction (curDir is serialized, the
+        // speeds carry it) and turns it by its own.
+        int dir = randomDir ? (Time.frameCount % 2 == 0 ? -1 : 1) : 1;
+        curDir = curDir * dir;
+
         // Direction is folded into the configured speeds once, here in Awake.
-        speed1 = speed1 * curDir;
-        speed2 = speed2 * curDir;
-        speed3 = speed3 * curDir;
+        speed1 = speed1 * dir;
+        speed2 = speed2 * dir;
+        speed3 = speed3 * dir;
 
         // Current speeds start at full speed, so there is no ramp-up on the first frame.
         curSpeed1 = speed1;
@@ -76,21 +76,21 @@ public class RotationMono : MonoBehaviour
 
     /// <summary>
     /// targetFlag 1..3 picks the target and any other value is ignored. Only the goal changes; the
-    /// current speed eases toward it in Update.
+    /// current speed eases toward it in Update. The speed turns in the current direction.
     /// </summary>
     public void SetSpeed(float fSpeed, int targetFlag = 1)
     {
         if (targetFlag == 1)
         {
-            speed1 = fSpeed;
+            speed1 = fSpeed * curDir;
         }
         else if (targetFlag == 2)
         {
-            speed2 = fSpeed;
+            speed2 = fSpeed * curDir;
         }
         else if (targetFlag == 3)
         {
-            speed3 = fSpeed;
+            speed3 = fSpeed * curDir;
         }
     }
 

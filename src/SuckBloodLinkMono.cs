@@ -115,6 +115,7 @@ public class SuckBloodLinkMono : MonoBehaviour
                 if (targetData.blood.Compare(suckBlood) == 1)
                 {
                     targetData.blood.Sub(suckBlood);
+                    targetData.bloodText.ShowBlood(targetData.blood);
                     suckerData.AddBloodBigNumber(suckBlood, 0.0f);
 
                     if (suckerData.mono3 != null)

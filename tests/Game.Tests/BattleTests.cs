@@ -80,6 +80,8 @@ public class BattleFlowTests : BattleTest
         Press(plane.localPosition, true);
         Host.Run(1f, Frame);
         Assert.True(GameObject.Find("Bullets").transform.childCount > 0);
+        Spawn(3, 1, "100000", plane.localPosition + new Vector3(0, 60, 0));
+        Assert.Equal(0, bm.iTouchVirus);
         bm.virusSys.KillAllVirusLocal(-1, -1);
 
         bm.BattleEnd();
@@ -418,3 +420,123 @@ public class EffectMonoTests : BattleTest
         Assert.True(min < 0.5f);
     }
 }
+
+public class CollisionGridTests : BattleTest
+{
+    [Fact]
+    public void AStillVirusIsHitAndAFastBulletCannotPassThroughASmallOne()
+    {
+        VirusData still = Spawn(1, 1, "5000", new Vector3(0, 100, 0));
+        bm.bulletSys.FireBulletArray(1, 1, BigNumber.New("100"), new Vector3(0, -200, 0), Vector3.zero);
+        Host.Run(1f, Frame);
+        Assert.Equal("4900", still.blood.PrintString(2));
+
+        VirusData small = bm.virusSys.CreateVirus(2, 1, BigNumber.New("100"), 1, 20f, new Vector3(-160, 300, 0), new Vector2(0, -1), 0f, 10, 0);
+        Host.Run(0.3f, Frame);
+        Assert.Equal(2, bm.bulletCollisionDetection.GetCollisionTarget(-160f, -500f, 600f));
+        Assert.Equal(0, bm.bulletCollisionDetection.GetCollisionTarget(-160f, 600f, 700f));
+    }
+
+    [Fact]
+    public void TheGridIsEmptyAfterTheBattleEnds()
+    {
+        Spawn(1, 1, "5000", new Vector3(0, 100, 0));
+        Spawn(2, 1, "5000", new Vector3(-200, 300, 0), 5f);
+        bm.BattleEnd();
+        Host.Run(3f, Frame);
+        for (int i = 0; i < 80; i++)
+            for (int j = 0; j < 160; j++)
+                Assert.Equal(0, bm.bulletCollisionDetection.GetMask(i, j));
+    }
+}
+
+public class BattleJoinTests : BattleTest
+{
+    [Fact]
+    public void HelperPlaneComesBesideThePlaneFiresFromThereAndLeaves()
+    {
+        Transform helper = GameObject.Find("Battle").transform.Find("HelpPlane");
+        Assert.False(helper.gameObject.activeSelf);
+        bm.HelpAirPlainBuff(true);
+        Host.Run(8f, Frame);
+        float side = Mathf.Abs(helper.localPosition.x - plane.localPosition.x);
+        Assert.InRange(side, 99f, 201f);
+        Assert.InRange(helper.localPosition.y, plane.localPosition.y - 61f, plane.localPosition.y + 61f);
+        bool fromHelper = false;
+        Transform rows = GameObject.Find("Bullets").transform;
+        for (int i = 0; i < rows.childCount; i++)
+            fromHelper |= rows.GetChild(i).gameObject.activeSelf && Mathf.Abs(rows.GetChild(i).localPosition.x - helper.localPosition.x) < 1f;
+        Assert.True(fromHelper);
+
+        bm.HelpAirPlainBuff(false);
+        Host.Run(15f, Frame);
+        Assert.False(helper.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ShieldOnItsTemplateFillsItsSlotsAndBlastsAVirusAway()
+    {
+        Transform bind = plane.Find("Skills/Shield");
+        SkillBulletData shield = bm.skillBulletSys.GetOne();
+        shield.id = 5; shield.nFlyType = 11; shield.bind = bind; shield.radius = 60f; shield.power = BigNumber.New("10");
+        bm.skillBulletSys.SkillBullet_Param1 = 500f;
+        shield.obj.SetParent(GameObject.Find("Bullets").transform);
+        bm.skillBulletSys.Add(shield);
+        Host.Run(1.5f, Frame);
+        Assert.True(bind.Find("1").gameObject.activeSelf);
+        Assert.True(bind.Find("2").gameObject.activeSelf);
+        Assert.Equal(4, shield.state);
+
+        VirusData v = Spawn(1, 1, "5000", plane.localPosition + new Vector3(0, 50, 0), 1f);
+        Assert.True(shield.state < 4);
+        bool blast = false;
+        for (int i = 0; i < bind.childCount; i++) blast |= bind.GetChild(i).name.StartsWith("SkillExplode");
+        Assert.True(blast);
+        Assert.True(v.GetMoveDir().y > 0);
+    }
+
+    [Fact]
+    public void EveryFinishedBoomIsRecoveredInTheFrameItFinishes()
+    {
+        Transform booms = GameObject.Find("Booms").transform;
+        for (int i = 0; i < 20; i++) bm.bulletBoomSys.PlayBoom(new Vector3(i, 0, 0));
+        Host.Run(0.3f, Frame);
+        Assert.Equal(0, booms.childCount);
+
+        for (int i = 0; i < 20; i++) bm.bulletBoomSys.PlayDeadBoom(new Vector3(i, 0, 0), 1f);
+        Host.Run(1.2f, Frame);
+        Assert.Equal(0, booms.childCount);
+    }
+
+    [Fact]
+    public void DrainedVirusShowsItsNewHealth()
+    {
+        VirusData bag = Spawn(1, (int)VirusType.VirusType_BloodBag, "1000", new Vector3(0, 200, 0));
+        VirusData victim = Spawn(2, 1, "800", new Vector3(160, 200, 0));
+        bm.virusSys.UpdateBlood(bag, BigNumber.New("500"));
+        bag.SuckeBlood(300f, 5f, 0.5f, 10);
+        Host.Run(0.6f, Frame);
+        Assert.Equal("700", victim.blood.PrintString(2));
+        Assert.Equal("700", victim.bloodText.hundreds.sprite.name + victim.bloodText.tens.sprite.name + victim.bloodText.ones.sprite.name);
+    }
+
+    [Fact]
+    public void VirusBodiesTurnTheWaySetDirSays()
+    {
+        VirusData a = Spawn(1, 1, "100", new Vector3(-100, 200, 0));
+        VirusData b = Spawn(2, 1, "100", new Vector3(100, 200, 0));
+        Host.Step(Frame);
+        foreach (int dir in new[] { -1, 1 })
+            foreach (VirusData v in new[] { a, b })
+            {
+                v.mono2.SetChangeSpeed(10000f);
+                v.mono2.SetSpeed(120f);
+                v.mono2.SetDir(dir);
+                Host.Step(Frame);
+                float before = v.mono2.target1.localEulerAngles.z;
+                Host.Run(0.5f, Frame);
+                Assert.Equal(Mathf.Repeat(before + 60f * dir, 360f), v.mono2.target1.localEulerAngles.z, 0);
+            }
+    }
+}
+
