@@ -14,9 +14,11 @@ public class BigNumber
     public bool bPositive;
 
     //计算缓存数组
-    private static char[] calculate;
-    private static char[] integer;
-    private static char[] decimalnumber;
+    // The scratch buffers are static and shared by every instance. Each holds 128 chars, and the
+    // arithmetic indexes them from 127 downward, so operands and results must fit in 128 digits.
+    private static char[] calculate = new char[128];
+    private static char[] integer = new char[128];
+    private static char[] decimalnumber = new char[128];
 
     public char hundreds_place;//百位
     public char tens_place;//十位
@@ -41,16 +43,6 @@ public class BigNumber
             Debug.LogError("单位字符串为空");
             return;
         }
-        // The scratch buffers are static and shared by every instance. Each holds 128 chars, and
-        // the arithmetic indexes them from 127 downward, so operands and results must fit in 128
-        // digits.
-        if (calculate == null)
-            calculate = new char[128];
-        if (integer == null)
-            integer = new char[128];
-        if (decimalnumber == null)
-            decimalnumber = new char[128];
-        
         bPositive = true;
         MaxDigit = 0;
         SetValue(shorts, unit);
@@ -62,12 +54,6 @@ public class BigNumber
             Debug.LogError("字符串为空");
             return;
         }
-        if (calculate == null)
-            calculate = new char[128];
-        if (integer == null)
-            integer = new char[128];
-        if (decimalnumber == null)
-            decimalnumber = new char[128];
 
         bPositive = true;
         MaxDigit = 0;
@@ -86,10 +72,6 @@ public class BigNumber
             Debug.LogError("赋值的BigNumber未初始化");
             return;
         }
-        // Only calculate is ensured here. integer and decimalnumber are allocated by the string
-        // constructors.
-        if (calculate == null)
-            calculate = new char[128];
         bPositive = true;
         MaxDigit = 0;
         SetValue(value);
@@ -254,6 +236,9 @@ public class BigNumber
             Debug.LogError("单位错误，请核对后再运算");
             return;
         }
+        // A leading '-' is the sign, not a digit.
+        bPositive = shorts[0] != '-';
+        shorts = shorts.TrimStart('-');
         int dotidx = shorts.IndexOf(".");
         int dot_before_num = 0;
         int dif = 0;
@@ -291,6 +276,17 @@ public class BigNumber
     /// </summary>
     public void UpdateShortUnit()
     {
+        // Leading zeros are dropped (one digit stays), and a zero with no decimals is positive.
+        int lead = 0;
+        while (lead < MaxDigit - 1 && bignum[lead] == '0')
+            lead++;
+        if (lead > 0)
+        {
+            bignum = new string(bignum, lead, MaxDigit - lead).ToCharArray();
+            MaxDigit -= lead;
+        }
+        if (MaxDigit == 1 && bignum[0] == '0' && decimalnum == null)
+            bPositive = true;
         int firstidx = 0;
         // unit is the number of digits below the leading group of 1 to 3 digits, always a multiple
         // of 3. num is the size of that group. Example: 1234567 has MaxDigit 7, unit 6, num 1,
@@ -581,7 +577,7 @@ public class BigNumber
         int compareresult = CompareOther(minuend.bignum);
         if (compareresult == 0)
         {
-            // Equal magnitudes give a single "0". The current sign is kept.
+            // Equal magnitudes give a single "0", which UpdateShortUnit makes positive.
             bignum = new char[1];
             bignum[0] = '0';
             isPositive = bPositive;
@@ -873,6 +869,9 @@ public class BigNumber
     //param2 multiplicand第二个乘数
     public void Mut(BigNumber multiplicand)
     {
+        // Decimals kept by a division are part of the value: the digits with the decimals
+        // appended are multiplied, and the last d digits of the product are its decimals.
+        int d = FoldDecimals();
         // The product is positive exactly when the signs match.
         bool isPositive = bPositive == multiplicand.bPositive;
         int maxlength = MaxDigit + multiplicand.Length;
@@ -981,9 +980,32 @@ public class BigNumber
         {
             bignum = tempnum;
         }
+        if (d > 0)
+        {
+            string digits = new string(bignum).PadLeft(d + 1, '0');
+            string decimals = digits.Substring(digits.Length - d).TrimEnd('0');
+            bignum = digits.Substring(0, digits.Length - d).ToCharArray();
+            decimalnum = decimals.Length > 0 ? decimals.ToCharArray() : null;
+        }
         bPositive = isPositive;
         MaxDigit = bignum.Length;
         UpdateShortUnit();
+    }
+
+    /// <summary>
+    /// Appends the decimals kept by a division to the digits (the value times 10^d) and drops
+    /// them; returns d.
+    /// </summary>
+    private int FoldDecimals()
+    {
+        int d = decimalnum == null ? 0 : decimalnum.Length;
+        if (d > 0)
+        {
+            bignum = (new string(bignum, 0, MaxDigit) + new string(decimalnum)).ToCharArray();
+            MaxDigit = bignum.Length;
+        }
+        decimalnum = null;
+        return d;
     }
     //mut乘法
     //param1 bignum第一个乘数
@@ -1121,13 +1143,22 @@ public class BigNumber
     //param2 dividend除数
     public void Des(BigNumber dividend, bool saveDecimalnum = false)
     {
+        // Decimals kept by an earlier division are part of the value: with d of them, the digits
+        // with the decimals appended are divided by the dividend times 10^d.
+        int d = FoldDecimals();
+        if (d > 0)
+        {
+            dividend = Copy(dividend);
+            dividend.bignum = (new string(dividend.bignum) + new string('0', d)).ToCharArray();
+            dividend.MaxDigit = dividend.bignum.Length;
+        }
         bool isPositive = bPositive == dividend.bPositive;
         int maxlength = MaxDigit;
         char[] tempnum = new char[maxlength];
 
         int compareresult = CompareOther(dividend.bignum);
         // Equal magnitudes give a quotient of exactly 1. The sign comes from comparing the two
-        // signs, and any decimalnum left from earlier is untouched.
+        // signs.
         if (compareresult == 0)
         {
             bignum = new char[1];
@@ -1593,8 +1624,8 @@ public class BigNumber
         int compareresult = CompareOther(dividend.bignum);
         if (compareresult == 0)
         {
-            // Equal magnitudes return 1 whatever the signs are.
-            return 1f;
+            // Equal magnitudes return 1 with the quotient's sign.
+            return isPositive ? 1f : -1f;
         }
 
         #region 除法计算
@@ -2021,8 +2052,8 @@ public class BigNumber
 
     public int Compare(BigNumber other)
     {   
-        // Signs decide first. With matching signs, the length and then the digits decide, in the
-        // same direction for both signs.
+        // Signs decide first. With matching signs, the magnitudes decide; the larger magnitude is
+        // the smaller of two negatives.
         if (bPositive && !other.bPositive)
         {
             return 1;
@@ -2031,32 +2062,8 @@ public class BigNumber
         {
             return -1;
         }
-        else
-        {
-            if (MaxDigit > other.Length)
-            {
-                return 1;
-            }
-            else if (MaxDigit < other.Length)
-            {
-                return -1;
-            }
-            else
-            {
-                for (int i = 0; i <= MaxDigit - 1; ++i)
-                {
-                    if (bignum[i] > other.bignum[i])
-                    {
-                        return 1;
-                    }
-                    else if (bignum[i] < other.bignum[i])
-                    {
-                        return -1;
-                    }
-                }
-            }
-        }
-        return 0;
+        int magnitude = CompareOther(other.bignum);
+        return bPositive ? magnitude : -magnitude;
     }
     /// <summary>
     /// 按字符串方式打印

@@ -54,6 +54,41 @@ public class BigNumberTests
         m.Des(BigNumber.New("4"), false);
         Assert.Equal("2", m.PrintString(2));
     }
+
+    static BigNumber Op(string a, System.Action<BigNumber> op) { BigNumber n = BigNumber.New(a); op(n); return n; }
+
+    [Fact]
+    public void SignsZerosShortFormsAndKeptDecimalsGiveExactResults()
+    {
+        Assert.Equal(-1, BigNumber.New("-9").Compare(BigNumber.New("-2")));
+        Assert.Equal(1, BigNumber.New("-2").Compare(BigNumber.New("-19")));
+
+        BigNumber zero = Op("-5", n => n.Add(BigNumber.New("5")));
+        Assert.Equal("0", zero.PrintString(2));
+        Assert.Equal(0, zero.Compare(BigNumber.New("0")));
+        Assert.Equal("0", Op("-3", n => n.Des(BigNumber.New("8"), false)).PrintString(2));
+        Assert.Equal("-0.375", Op("-3", n => n.Des(BigNumber.New("8"), true)).PrintString(2));
+        BigNumber product = Op("-456", n => n.Mut(BigNumber.New("0")));
+        Assert.Equal("0", product.PrintString(2));
+        Assert.Equal(-1, product.Compare(BigNumber.New("5")));
+
+        Assert.Equal(-1f, BigNumber.New("-6").Des(BigNumber.New("6")));
+
+        Assert.Equal("1.25", Op("10", n => { n.Des(BigNumber.New("4"), true); n.Des(BigNumber.New("2"), true); }).PrintString(2));
+        Assert.Equal("7", Op("7", n => { n.Des(BigNumber.New("2"), true); n.Mut(BigNumber.New("2")); }).PrintString(2));
+        Assert.Equal("3", Op("7", n => { n.Des(BigNumber.New("2"), true); n.Des(BigNumber.New("1"), false); n.Des(BigNumber.New("1"), true); }).PrintString(2));
+
+        Assert.Equal(-1, BigNumber.New("0.5K").Compare(BigNumber.New("600")));
+        Assert.Equal("500", BigNumber.New("0.5K").PrintString(2));
+        Assert.Equal("-1.5K", BigNumber.New("-1.5K").PrintString(1));
+
+        BigNumber plain = new BigNumber();
+        plain.SetValue("12");
+        plain.Mut(BigNumber.New("3"));
+        plain.Sub(BigNumber.New("6"));
+        plain.Des(BigNumber.New("5"), false);
+        Assert.Equal("6", plain.PrintString(2));
+    }
 }
 
 public class TimerTests : EngineTest
