@@ -24,6 +24,7 @@ namespace SLua
 				Lua_BigNumber.reg,
 				Lua_SkillBulletData.reg,
 				Lua_ConfigDataMgr.reg,
+				Lua_RewardAdSdk.reg,
 				Lua_RewardAdSdk_STUB.reg,
 			};
 

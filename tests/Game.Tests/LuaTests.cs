@@ -178,22 +178,27 @@ LuaText = { hello = '你好，世界 ✓' }";
     }
 
     [Fact]
-    public void RewardAdLoadsThenShowsThroughTheLuaCallbacks()
+    public void ScriptLoadsAndShowsARewardAdAndHearsItsCallbacks()
     {
-        StartWith(Recorder);
-        RewardAdSdk sdk = RewardAdSdk_STUB.getInstance();
-        sdk.InitSlotId("slot");
-        sdk.ShowRewardAd();
-        Assert.Equal(new[] { "RewardVideoUnLoad::0" }, Calls());
-
-        sdk.LoadRewardAd("coins", 10, "user");
-        Assert.Equal(0, sdk.GetRewardsAdsCount());
+        StartWith(Recorder + @"
+local sdk = RewardAdSdk.getInstance()
+sdk:InitSlotId('slot')
+sdk:ShowRewardAd()
+R.ok, R.err = pcall(function() sdk:InitSlotId({}) end)
+local loaded = REWARDADSKD.RewardVideoLoaded
+REWARDADSKD.RewardVideoLoaded = function(self, s, i)
+    loaded(self, s, i)
+    if not R.shown then R.shown = true; sdk:ShowRewardAd(); R.left = sdk:GetRewardsAdsCount() end
+end
+sdk:LoadRewardAd('coins', 10, 'user')
+R.before = sdk:GetRewardsAdsCount()");
+        Assert.Equal(0L, R("before"));
         Host.Step(Frame);
-        Assert.Equal(3, sdk.GetRewardsAdsCount());
-        sdk.ShowRewardAd();
-        Assert.Equal(2, sdk.GetRewardsAdsCount());
-        Assert.Equal(new[] { "RewardVideoUnLoad::0", "RewardVideoLoaded::0", "RewardVideoLoaded::0", "RewardVideoLoaded::0",
-            "RewardVideoShow::0", "RewardVideoPlayComplete::2", "RewardVerify::0", "RewardVideoPlayClose::0" }, Calls());
+        Assert.Equal(false, R("ok"));
+        Assert.IsType<string>(R("err"));
+        Assert.Equal(0L, R("left"));
+        Assert.Equal(new[] { "RewardVideoUnLoad::0", "RewardVideoLoaded::0", "RewardVideoShow::0", "RewardVideoPlayComplete::2",
+            "RewardVerify::0", "RewardVideoPlayClose::0", "RewardVideoLoaded::0", "RewardVideoLoaded::0" }, Calls());
     }
 
     [Fact]
