@@ -127,6 +127,7 @@ public class VirusTypeTests : BattleTest
         bag.SuckeBlood(300f, 5f, 0.5f, 10);
         Host.Run(0.6f, Frame);
         Assert.Equal("700", victim.blood.PrintString(2));
+        Assert.Equal("700", victim.bloodText.hundreds.sprite.name + victim.bloodText.tens.sprite.name + victim.bloodText.ones.sprite.name);
         Assert.Equal("600", bag.blood.PrintString(2));
         Assert.Equal(0.5f, victim.GetSpeedRate());
     }
@@ -506,18 +507,6 @@ public class BattleJoinTests : BattleTest
         for (int i = 0; i < 20; i++) bm.bulletBoomSys.PlayDeadBoom(new Vector3(i, 0, 0), 1f);
         Host.Run(1.2f, Frame);
         Assert.Equal(0, booms.childCount);
-    }
-
-    [Fact]
-    public void DrainedVirusShowsItsNewHealth()
-    {
-        VirusData bag = Spawn(1, (int)VirusType.VirusType_BloodBag, "1000", new Vector3(0, 200, 0));
-        VirusData victim = Spawn(2, 1, "800", new Vector3(160, 200, 0));
-        bm.virusSys.UpdateBlood(bag, BigNumber.New("500"));
-        bag.SuckeBlood(300f, 5f, 0.5f, 10);
-        Host.Run(0.6f, Frame);
-        Assert.Equal("700", victim.blood.PrintString(2));
-        Assert.Equal("700", victim.bloodText.hundreds.sprite.name + victim.bloodText.tens.sprite.name + victim.bloodText.ones.sprite.name);
     }
 
     [Fact]
