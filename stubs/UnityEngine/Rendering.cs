@@ -275,7 +275,6 @@ namespace UnityEngine
     }
 }
 
-
 // The game's files name these namespaces in their usings; an empty type makes each exist.
 namespace UnityEngine.Assertions
 {
