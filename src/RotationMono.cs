@@ -95,21 +95,22 @@ public class RotationMono : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets the current speed directly and skips the easing, for example for an instant jump.
+    /// Sets the current speed directly and skips the easing, for example for an instant jump. The
+    /// speed turns in the current direction.
     /// </summary>
     public void SetCurSpeed(float fSpeed, int targetFlag = 1)
     {
         if (targetFlag == 1)
         {
-            curSpeed1 = fSpeed;
+            curSpeed1 = fSpeed * curDir;
         }
         else if (targetFlag == 2)
         {
-            curSpeed2 = fSpeed;
+            curSpeed2 = fSpeed * curDir;
         }
         else if (targetFlag == 3)
         {
-            curSpeed3 = fSpeed;
+            curSpeed3 = fSpeed * curDir;
         }
     }
 

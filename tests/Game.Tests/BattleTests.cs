@@ -479,6 +479,7 @@ public class BattleJoinTests : BattleTest
     {
         Transform bind = plane.Find("Skills/Shield");
         SkillBulletData shield = bm.skillBulletSys.GetOne();
+        Assert.Equal((40f, 15f), (shield.obj.Find("SmallHole").localScale.x, shield.obj.Find("BigBlackHole").localScale.x));
         shield.id = 5; shield.nFlyType = 11; shield.bind = bind; shield.radius = 60f; shield.power = BigNumber.New("10");
         bm.skillBulletSys.SkillBullet_Param1 = 500f;
         shield.obj.SetParent(GameObject.Find("Bullets").transform);
@@ -497,6 +498,30 @@ public class BattleJoinTests : BattleTest
     }
 
     [Fact]
+    public void SawsFlyOutBesideThePlaneAndCutAVirusThere()
+    {
+        SkillBulletSys skills = bm.skillBulletSys;
+        skills.SpiningCut_Param2 = 10000f;
+        skills.SpiningCut_Param4 = 80f;
+        foreach (bool left in new[] { true, false })
+        {
+            SkillBulletData saw = skills.GetOne();
+            saw.id = left ? 6 : 7; saw.nFlyType = 5; saw.isLeft = left; saw.power = BigNumber.New("10");
+            saw.obj.SetParent(GameObject.Find("Bullets").transform);
+            skills.Add(saw);
+        }
+        skills.StartAction();
+        Host.Run(3.5f, Frame);
+        Vector3 spot = skills.rightSawtooth.position;
+        Assert.Equal(2 * 158f, spot.x - skills.leftSawtooth.position.x, 0);
+        Assert.Equal(plane.localPosition.y + 191f, spot.y, 0);
+
+        VirusData v = Spawn(1, 1, "4000", spot);
+        Host.Run(1f, Frame);
+        Assert.True(v.blood.Compare(BigNumber.New("4000")) < 0);
+    }
+
+    [Fact]
     public void EveryFinishedBoomIsRecoveredInTheFrameItFinishes()
     {
         Transform booms = GameObject.Find("Booms").transform;
@@ -505,6 +530,7 @@ public class BattleJoinTests : BattleTest
         Assert.Equal(0, booms.childCount);
 
         for (int i = 0; i < 20; i++) bm.bulletBoomSys.PlayDeadBoom(new Vector3(i, 0, 0), 1f);
+        Assert.All(new[] { 1, 2, 3, 4, 5 }, i => Assert.NotNull(booms.GetChild(0).Find("Lines/Line" + i + "/Frame").GetComponent<SpriteRenderer>().sprite));
         Host.Run(1.2f, Frame);
         Assert.Equal(0, booms.childCount);
     }
@@ -514,18 +540,29 @@ public class BattleJoinTests : BattleTest
     {
         VirusData a = Spawn(1, 1, "100", new Vector3(-100, 200, 0));
         VirusData b = Spawn(2, 1, "100", new Vector3(100, 200, 0));
-        Host.Step(Frame);
-        foreach (int dir in new[] { -1, 1 })
-            foreach (VirusData v in new[] { a, b })
+        foreach (VirusData v in new[] { a, b })
+            foreach (int dir in new[] { -1, 1 })
             {
                 v.mono2.SetChangeSpeed(10000f);
-                v.mono2.SetSpeed(120f);
                 v.mono2.SetDir(dir);
                 Host.Step(Frame);
                 float before = v.mono2.target1.localEulerAngles.z;
                 Host.Run(0.5f, Frame);
-                Assert.Equal(Mathf.Repeat(before + 60f * dir, 360f), v.mono2.target1.localEulerAngles.z, 0);
+                Assert.Equal(Mathf.Repeat(before + 50f * dir, 360f), v.mono2.target1.localEulerAngles.z, 0);
             }
+
+        // SetCurSpeed (with no easing), then SetSpeed, turn in the current direction
+        a.mono2.SetDir(-1);
+        a.mono2.SetChangeSpeed(0f);
+        a.mono2.SetSpeed(60f);
+        a.mono2.SetCurSpeed(60f);
+        foreach (float change in new[] { 0f, 10000f })
+        {
+            a.mono2.SetChangeSpeed(change);
+            float start = a.mono2.target1.localEulerAngles.z;
+            Host.Run(0.3f, Frame);
+            Assert.Equal(Mathf.Repeat(start - 18f, 360f), a.mono2.target1.localEulerAngles.z, 0);
+        }
     }
 }
 
