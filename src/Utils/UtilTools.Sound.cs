@@ -5,8 +5,8 @@ namespace Utils
     public partial class UtilTools
     {
         /// <summary>
-        /// Loads the clip at path (under Resources) and plays it (times over, or looping) on an object of
-        /// its own, which goes away when the clip ends.
+        /// Loads the clip at path (under Resources) and plays it once, or looping, on an object of its
+        /// own. Without looping the object goes away after the delay and times the clip's length.
         /// </summary>
         public static void PlaySoundEffect(string path, float volume = 1f, bool loop = false, float pitch = 1f, Transform parent = null, int times = 1, float delay = 0f)
         {

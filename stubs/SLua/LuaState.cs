@@ -1,6 +1,7 @@
 // Stand-in for SLua's LuaState, LuaTable and LuaFunction: a real Lua 5.4 state (KeraLua) with the
 // Lua side of the type binding (class tables, instance lookups, the leading-flag check), tables
-// read from C#, and Lua functions called from C#. A Lua error in a call from C# is logged.
+// read from C#, and Lua functions called from C#. A Lua error in a call or a read from C# is logged,
+// and the read finds nothing.
 using System;
 using System.Collections.Generic;
 using KeraLua;
@@ -19,6 +20,7 @@ end
 local function wrap(f) return function(...) return check(f(...)) end end
 local om = reg['slua:object']
 om.__eq, om.__tostring, om.__gc = wrap(om.__eq), wrap(om.__tostring), wrap(om.__gc)
+reg['slua:get'] = function(t, k) return t[k] end
 function __slua_class(name, key, basekey, methods, statics, getters, setters, sgetters, ssetters, ctor)
     local mt = reg[key] or {}
     reg[key] = mt
@@ -89,9 +91,9 @@ end
         /// <summary>The global table of that name, or null.</summary>
         public LuaTable getTable(string name)
         {
-            lua.GetGlobal(name);
-            LuaTable t = lua.Type(-1) == LuaType.Table ? new LuaTable(lua, -1) : null;
-            lua.Pop(1);
+            lua.PushGlobalTable();
+            LuaTable t = GetField(lua, -1, name) == LuaType.Table ? new LuaTable(lua, -1) : null;
+            lua.Pop(2);
             return t;
         }
 
@@ -99,6 +101,23 @@ end
         {
             if (main == lua) main = null;
             lua.Close();
+        }
+
+        /// <summary>Pushes the key's field of the value at index t, read in protected mode as a call is made:
+        /// after a Lua error (logged) the field is nil.</summary>
+        internal static LuaType GetField(Lua lua, int t, string key)
+        {
+            t = lua.AbsIndex(t);
+            lua.GetField(LuaRegistry.Index, "slua:get");
+            lua.PushCopy(t);
+            lua.PushString(key);
+            if (lua.PCall(2, 1, 0) != LuaStatus.OK)
+            {
+                Debug.LogError(lua.ToString(-1, false));
+                lua.Pop(1);
+                lua.PushNil();
+            }
+            return lua.Type(-1);
         }
 
         /// <summary>Calls the function on top of the stack (below its n arguments) in protected mode.</summary>
@@ -139,7 +158,7 @@ end
     {
         internal LuaTable(Lua lua, int p) : base(lua, p) { }
 
-        public object this[string key] { get { return Get(lua => lua.GetField(-1, key)); } }
+        public object this[string key] { get { return Get(lua => LuaState.GetField(lua, -1, key)); } }
         public object this[int index] { get { return Get(lua => lua.RawGetInteger(-1, index)); } }
 
         object Get(Func<Lua, LuaType> field)
@@ -158,7 +177,7 @@ end
             Lua lua = LuaState.main;
             int top = lua.GetTop();
             Push(lua);
-            if (lua.GetField(-1, func) != LuaType.Function) { lua.SetTop(top); return false; }
+            if (LuaState.GetField(lua, -1, func) != LuaType.Function) { lua.SetTop(top); return false; }
             lua.PushCopy(-2);
             foreach (object a in args) LuaObject.Push(lua, a);
             LuaState.Call(lua, args.Length + 1);

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's player loop: the lifecycle messages (found by reflection, private
-// ones too), coroutines, Invoke, deferred Destroy and Instantiate. Host is the stand-in's own entry
-// (no Unity counterpart): the example and the tests step frames through it and set the screen,
-// the mouse and the asset folder.
+// ones too), coroutines, Invoke, deferred Destroy and Instantiate; and what the player gives the
+// game: Time, Debug's log, Screen, Input (the mouse and its movement, keys, axes, acceleration), an
+// orthographic Camera and Application. Host is the stand-in's own entry (no Unity counterpart): the
+// example and the tests step frames through it and set the screen, the input, the network and the
+// asset folder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,9 +59,17 @@ namespace UnityEngine
         internal static bool[] buttons = new bool[3], down = new bool[3], up = new bool[3];
         internal static Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        internal static Vector3 mouseDelta;
         public static Vector3 mousePosition { get; internal set; }
         public static Vector3 acceleration { get; internal set; }
-        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+
+        /// <summary>"Mouse X" and "Mouse Y" are the pixels the mouse moved since the last frame times 0.1 (Unity's default sensitivity).</summary>
+        public static float GetAxis(string name)
+        {
+            if (name == "Mouse X") return mouseDelta.x * 0.1f;
+            if (name == "Mouse Y") return mouseDelta.y * 0.1f;
+            float v; return axes.TryGetValue(name, out v) ? v : 0f;
+        }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
         public static bool GetMouseButton(int b) { return buttons[b]; }
         public static bool GetMouseButtonDown(int b) { return down[b]; }
@@ -102,6 +112,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static bool[] mouseHeld = new bool[3];
+        static Vector3 lastMouse;
         static float fixedTime;
         internal static bool assetMode;
 
@@ -120,7 +131,7 @@ namespace UnityEngine
 
         public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 
-        /// <summary>Holds or releases a key, sets an input axis ("Mouse ScrollWheel", "Mouse X"…), the device's acceleration or its network.</summary>
+        /// <summary>Holds or releases a key, sets an input axis that the mouse's movement does not give ("Mouse ScrollWheel"), the device's acceleration or its network.</summary>
         public static void SetKey(KeyCode key, bool held) { if (held) Input.keys.Add(key); else Input.keys.Remove(key); }
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void SetAcceleration(Vector3 value) { Input.acceleration = value; }
@@ -142,6 +153,8 @@ namespace UnityEngine
             Time.unscaledTime += deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             Time.frameCount++;
+            Input.mouseDelta = Input.mousePosition - lastMouse;
+            lastMouse = Input.mousePosition;
             for (int b = 0; b < 3; b++)
             {
                 Input.down[b] = mouseHeld[b] && !Input.buttons[b];
@@ -182,6 +195,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             mouseHeld = new bool[3];
+            lastMouse = Input.mousePosition; Input.mouseDelta = Vector3.zero;
             Input.buttons = new bool[3]; Input.down = new bool[3]; Input.up = new bool[3];
             Input.axes.Clear(); Input.keys.Clear(); Input.acceleration = Vector3.zero;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -1,6 +1,9 @@
-// Stand-in for Unity's rendering and layout classes: they keep the values set on them and draw
-// nothing. RectTransform's anchors sit at the parent's centre, so anchoredPosition is the local
-// position's x and y. A ParticleSystem plays for its duration as frames are stepped.
+// Stand-in for Unity's rendering, layout and animation classes (materials, shaders, renderers,
+// particle systems, canvases, RectTransform and its utility, animation curves, Texture2D, GUI,
+// Animator): they keep the values set on them and draw nothing. RectTransform's anchors sit at the
+// parent's centre, so anchoredPosition is the local position's x and y. A ParticleSystem plays for
+// its duration as frames are stepped; a curve interpolates between its keys. The file ends with the
+// empty types that make the namespaces of the game's usings exist.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +11,6 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color = Color.white;
         public Shader shader;
         public Material(Shader shader) { this.shader = shader; }
     }
@@ -71,11 +73,6 @@ namespace UnityEngine
                 p.playing = true; p.stopped = false; p.m_time = 0f;
                 if (!systems.Contains(p)) systems.Add(p);
             }
-        }
-        public void Stop(bool withChildren)
-        {
-            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-            { p.playing = false; p.stopped = true; }
         }
 
         /// <summary>With playOnAwake, plays each time its object becomes active.</summary>

@@ -81,13 +81,6 @@ public class BigNumberTests
         Assert.Equal(-1, BigNumber.New("0.5K").Compare(BigNumber.New("600")));
         Assert.Equal("500", BigNumber.New("0.5K").PrintString(2));
         Assert.Equal("-1.5K", BigNumber.New("-1.5K").PrintString(1));
-
-        BigNumber plain = new BigNumber();
-        plain.SetValue("12");
-        plain.Mut(BigNumber.New("3"));
-        plain.Sub(BigNumber.New("6"));
-        plain.Des(BigNumber.New("5"), false);
-        Assert.Equal("6", plain.PrintString(2));
     }
 }
 

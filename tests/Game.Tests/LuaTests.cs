@@ -162,6 +162,24 @@ LuaText = { hello = '你好，世界 ✓' }";
     }
 
     [Fact]
+    public void AMissingNameInAScriptThatGuardsItsGlobalsIsLoggedAndTheProgramGoesOn()
+    {
+        StartWith(@"R = setmetatable({ n = 0 }, { __index = function(_, k) error('undefined ' .. k) end })
+function R:Count() self.n = self.n + 1 end
+setmetatable(_G, getmetatable(R))");
+        BattleManager bm = StartUp.StartBattle(null);
+        VirusData v = bm.virusSys.CreateVirus(1, 1, BigNumber.New("10"), 1, 90f, Vector3.zero, new Vector2(0, -1), 1f, 10, 0);
+        Host.Run(0.2f, Frame);
+        bm.virusSys.UpdateBlood(v, BigNumber.New("20"));
+        UIManager.CallLuaFuncParam("R:Missing");
+        UIManager.CallLuaFuncParam("R:Count");
+        Host.Run(0.2f, Frame);
+        Assert.True(v.IsDead());
+        Assert.Null(R("missing"));
+        Assert.Equal(1L, R("n"));
+    }
+
+    [Fact]
     public void StaticLabelShowsTheLuaTextEntryOrTheGameText()
     {
         StartWith(Recorder);

@@ -18,7 +18,7 @@ public class ButtonEventListenerTests : UiTest
         ButtonEventListener.Bind(button, "onClick", Record("click"), 7, "seven");
         Click(100, 100);
         Assert.Equal(new[] { "click:Button:7:seven" }, calls);
-        Assert.Equal("ClickSound", Object.FindObjectOfType<AudioSource>().clip.name);
+        Assert.Equal("ClickSound", GameObject.Find("SoundEffect").GetComponent<AudioSource>().clip.name);
 
         Click(300, 300);
         Assert.Single(calls);
@@ -31,7 +31,7 @@ public class ButtonEventListenerTests : UiTest
         ButtonEventListener.Bind(button, "onClick", Record("click"), 0, "");
         Click(100, 100);
         Assert.Single(calls);
-        Assert.Null(Object.FindObjectOfType<AudioSource>());
+        Assert.Null(GameObject.Find("SoundEffect"));
     }
 
     [Fact]
@@ -402,6 +402,14 @@ public class FollowingBehaviourTests : UiTest
         Host.SetAxis("Mouse ScrollWheel", 0.1f);
         Host.Step(0.1f);
         Assert.Equal(59f, drive.GetComponent<Camera>().fieldOfView);
+
+        // A middle-button drag of the pointer alone: 50 px right and 30 up move the camera against it
+        Host.SetAxis("Mouse ScrollWheel", 0f);
+        Host.SetMouse(new Vector2(100, 100), false, 2);
+        Host.Step(0.1f);
+        Host.SetMouse(new Vector2(150, 130), true, 2);
+        Host.Step(0.1f);
+        Assert.Equal(new Vector3(20f - 100f, -60f, 0), drive.transform.position);
     }
 }
 
