@@ -553,7 +553,6 @@ public class BattleJoinTests : BattleTest
 
         // SetCurSpeed (with no easing), then SetSpeed, turn in the current direction
         a.mono2.SetDir(-1);
-        a.mono2.SetChangeSpeed(0f);
         a.mono2.SetSpeed(60f);
         a.mono2.SetCurSpeed(60f);
         foreach (float change in new[] { 0f, 10000f })
