@@ -340,7 +340,8 @@ public class BulletBoomSys
 
     public void PlayDefineBoom(string key, Transform tfBind, Vector3 pos, float scale, float destroyTime, bool autoDestory)
     {
-        DefineBoomData tmpData = GetOneDefineBoom(key);
+        // Nothing is taken from the pool or the playing list without a bind to play on.
+        DefineBoomData tmpData = tfBind != null ? GetOneDefineBoom(key) : null;
         if (tfBind != null && tmpData != null)
         {
             tmpData.obj.SetParent(tfBind);

@@ -147,7 +147,7 @@ public class FaSheBingDuMono : MonoBehaviour
         if (tmpUsedTime > curData.time)
         {
             lastKeyValue = curData.value;
-            usedTime -= curData.time;
+            usedTime -= curData.time / virusSpeedRate;
             tmpUsedTime = usedTime * virusSpeedRate;
             curData = GetNextKey(listData);
             if (curData == null)
@@ -172,6 +172,7 @@ public class FaSheBingDuMono : MonoBehaviour
     {
         curKey = 0;
         usedTime = 0f;
+        curData = null;
         // Clearing the pause starts the skill on the next frame.
         sleepTime = 0f;
         doingSkillAction = true;

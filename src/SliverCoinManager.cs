@@ -49,15 +49,16 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
         if (sliver.state == (int)CoinMoveState.FirstMove) {
             Vector3 dir = sliver.stageFinalPos - sliver.coin.position;
             dir = dir.normalized;
-            sliver.coin.Translate(dir * sliver.speed * Time.deltaTime);
-            // First-stage speed decays by 10 per second from 85, reaching zero after 8.5 seconds;
-            // past that the coin would move backwards.
-            sliver.speed -= 10 * UnityEngine.Time.deltaTime;
+            // A step never passes the stage end, so a coin faster than the tolerance still lands.
+            sliver.coin.Translate(dir * Mathf.Min(sliver.speed * Time.deltaTime, Vector3.Distance(sliver.stageFinalPos, sliver.coin.position)));
+            // First-stage speed decays by 10 per second from 85 down to 10, so a far stage end is
+            // still reached.
+            sliver.speed = Mathf.Max(sliver.speed - 10 * UnityEngine.Time.deltaTime, 10);
         } else if (sliver.state == (int)CoinMoveState.SecondMove) {
             Vector3 dir = _endPos - sliver.coin.position;
             dir = dir.normalized;
             // Second stage ignores the per-coin speed and uses the shared _speed toward _endPos.
-            sliver.coin.Translate(dir * _speed * Time.deltaTime);
+            sliver.coin.Translate(dir * Mathf.Min(_speed * Time.deltaTime, Vector3.Distance(_endPos, sliver.coin.position)));
         }
         // Advancing by one walks FirstMove to SecondMove to Complete, relying on the enum values
         // being consecutive.
@@ -80,8 +81,7 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
     bool StateIsComplete(SliverCoin sliver) {
         if (sliver.state == (int)CoinMoveState.FirstMove) {
             var t = Vector3.Distance(sliver.coin.position, sliver.stageFinalPos);
-            // Tolerance of 1 unit must exceed one frame's step, or a fast coin overshoots and
-            // oscillates around the target.
+            // The last step stops on the target (CoinBehaviorByState), so any speed lands within 1.
             if (t <= 1) {
                 return true;
             }

@@ -917,24 +917,18 @@ public class VirusSys
         {
             return false;
         }
-        // Summoned units (parentMonster not 0) do not count toward the remaining total. Their
-        // health is added to the total through InitBloodByParentBlood.
+        // Summoned units (parentMonster not 0) count toward the remaining total too: their health
+        // is added to it through InitBloodByParentBlood.
         virusData.blood.Sub(changeValue);
-        if (virusData.parentMonster == 0)
-        {
-            _lastBlood.Sub(changeValue);
-        }
+        _lastBlood.Sub(changeValue);
         DianShiChengJinCount(virusData, changeValue);
         if (virusData.blood.IsLessThanZero())
         {
             virusData.UpdateDianShiChengJinPercent();
             virusData.bDianShiChengJinDirty = true;
-            if (virusData.parentMonster == 0)
-            {
-                // Health is now negative, so subtracting it adds the overkill back and the total
-                // goes down only by the health the unit really had.
-                _lastBlood.Sub(virusData.blood);
-            }			
+            // Health is now negative, so subtracting it adds the overkill back and the total
+            // goes down only by the health the unit really had.
+            _lastBlood.Sub(virusData.blood);
             // Type 12 level 1 units go into the explosion sequence instead of dying at once.
             // Transforming units are taken out of play, and Lua handles what happens next.
             if (virusData.nType == 12 && virusData.level == 1)
@@ -989,9 +983,8 @@ public class VirusSys
         }
         else
         {
-            // In this branch virusData may be null or dead and is used without a check. Units
-            // younger than 1 second get no hit reaction.
-            if (virusData.aliveTime < 1f)
+            // A missing or dead unit, and units younger than 1 second, get no hit reaction.
+            if (virusData == null || virusData.IsDead() || virusData.aliveTime < 1f)
             {
                 return;
             }
@@ -1692,6 +1685,7 @@ public class VirusSys
     public void Clear()
     {
         speedRate = 1f;
+        scaleRate = 1f;
         tfVirusRoot = null;
         tfPlain = null;
         _waittingList.Clear();

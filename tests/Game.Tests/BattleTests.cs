@@ -162,6 +162,15 @@ public class VirusTypeTests : BattleTest
         Assert.Equal(new[] { 1, 2 }, events);
         Assert.InRange(max, 1.15f, 1.2f);
         Assert.InRange(min, 0.75f, 1f);
+
+        // At half speed every key takes twice as long: the 0.8 s pulse lasts 1.6 s
+        events.Clear();
+        v.SetSpeedRate(0.5f);
+        v.DoSummoningAction((id, e) => events.Add(e));
+        Host.Run(1.4f, Frame);
+        Assert.Equal(new[] { 1 }, events);
+        Host.Run(0.4f, Frame);
+        Assert.Equal(new[] { 1, 2 }, events);
     }
 
     [Fact]
@@ -174,6 +183,22 @@ public class VirusTypeTests : BattleTest
         Assert.Empty(events);
         Host.Run(0.6f, Frame);
         Assert.Equal(new[] { 1, 2 }, events);
+    }
+
+    [Fact]
+    public void ASummonedVirusCountsInTheHealthLeft()
+    {
+        bm.virusSys.SetTotalBlood(BigNumber.New("100"));
+        VirusData parent = Spawn(1, 1, "100", new Vector3(0, 200, 0));
+        VirusData child = bm.virusSys.CreateVirus(2, 1, BigNumber.New("1"), 1, 90f, new Vector3(100, 200, 0), new Vector2(0, -1), 0f, 10, 1);
+        Host.Run(0.2f, Frame);
+        bm.virusSys.InitBloodByParentBlood(child, "200");
+        bm.virusSys.ToShowSummoningVirus(child);
+        bm.virusSys.UpdateBlood(child, BigNumber.New("150"));
+        Assert.True(child.IsDead());
+        Assert.Equal(0.5f, bm.virusSys.GetLastBloodPercent());
+        bm.virusSys.UpdateBlood(parent, BigNumber.New("100"));
+        Assert.Equal(0f, bm.virusSys.GetLastBloodPercent());
     }
 
     [Fact]
@@ -359,6 +384,12 @@ public class PickupTests : BattleTest
         Assert.Empty(coins);
         Host.Run(4f, Frame);
         Assert.Equal(new[] { 9 }, coins);
+
+        // A far first stage and a counter speed of 40 units a frame still arrive
+        SliverCoinManager.getInstance().InitSpeed(1f, 30f, 1200f);
+        SliverCoinManager.getInstance().CoinBorn(Vector3.zero, new Vector3(0, 400, 0), 0f, 7, "coin");
+        Host.Run(13f, Frame);
+        Assert.Equal(new[] { 9, 7 }, coins);
     }
 }
 

@@ -347,6 +347,18 @@ public class FollowingBehaviourTests : UiTest
     }
 
     [Fact]
+    public void BaseActionMoveToPlacesTheObjectOnTheTarget()
+    {
+        GameObject target = new GameObject("Target");
+        target.transform.position = new Vector3(5, 6, 0);
+        BaseActionMono mover = new GameObject("Mover").AddComponent<BaseActionMono>();
+        mover.transform.position = new Vector3(1, 2, 0);
+        mover.transform.localEulerAngles = new Vector3(0, 0, 90);
+        mover.MoveTo(target.transform);
+        Assert.Equal(new Vector3(5, 6, 0), mover.transform.position);
+    }
+
+    [Fact]
     public void BillboardTurnsTowardsTheCameraInItsPlane()
     {
         Camera cam = new GameObject("Cam", typeof(Camera)).GetComponent<Camera>();
