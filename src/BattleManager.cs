@@ -402,8 +402,8 @@ public class BattleManager : Utils.Singleton<BattleManager>
                 {
                     // Re-anchors the drag offset to the current pointer. Without this the plane
                     // would jump by the offset stored at press time.
-                    pressOffset = StartUpScene._sceneCamera.ScreenToWorldPoint(Input.mousePosition);        ///< 自然而然的转换到UI界面坐标系，不考虑foot坐标系
-                    pressOffset = _tfAirRoot.InverseTransformPoint(pressOffset);         // 世界坐标转换为本地局部坐标
+                    pressOffset = StartUpScene._uiCamera.ScreenToWorldPoint(Input.mousePosition);        ///< 自然而然的转换到UI界面坐标系，不考虑foot坐标系
+                    pressOffset = _tfBattleUIRoot.InverseTransformPoint(pressOffset);         // 世界坐标转换为本地局部坐标
                     pressOffset = _tfAirPlain.localPosition - pressOffset;
                 }
             }

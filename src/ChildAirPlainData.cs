@@ -50,13 +50,11 @@ public class ChildAirPlainData
 
 	/// <summary>
 	/// Type 1 places the child on a ring around the enemy at posAngle in radians, e.g. radius 40
-	/// with posOffset 10 at angle 0 gives offset (50, 0). A null enemy leaves the old offset while
-	/// the type is still changed.
+	/// with posOffset 10 at angle 0 gives offset (50, 0). A null enemy leaves the target as it was.
 	/// </summary>
 	public void SetMoveTarget(int nType, VirusData dVirus, Transform tfTarget, Vector3 vOffset)
 	{
-		targetType = nType;
-		if (targetType == 1)
+		if (nType == 1)
 		{
 			if (dVirus == null)
 			{
@@ -66,13 +64,14 @@ public class ChildAirPlainData
 			vOffset.y = Mathf.Sin(posAngle) * (dVirus.GetCurRadius() + posOffset);
 			dataVirus = dVirus;
 		}
-		else if (targetType == 2)
+		else if (nType == 2)
 		{
 			targetTransform = tfTarget;
 		}
-		else if (targetType == 3)
+		else if (nType == 3)
 		{
 		}
+		targetType = nType;
 		offset = vOffset;
 	}
 

@@ -281,7 +281,6 @@ public class SkillBulletSys
     public void UpdatePerFrame()
     {
         tmpCount = _listSkillBullet.Count;
-        _tmpList.Clear();
         for (int i = 0; i < tmpCount; i++)
         {
             tmpData = _listSkillBullet[i];
@@ -423,17 +422,18 @@ public class SkillBulletSys
 
         // Finished bullets are taken out of the active list and returned to the pool only after
         // the update loop. Removing them inside the loop would shift the indices the loop is still
-        // using.
+        // using. Shots queued between frames (JiguanShoot) are recycled here too, each once.
         tmpCount = _tmpList.Count;
         if (tmpCount > 0)
         {
             for (int i = 0; i < tmpCount; i++)
             {
                 tmpData = _tmpList[i];
-                _listSkillBullet.Remove(tmpData);
-                Recovery(tmpData);
+                if (_listSkillBullet.Remove(tmpData))
+                    Recovery(tmpData);
             }
         }
+        _tmpList.Clear();
     }
 
     /// <summary>
@@ -698,6 +698,8 @@ public class SkillBulletSys
                     SkillExplodeData tmpExplodeData = GetExplodeByID(id, 1);
                     Recovery(tmpExplodeData, 1);
                     Del(tmpExplodeData, 1);
+                    // Out of the added list too, so the next snapshot does not bring it back.
+                    _listskillExplodeDatas.Remove(tmpExplodeData);
                 };
             }
         }
@@ -1550,8 +1552,8 @@ public class SkillBulletSys
             {
                 float dir = UnityEngine.Random.Range(0.785375f, 1.0471667f);
                 tmpCurDir.x = -Mathf.Cos(dir);
-                // Dividing by |y| gives NaN when y is exactly 0.
-                tmpCurDir.y = Mathf.Sin(dir) * tmpCurDir.y / Mathf.Abs(tmpCurDir.y);
+                // Keeps the sign of y; a purely sideways heading goes up.
+                tmpCurDir.y = Mathf.Sin(dir) * Mathf.Sign(tmpCurDir.y);
             }
 
             tmpData.dir = tmpCurDir;
@@ -1563,7 +1565,7 @@ public class SkillBulletSys
             {
                 float dir = UnityEngine.Random.Range(0.785375f, 1.0471667f);
                 tmpCurDir.x = Mathf.Cos(dir);
-                tmpCurDir.y = Mathf.Sin(dir) * tmpCurDir.y / Mathf.Abs(tmpCurDir.y);
+                tmpCurDir.y = Mathf.Sin(dir) * Mathf.Sign(tmpCurDir.y);
             }
 
             tmpData.dir = tmpCurDir;
@@ -1728,7 +1730,7 @@ public class SkillBulletSys
             {
                 float dir = UnityEngine.Random.Range(0.785375f, 1.0471667f);
                 tmpCurDir.x = Mathf.Cos(dir);
-                tmpCurDir.y = Mathf.Sin(dir) * tmpCurDir.y / Mathf.Abs(tmpCurDir.y);
+                tmpCurDir.y = Mathf.Sin(dir) * Mathf.Sign(tmpCurDir.y);
             }
 
             tmpData.dir = tmpCurDir;

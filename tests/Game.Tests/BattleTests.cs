@@ -39,6 +39,18 @@ public class BattleFlowTests : BattleTest
         Press(new Vector3(0, 567, 0), false);
         Press(new Vector3(0, 0, 0), false);
         Assert.Equal(548f, plane.localPosition.y);
+
+        // Back to full speed mid-drag, the plane stays put under the pointer, whatever the scene camera sees
+        Scene.StartUpScene._sceneCamera = new GameObject("SceneCamera", typeof(Camera)).GetComponent<Camera>();
+        Scene.StartUpScene._sceneCamera.transform.position = new Vector3(300, 300, -10);
+        Press(new Vector3(0, 500, 0), true);
+        bm.AddPlainSpeedRate(-0.5f);
+        Press(new Vector3(0, 0, 0), true);
+        Vector3 slowed = plane.localPosition;
+        Assert.True(slowed.y > 300f);
+        bm.AddPlainSpeedRate(0.5f);
+        Press(new Vector3(0, 0, 0), true);
+        Assert.Equal(slowed, plane.localPosition);
     }
 
     [Fact]
@@ -329,6 +341,13 @@ public class WeaponTests : BattleTest
         bm.childAirBulletSys.StartFire(1);
         Host.Run(1f, Frame);
         Assert.True(v.blood.Compare(BigNumber.New("400")) <= 0);
+
+        // Sent to the plane, then after a virus when none is above the line, it keeps to the plane
+        bm.childAirBulletSys.StopFire(1);
+        bm.childAirBulletSys.StartMoveToPlane(1, plane, Vector3.zero);
+        bm.childAirBulletSys.StartMoveToVirus(1, 9999f);
+        Host.Run(3f, Frame);
+        Assert.Equal(plane.localPosition, child.localPosition);
     }
 
     [Fact]
@@ -526,6 +545,15 @@ public class BattleJoinTests : BattleTest
         for (int i = 0; i < bind.childCount; i++) blast |= bind.GetChild(i).name.StartsWith("SkillExplode");
         Assert.True(blast);
         Assert.True(v.GetMoveDir().y > 0);
+
+        // A hit after the first blasts are over: every finished blast goes back to its pool once
+        Host.Run(3f, Frame);
+        bm.virusSys.KillVirus(1);
+        bm.BattleRelive();
+        Spawn(2, 1, "5000", plane.localPosition + new Vector3(0, 90, 0), 1f);
+        Host.Run(1.5f, Frame);
+        HashSet<GameProg.SkillExplodeData> handedOut = new HashSet<GameProg.SkillExplodeData>();
+        for (int i = 0; i < 4; i++) Assert.True(handedOut.Add(bm.skillBulletSys.GetExplodeOne(1)));
     }
 
     [Fact]
