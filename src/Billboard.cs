@@ -21,15 +21,15 @@ public class Billboard : MonoBehaviour {
         }
         else
         {
-            cam = Camera.current;
+            cam = Camera.main;
             if(cam == null)
                 return;
         }
 
         Vector3 lookDir = cam.transform.position - this.transform.position;
-        // Keeping only z makes the target the camera's x and y at the object's own z: object
-        // (0,0,5) and camera (1,2,-10) give (1,2,5).
-        lookDir.x = lookDir.y = 0;
+        // Keeping only y makes the target the camera's x and z at the object's own height, so it
+        // turns upright to face the camera: object (0,0,5) and camera (1,2,-10) give (1,0,-10).
+        lookDir.x = lookDir.z = 0;
 
         this.transform.LookAt(cam.transform.position - lookDir);
     }

@@ -284,16 +284,18 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
 
     void DoUpAction()
     {
+        // One scale animation at a time: the press's shrink stops here, and the release's bounce at the next press.
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         switch (actionType)
         {
             case ButtonTransition.HighLightTint:
                 HighLightMono.Reverse(this.gameObject, true);
                 break;
             case ButtonTransition.ScaleTint:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime,scaleDeltaTime));
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime,scaleDeltaTime));
                 break;
             case ButtonTransition.Both:
-                StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
+                scale_coroutine = StartCoroutine(ScaleAnimation(scaleDeltaTime, scaleDeltaTime));
                 HighLightMono.Reverse(this.gameObject, true);
                 break;
         }
@@ -312,6 +314,7 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
 
     void Scale(Vector3 start_scale,Vector3 to_scale, float time)
     {
+        if (scale_coroutine != null) StopCoroutine(scale_coroutine);
         this.transform.localScale = start_scale;
         scale_coroutine = StartCoroutine(ScaleTo(to_scale, time));
     }

@@ -66,9 +66,10 @@ public class DragEvent : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
         if (bFindParent)
         {
             RaycastResult result = eventData.pointerCurrentRaycast;
-            // The raycast must have hit an object with a parent; that parent becomes the drop
-            // target.
-            go = result.gameObject.transform.parent.gameObject;
+            // The parent of the object hit becomes the drop target; there is none over empty
+            // space or a root object.
+            if (result.gameObject != null && result.gameObject.transform.parent != null)
+                go = result.gameObject.transform.parent.gameObject;
 
         }
         else

@@ -442,7 +442,9 @@ public class PListMonoSpriteRender : MonoBehaviour
     {
         if (bReStart)
         {
-            // With a delay longer than 0.01 s, nothing is shown until the delay passes.
+            nCurFrame = 0;
+            // With a delay longer than 0.01 s, nothing is shown until the delay passes. Otherwise
+            // frame 0 shows now and the next tick goes on from frame 1.
             if (framSprites.size <= 0 || delay > 0.01f)
             {
                 this.SetSprite(-1);
@@ -451,9 +453,9 @@ public class PListMonoSpriteRender : MonoBehaviour
             {
                 this.SetSprite(0);
                 nextFrameTime = Time.time + frameSpeed;
+                nCurFrame = 1;
             }
 
-            nCurFrame = 0;
             fStartTime = Time.time;
         }
 
@@ -580,10 +582,10 @@ public class PListMonoSpriteRender : MonoBehaviour
             tmpColor.a = fCurAlpha;
         }
 
+        // The last bounce still sets its 0 or 1.
         if (nBlinkCount < 0)
         {
             bBlinking = false;
-            return;
         }
         SetAlpha(nShowFrame, tmpColor);
     }

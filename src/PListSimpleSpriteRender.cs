@@ -260,6 +260,8 @@ public class PListSimpleSpriteRender : MonoBehaviour
     {
         if (bReStart)
         {
+            nCurFrame = 0;
+            // Frame 0 shows now, unless there is a delay, and the next tick goes on from frame 1.
             if (frameCount <= 0 || delay > 0.01f)
             {
                 this.SetSprite(-1);
@@ -268,9 +270,9 @@ public class PListSimpleSpriteRender : MonoBehaviour
             {
                 this.SetSprite(0);
                 nextFrameTime = Time.time + frameSpeed;
+                nCurFrame = 1;
             }
 
-            nCurFrame = 0;
             fStartTime = Time.time;
         }
 
@@ -360,12 +362,11 @@ public class PListSimpleSpriteRender : MonoBehaviour
             tmpColor.a = fCurAlpha;
         }
 
-        // Stops at 0, not below it. From full alpha at negative speed, blinkCount 2 gives one fade
-        // out and one fade back in.
+        // Stops at 0, not below it, after setting the last bounce's 0 or 1. From full alpha at
+        // negative speed, blinkCount 2 gives one fade out and one fade back in.
         if (nBlinkCount <= 0)
         {
             bBlinking = false;
-            return;
         }
         // All frames get the same alpha, so a frame switched in mid-blink already matches.
         for (int i = 0; i < frameCount; i++)

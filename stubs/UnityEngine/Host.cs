@@ -90,7 +90,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current { get { return main; } }
 
         /// <summary>Orthographic: the screen's centre is the camera's position, the half height is orthographicSize.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -341,6 +340,8 @@ namespace UnityEngine
             Advance(co);
             return co;
         }
+
+        internal static void StopCoroutine(Coroutine co) { co.done = true; coroutines.Remove(co); }
 
         internal static void StopCoroutines(MonoBehaviour owner)
         {

@@ -285,6 +285,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(routine); }
 
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
     }

@@ -447,6 +447,25 @@ public class EffectMonoTests : BattleTest
         anim.Play(false, 2);
         Host.Run(1.2f, 0.05f);
         Assert.InRange(finishedAt - start, 0.9f, 1.2f);
+
+        // The renderer of prepared frame objects plays its count too
+        GameObject frames = new GameObject("Frames");
+        frames.SetActive(false);
+        PListSimpleSpriteRender simple = frames.AddComponent<PListSimpleSpriteRender>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject frame = new GameObject("Frame" + i, typeof(SpriteRenderer));
+            frame.transform.SetParent(frames.transform, false);
+            simple._PList.Add(frame);
+        }
+        simple.bLoop = false; simple.bStartOnAwake = false; simple.frameSpeed = 0.1f;
+        frames.SetActive(true);
+        finishedAt = -1f;
+        simple.onFinish = (go, i) => finishedAt = Time.time;
+        start = Time.time;
+        simple.Play(false, 2);
+        Host.Run(1.2f, 0.05f);
+        Assert.InRange(finishedAt - start, 0.7f, 0.9f);
     }
 
     [Fact]

@@ -144,19 +144,26 @@ public class DragTests : UiTest
     }
 
     [Fact]
-    public void ADropThatThrowsIsLoggedAndTheFrameGoesOn()
+    public void ADropOnEmptyScreenOrARootEndsTheDragWithNoTarget()
     {
         GameObject item = Image(canvas.transform, "Item", 100, 100);
+        GameObject root = new GameObject("Root", typeof(UnityEngine.UI.Image));
+        ((RectTransform)root.transform).anchoredPosition = new Vector2(400, 400);
+        ((RectTransform)root.transform).sizeDelta = new Vector2(100, 100);
         GameObject cell = new GameObject("Cell", typeof(RectTransform), typeof(CanvasGroup));
-        item.AddComponent<DragEvent>().cellShow = cell;
-        CameraZoomDrive drive = new GameObject("Cam", typeof(Camera)).AddComponent<CameraZoomDrive>();
+        DragEvent drag = item.AddComponent<DragEvent>();
+        drag.cellShow = cell;
+        List<GameObject> targets = new List<GameObject>();
+        drag.onEndDrag = (from, to) => targets.Add(to);
         Host.Step(Frame);
-        Mouse(100, 100, true);
-        Mouse(130, 100, true);
-        Host.SetKey(KeyCode.A, true);
-        Mouse(500, 500, false);
-        Assert.Equal(10f * Frame, drive.transform.position.x, 3);
-        Assert.True(cell.activeSelf);
+        foreach (Vector2 drop in new[] { new Vector2(500, 500), new Vector2(400, 400) })
+        {
+            Mouse(100, 100, true);
+            Mouse(130, 100, true);
+            Mouse(drop.x, drop.y, false);
+            Assert.False(cell.activeSelf);
+        }
+        Assert.Equal(new GameObject[] { null, null }, targets);
     }
 
     [Fact]
@@ -359,7 +366,7 @@ public class FollowingBehaviourTests : UiTest
     }
 
     [Fact]
-    public void BillboardTurnsTowardsTheCameraInItsPlane()
+    public void BillboardTurnsUprightTowardsTheCamera()
     {
         Camera cam = new GameObject("Cam", typeof(Camera)).GetComponent<Camera>();
         cam.transform.position = new Vector3(1, 2, -10);
@@ -368,8 +375,9 @@ public class FollowingBehaviourTests : UiTest
         board._targetCamera = cam;
         Host.Step(Frame);
         Vector3 f = board.transform.forward;
-        Assert.Equal(new Vector3(1, 2, 0).normalized.x, f.x, 3);
-        Assert.Equal(new Vector3(1, 2, 0).normalized.y, f.y, 3);
+        Assert.Equal(new Vector3(1, 0, -15).normalized.x, f.x, 3);
+        Assert.Equal(0f, f.y, 3);
+        Assert.Equal(new Vector3(1, 0, -15).normalized.z, f.z, 3);
     }
 
     [Fact]
