@@ -100,9 +100,8 @@ public class Lua_ConfigDataMgr : SLua.LuaObject {
 		try {
 			ConfigDataMgr self=(ConfigDataMgr)Utils.Singleton<ConfigDataMgr>.getInstance();
 			ConfigDataType a1;
-			// The type is read from stack slot 2 and slot 1 is never read, so Lua must call this
-			// with a colon or pass a first argument.
-			SLua.LuaObject.checkEnum<ConfigDataType>(l,2,out a1);
+			// Called with a dot like the other statics: the type is the first argument.
+			SLua.LuaObject.checkEnum<ConfigDataType>(l,1,out a1);
 			ConfigDataCommon ret=self.GetData(a1);
 			SLua.LuaObject.pushValue(l,true);
 			SLua.LuaObject.pushValue(l,(object)ret);

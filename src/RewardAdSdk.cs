@@ -176,7 +176,9 @@ public class RewardAdSdk : Singleton<RewardAdSdk>
             ad.SetRewardAdInteractionListener(new RewardAdInteractionListener());
             ad.SetDownloadListener(new AppDownloadListener());
             // Loaded ads go on the tail while ShowRewardAd takes the head, so ads play in load
-            // order.
+            // order. An ad that arrives on a full queue is dropped.
+            if (Singleton<RewardAdSdk>.getInstance().rewardAds.Count >= RewardAdMaxCount)
+                return;
             Singleton<RewardAdSdk>.getInstance().rewardAds.Add(ad);
             UIManager.CallLuaFuncParam("REWARDADSKD:RewardVideoLoaded", string.Empty, 0);
         }
@@ -227,7 +229,9 @@ public class RewardAdSdk : Singleton<RewardAdSdk>
         public void OnRewardVerify(bool rewardVerify, int rewardAmount, String rewardName)
         {
             Debug.Log("verify:" + rewardVerify + " amount:" + rewardAmount + " name:" + rewardName);
-            UIManager.CallLuaFuncParam("REWARDADSKD:RewardVerify", string.Empty, 0);
+            // Lua hears of a reward only when the SDK verified it.
+            if (rewardVerify)
+                UIManager.CallLuaFuncParam("REWARDADSKD:RewardVerify", string.Empty, 0);
         }
     }
 

@@ -152,6 +152,11 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
     {
     }
 
+    private void OnDestroy()
+    {
+        EventSystem.UnRegisterEvent(EventID.SHOW_LOGIN_BTN, ShowLoginBtn);
+    }
+
     public void SetServerListTip(string sTip, bool isShowProgress = false, float process = 0f)
     {
         Transform loadingBoxTransfrom = null;

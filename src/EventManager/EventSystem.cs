@@ -26,6 +26,13 @@ namespace EventManager
             _handlers[id] = handlers + callback;
         }
 
+        public static void UnRegisterEvent(EventID id, EventCallback callback)
+        {
+            EventCallback handlers;
+            if (_handlers.TryGetValue(id, out handlers))
+                _handlers[id] = handlers - callback;
+        }
+
         public static void Dispose()
         {
             _handlers.Clear();

@@ -117,7 +117,7 @@ T = {}
 function T:Check()
     R.loaded = ConfigDataMgr.IsAllConfigLoaded()
     R.progress = ConfigDataMgr.GetConfigLoadProcess()
-    R.table = ConfigDataMgr:GetData(0) ~= nil
+    R.table = ConfigDataMgr.GetData(0) ~= nil
 end");
         state.getTable("T").invoke("Check");
         Assert.Equal(false, R("loaded"));
@@ -215,8 +215,9 @@ R.before = sdk:GetRewardsAdsCount()");
         Assert.Equal(false, R("ok"));
         Assert.IsType<string>(R("err"));
         Assert.Equal(0L, R("left"));
+        // The stand-in verifies no reward, so Lua hears no RewardVerify
         Assert.Equal(new[] { "RewardVideoUnLoad::0", "RewardVideoLoaded::0", "RewardVideoShow::0", "RewardVideoPlayComplete::2",
-            "RewardVerify::0", "RewardVideoPlayClose::0", "RewardVideoLoaded::0", "RewardVideoLoaded::0" }, Calls());
+            "RewardVideoPlayClose::0", "RewardVideoLoaded::0", "RewardVideoLoaded::0" }, Calls());
     }
 
     [Fact]
