@@ -39,7 +39,7 @@ public partial class PriorityQueue<T> where T : System.IComparable
         if (Count >= heap.Length)
         {
             // 重新分配二叉树节点存储数组
-            System.Array.Resize(ref heap, Count * 2);
+            System.Array.Resize(ref heap, System.Math.Max(1, Count * 2));
         }
 
         heap[Count] = v;

@@ -18,7 +18,7 @@ public class UnitShortNum
    /// decimal is omitted, so hundreds 0, tens 1, ones 2, decimal 5 gives "12.5" plus the unit
    /// suffix.
    /// </summary>
-   public string ToString()
+   public override string ToString()
    {
 		// Characters index the lookup table by their code value, so the table must cover every
 		// digit character used.

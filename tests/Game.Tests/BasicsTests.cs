@@ -68,9 +68,11 @@ public class BigNumberTests
         Assert.Equal(0, zero.Compare(BigNumber.New("0")));
         Assert.Equal("0", Op("-3", n => n.Des(BigNumber.New("8"), false)).PrintString(2));
         Assert.Equal("-0.375", Op("-3", n => n.Des(BigNumber.New("8"), true)).PrintString(2));
-        BigNumber product = Op("-456", n => n.Mut(BigNumber.New("0")));
-        Assert.Equal("0", product.PrintString(2));
-        Assert.Equal(-1, product.Compare(BigNumber.New("5")));
+        foreach (BigNumber product in new[] { Op("-456", n => n.Mut(BigNumber.New("0"))), Op("-456", n => n.Mut("0")) })
+        {
+            Assert.Equal("0", product.PrintString(2));
+            Assert.Equal(-1, product.Compare(BigNumber.New("5")));
+        }
 
         Assert.Equal(-1f, BigNumber.New("-6").Des(BigNumber.New("6")));
 
@@ -115,7 +117,7 @@ public class PriorityQueueTests
     [Fact]
     public void PopsLargestFirst()
     {
-        PriorityQueue<int> q = new PriorityQueue<int>(2);
+        PriorityQueue<int> q = new PriorityQueue<int>(0);
         foreach (int v in new[] { 5, 1, 9, 3, 7, 2, 8, 6, 4, 0 }) q.Push(v);
         List<int> popped = new List<int>();
         while (q.Count > 0) popped.Add(q.Pop());
