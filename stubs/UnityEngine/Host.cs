@@ -346,7 +346,7 @@ namespace UnityEngine
         internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
-                if (c.owner == (object)owner) { c.done = true; coroutines.Remove(c); }
+                if (c.owner == (object)owner) StopCoroutine(c);
         }
 
         static void Advance(Coroutine co)
