@@ -178,8 +178,8 @@ public class BattleManager : Utils.Singleton<BattleManager>
     ///< 选择飞机
     public void SelectPlain(Transform airPlain)
     {
-        // airPlain must be non-null and have a parent. AddPlainSpeedRate converts points into that
-        // parent's space.
+        // airPlain must be non-null. AddPlainSpeedRate, like Update, converts points into the
+        // battle UI root's space.
         _tfAirPlain = airPlain;
         _tfAirRoot = airPlain.parent;
         virusSys.SetPlainTransform(airPlain);

@@ -1718,7 +1718,7 @@ public class SkillBulletSys
             {
                 float dir = UnityEngine.Random.Range(0.785375f, 1.0471667f);
                 tmpCurDir.x = -Mathf.Cos(dir);
-                tmpCurDir.y = Mathf.Sin(dir) * tmpCurDir.y / Mathf.Abs(tmpCurDir.y);
+                tmpCurDir.y = Mathf.Sin(dir) * Mathf.Sign(tmpCurDir.y);
             }
 
             tmpData.dir = tmpCurDir;
