@@ -450,7 +450,7 @@ public class VirusData
     public delegate void DoActionCallback(int id, int eventID);
     public void DoSummoningAction(DoActionCallback callback)
     {
-        if (nType == 14)
+        if (nType == (int)VirusType.VirusType_CanDie_HaveBoom)
         {
             //啃咬
             if (mono1 != null)

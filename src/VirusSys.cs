@@ -19,12 +19,8 @@ public class VirusSys
     private List<int> _virusToRemove = new List<int>();
     private List<int> _virusToRemoveLocal = new List<int>();
     private Dictionary<int, VirusData>.Enumerator en;
-    private Dictionary<int, VirusData>.Enumerator en2;
-    private Dictionary<int, VirusData>.Enumerator en3;
     private Dictionary<int, VirusData>.Enumerator enBlink;
-    private Dictionary<int, VirusData>.Enumerator en4;
     private VirusData tmpData;
-    private VirusData tmpData2;
     private Transform tfPlain;
     private Vector3 tmpPos;
     private Vector3 curDir;
@@ -42,7 +38,6 @@ public class VirusSys
     private BigNumber _totalBlood = new BigNumber("0");
     private BigNumber _lastBlood = new BigNumber("0");
     private BigNumber bigValue2 = new BigNumber("2");
-    private int tmpCount;
     private int tmpStepType;
     private bool bTop;
     public float screenHalf = 568f;
@@ -61,28 +56,7 @@ public class VirusSys
     private BulletBoomSys bulletBoomSys;
     private bool bDianShiChengJin = false;
     private Dictionary<int, int> _dicDianShiChengJinCount = new Dictionary<int, int>();
-    private int _dianShiChengJinCount = 0;
     private List<int> _tmpTargetList = new List<int>();
-    private VirusData tmpData8;
-    private VirusData tmpData9;
-    private VirusData tmpData10;
-    private VirusData tmpData11;
-    private VirusData tmpData12;
-    private VirusData tmpData13;
-    private VirusData tmpData14;
-    private VirusData tmpData15;
-    private VirusData tmpData16;
-    private VirusData tmpData17;
-    private VirusData tmpData18;
-    private VirusData tmpData19;
-    private VirusData tmpData20;
-    private VirusData tmpData21;
-    private VirusData tmpData22;
-    private VirusData tmpData23;
-    private VirusData tmpData24;
-    private float tmpR;
-    private VirusData tmpData25;
-    private VirusData tmpData26;
 
 
     /// <summary>
@@ -310,7 +284,7 @@ public class VirusSys
                     }
                 }
                 //治愈技能
-                if (tmpData.nType == 19)
+                if (tmpData.nType == (int)VirusType.VirusType_Blood)
                 {
                     tmpData.cureSkillWait += Time.deltaTime;
                     if (tmpData.cureSkillWait > tmpData.cureSkillCD)
@@ -456,17 +430,17 @@ public class VirusSys
 
         // Only one queued unit whose template has finished loading is created per frame. Units
         // whose template is still loading wait in the queue.
-        en4 = _waittingList.GetEnumerator();
-        while (en4.MoveNext())
+        Dictionary<int, VirusData>.Enumerator enWaiting = _waittingList.GetEnumerator();
+        while (enWaiting.MoveNext())
         {
-            tmpData = en4.Current.Value;
+            tmpData = enWaiting.Current.Value;
             if (_dicVirusTemplate.ContainsKey(tmpData.nType))
             {
                 CreateVirusImmediately(tmpData);
                 // Removing while enumerating would break the enumerator on its next MoveNext, so
                 // the loop stops right after the removal; this also keeps it to at most one spawn
                 // per frame.
-                _waittingList.Remove(en4.Current.Key);
+                _waittingList.Remove(enWaiting.Current.Key);
                 break;
             }
         }
@@ -502,7 +476,7 @@ public class VirusSys
         {
             GameObject virusTemplateRoot = new GameObject();
             tfVirusTemplateRoot = virusTemplateRoot.transform;
-            tfVirusTemplateRoot.transform.name = "VirusTemplateRoot";
+            tfVirusTemplateRoot.name = "VirusTemplateRoot";
         }
     }
 
@@ -663,10 +637,9 @@ public class VirusSys
         enBlink = _waittingToShow.GetEnumerator();
         while (enBlink.MoveNext())
         {
-            tmpData2 = enBlink.Current.Value;
-            tmpData2.SetAlpha(_curBlinkAlpha);
+            VirusData virus = enBlink.Current.Value;
+            virus.SetAlpha(_curBlinkAlpha);
         }
-        tmpData2 = null;
         if (_blinkCount == 0)
         {
             _bBlinking = false;
@@ -687,18 +660,17 @@ public class VirusSys
         enBlink = _waittingToShow.GetEnumerator();
         while (enBlink.MoveNext())
         {
-            tmpData8 = enBlink.Current.Value;
-            tmpData8.state = VirusState.Moving;
-            _dicVirus[tmpData8.id] = tmpData8;
-            if (tmpData8.nType == 20)
+            VirusData virus = enBlink.Current.Value;
+            virus.state = VirusState.Moving;
+            _dicVirus[virus.id] = virus;
+            if (virus.nType == 20)
             {
-                _dicCollisionVirus[tmpData8.id] = tmpData8;
+                _dicCollisionVirus[virus.id] = virus;
             }
-            SetSortingOrder(tmpData8);
-            collisionSys.CreateTarget(tmpData8.id, tmpData8.obj.localPosition, tmpData8.GetCurRadius());
-            BattleManager.getInstance().OnCreateVirusComplete(tmpData8);
+            SetSortingOrder(virus);
+            collisionSys.CreateTarget(virus.id, virus.obj.localPosition, virus.GetCurRadius());
+            BattleManager.getInstance().OnCreateVirusComplete(virus);
         }
-        tmpData8 = null;
         _waittingToShow.Clear();
     }
 
@@ -733,14 +705,14 @@ public class VirusSys
     /// </summary>
     public void KillVirus(int id)
     {
-        tmpData9 = GetVirus(id);
-        if (tmpData9 == null)
+        VirusData virus = GetVirus(id);
+        if (virus == null)
         {
             return;
         }
-        tmpData9.state = VirusState.InDeath;
+        virus.state = VirusState.InDeath;
         _virusToRemove.Add(id);
-        if (tmpData9.nType == 12 && tmpData9.level == 1)
+        if (virus.nType == 12 && virus.level == 1)
         {
             collisionSys.KillTarget(id);
         }
@@ -748,16 +720,15 @@ public class VirusSys
         {
             ComponentData data = ComponentData.Get(UIManager.uiRoot);
             data.Id = id;
-            data.Pos = tmpData9.obj.localPosition;
+            data.Pos = virus.obj.localPosition;
             data.Tag = 0;
-            if (tmpData9.nNeedDeadBoom)
+            if (virus.nNeedDeadBoom)
             {
-                bulletBoomSys.PlayDeadBoom(data.Pos, tmpData9.GetScaleReal() * 1.5f);
+                bulletBoomSys.PlayDeadBoom(data.Pos, virus.GetScaleReal() * 1.5f);
             }
             UIManager.CallLuaFuncCall("Battle:KillVirus", UIManager.uiRoot);
             collisionSys.KillTarget(id);
         }
-        tmpData9 = null;
     }
 
     /// <summary>
@@ -767,36 +738,35 @@ public class VirusSys
     /// </summary>
     public void KillVirusLocal(int id)
     {
-        tmpData10 = GetVirus(id);
-        if (tmpData10 == null)
+        VirusData virus = GetVirus(id);
+        if (virus == null)
         {
             return;
         }
-        tmpData10.state = VirusState.InDeath;
+        virus.state = VirusState.InDeath;
         ComponentData data = ComponentData.Get(UIManager.uiRoot);
         data.Id = id;
-        if (tmpData10.obj == null)
+        if (virus.obj == null)
         {
             data.Pos = Vector3.zero;
         }
         else
         {
-            data.Pos = tmpData10.obj.localPosition;
+            data.Pos = virus.obj.localPosition;
         }
         data.Tag = 1;
-        if (tmpData10.nNeedDeadBoom)
+        if (virus.nNeedDeadBoom)
         {
-            bulletBoomSys.PlayDeadBoom(data.Pos, tmpData10.GetScaleReal() * 1.5f);
+            bulletBoomSys.PlayDeadBoom(data.Pos, virus.GetScaleReal() * 1.5f);
         }
         UIManager.CallLuaFuncCall("Battle:KillVirus", UIManager.uiRoot);
         collisionSys.KillTarget(id);
-        tmpData10.Destroy();
-        if (tmpData10.nType == 20)
+        virus.Destroy();
+        if (virus.nType == 20)
         {
-            _dicCollisionVirus.Remove(tmpData10.id);
+            _dicCollisionVirus.Remove(virus.id);
         }
         _dicVirus.Remove(id);
-        tmpData10 = null;
     }
 
     /// <summary>
@@ -829,18 +799,17 @@ public class VirusSys
 
     public void KillVirusImmediately(int id)
     {
-        tmpData11 = GetVirus(id);
-        if (tmpData11 == null)
+        VirusData virus = GetVirus(id);
+        if (virus == null)
         {
             return;
         }
-        tmpData11.Destroy();
-        if (tmpData11.nType == 20)
+        virus.Destroy();
+        if (virus.nType == 20)
         {
-            _dicCollisionVirus.Remove(tmpData11.id);
+            _dicCollisionVirus.Remove(virus.id);
         }
         _dicVirus.Remove(id);
-        tmpData11 = null;
     }
 
     public VirusData GetVirus(int id)
@@ -878,22 +847,22 @@ public class VirusSys
     /// </summary>
     public void GetCollisionPos(int id, float posX, ref Vector3 pos)
     {
-        tmpData12 = GetVirus(id);
-        if (tmpData12 == null || tmpData12.IsDead())
+        VirusData virus = GetVirus(id);
+        if (virus == null || virus.IsDead())
         {
             return;
         }
-        float x = posX - tmpData12.obj.localPosition.x;
-        float r = tmpData12.GetCurRadius();
+        float x = posX - virus.obj.localPosition.x;
+        float r = virus.GetCurRadius();
         if (Mathf.Abs(x) >= r)
         {
-            pos.x = tmpData12.obj.localPosition.x + x;
-            pos.y = tmpData12.obj.localPosition.y;
+            pos.x = virus.obj.localPosition.x + x;
+            pos.y = virus.obj.localPosition.y;
         }
         else
         {
             pos.x = posX;
-            pos.y = tmpData12.obj.localPosition.y - Mathf.Sin(Mathf.Acos(x / r)) * r;
+            pos.y = virus.obj.localPosition.y - Mathf.Sin(Mathf.Acos(x / r)) * r;
         }
     }
 
@@ -1097,10 +1066,9 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData13 = en.Current.Value;
-            tmpData13.SetMonoRotateSpeed(speedRate * tmpData13.GetSpeedRate());
+            VirusData virus = en.Current.Value;
+            virus.SetMonoRotateSpeed(speedRate * virus.GetSpeedRate());
         }
-        tmpData13 = null;
     }
 
     public void AddSpeedRate(float rate)
@@ -1109,10 +1077,9 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData14 = en.Current.Value;
-            tmpData14.SetMonoRotateSpeed(speedRate * tmpData14.GetSpeedRate());
+            VirusData virus = en.Current.Value;
+            virus.SetMonoRotateSpeed(speedRate * virus.GetSpeedRate());
         }
-        tmpData14 = null;
     }
 
     public float GetSpeedRate()
@@ -1167,10 +1134,10 @@ public class VirusSys
     {
         if (_dicDianShiChengJinCount.ContainsKey(id))
         {
-            tmpData15 = GetVirus(id);
-            if (tmpData15 != null && !tmpData15.blood.IsLessThanZero())
+            VirusData virus = GetVirus(id);
+            if (virus != null && !virus.blood.IsLessThanZero())
             {
-                tmpData15.UpdateDianShiChengJinPercent();
+                virus.UpdateDianShiChengJinPercent();
             }	
             return _dicDianShiChengJinCount[id];
         }
@@ -1205,13 +1172,13 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData16 = en.Current.Value;
-            if (tmpData16.IsDead() || tmpData16.IsUnHurt())
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead() || virus.IsUnHurt())
             {
                 continue;
             }
-            tmpPos = tmpData16.obj.localPosition;
-            tmpRadius = tmpData16.GetCurRadius();
+            tmpPos = virus.obj.localPosition;
+            tmpRadius = virus.GetCurRadius();
             if (tmpPos.x < posX - width / 2f)
             {
                 if (tmpPos.x + tmpRadius < posX - width / 2f)
@@ -1292,7 +1259,7 @@ public class VirusSys
                     continue;
                 }
             }
-            _tmpTargetList.Add(tmpData16.id);
+            _tmpTargetList.Add(virus.id);
         }
         return _tmpTargetList;
     }
@@ -1307,18 +1274,17 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData17 = en.Current.Value;
-            if (tmpData17.IsDead() || tmpData17.IsUnHurt())
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead() || virus.IsUnHurt())
             {
                 continue;
             }
-            float distance = Vector3.Distance(tmpData17.obj.localPosition, new Vector3(PosX, PoxY, 0));
-            if (distance <= Radius + tmpData17.GetCurRadius())
+            float distance = Vector3.Distance(virus.obj.localPosition, new Vector3(PosX, PoxY, 0));
+            if (distance <= Radius + virus.GetCurRadius())
             {
-                _tmpTargetList.Add(tmpData17.id);
+                _tmpTargetList.Add(virus.id);
             }
         }
-        tmpData17 = null;
         return _tmpTargetList;
     }
 
@@ -1339,16 +1305,16 @@ public class VirusSys
     /// </summary>
     public void CollisionVirus(VirusData targetData)
     {
-        en2 = _dicCollisionVirus.GetEnumerator();
+        Dictionary<int, VirusData>.Enumerator en = _dicCollisionVirus.GetEnumerator();
         tmpPos = targetData.obj.localPosition;
-        while (en2.MoveNext())
+        while (en.MoveNext())
         {
-            tmpData18 = en2.Current.Value;
-            if (tmpData18.id == targetData.id)
+            VirusData virus = en.Current.Value;
+            if (virus.id == targetData.id)
             {
                 continue;
             }
-            if (Vector3.Distance(tmpPos, tmpData18.obj.localPosition) > tmpData18.GetCurRadius() + targetData.GetCurRadius())
+            if (Vector3.Distance(tmpPos, virus.obj.localPosition) > virus.GetCurRadius() + targetData.GetCurRadius())
             {
                 continue;
             }
@@ -1356,10 +1322,9 @@ public class VirusSys
             {
                 targetData.traceStopTime = 2f;
             }
-            targetData.SetMoveDir(GetDirection(tmpData18.obj.localPosition, tmpPos));
+            targetData.SetMoveDir(GetDirection(virus.obj.localPosition, tmpPos));
             return;
         }
-        tmpData18 = null;
     }
 
     /// <summary>
@@ -1373,24 +1338,24 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData19 = en.Current.Value;
-            if (tmpData19.IsDead() || tmpData19.id == expectID)
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead() || virus.id == expectID)
             {
                 continue;
             }
-            if (tmpData19.obj.localPosition.y <= minPosY)
+            if (virus.obj.localPosition.y <= minPosY)
             {
                 continue;
             }
             if (idx == 0)
             {
-                idx = tmpData19.id;
-                value = tmpData19.blood;
+                idx = virus.id;
+                value = virus.blood;
             }
-            else if (tmpData19.blood.Compare(value) == -1)
+            else if (virus.blood.Compare(value) == -1)
             {
-                idx = tmpData19.id;
-                value = tmpData19.blood;
+                idx = virus.id;
+                value = virus.blood;
             }
         }
         return GetVirus(idx);
@@ -1403,27 +1368,26 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData20 = en.Current.Value;
-            if (tmpData20.IsDead() || tmpData20.id == expectID)
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead() || virus.id == expectID)
             {
                 continue;
             }
-            if (tmpData20.obj.localPosition.y <= minPosY)
+            if (virus.obj.localPosition.y <= minPosY)
             {
                 continue;
             }
             if (idx == 0)
             {
-                idx = tmpData20.id;
-                value = tmpData20.bloodHole;
+                idx = virus.id;
+                value = virus.bloodHole;
             }
-            else if (tmpData20.bloodHole.Compare(value) == 1)
+            else if (virus.bloodHole.Compare(value) == 1)
             {
-                idx = tmpData20.id;
-                value = tmpData20.bloodHole;
+                idx = virus.id;
+                value = virus.bloodHole;
             }
         }
-        tmpData20 = null;
         return GetVirus(idx);
     }
 
@@ -1442,18 +1406,18 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData21 = en.Current.Value;
-            tmpID = tmpData21.id;
-            if (tmpData21.IsDead() || tmpData21.nType == expectType || tmpID == id1 || tmpID == id2 || tmpID == id3)
+            VirusData virus = en.Current.Value;
+            tmpID = virus.id;
+            if (virus.IsDead() || virus.nType == expectType || tmpID == id1 || tmpID == id2 || tmpID == id3)
             {
                 continue;
             }
-            tmpdistance1 = Vector3.Distance(selfPos, tmpData21.obj.localPosition);
+            tmpdistance1 = Vector3.Distance(selfPos, virus.obj.localPosition);
             if (tmpdistance1 >= maxDistance)
             {
                 continue;
             }
-            if (tmpData21.obj.localPosition.y >= minPosY)
+            if (virus.obj.localPosition.y >= minPosY)
             {
                 if (tmpdistance1 >= distance1)
                 {
@@ -1461,20 +1425,20 @@ public class VirusSys
                 }
                 if (expectFullBlood)
                 {
-                    if (tmpData21.noBlood || tmpData21.blood.Compare(tmpData21.bloodHole) != -1)
+                    if (virus.noBlood || virus.blood.Compare(virus.bloodHole) != -1)
                     {
                         continue;
                     }
                     distance1 = tmpdistance1;
-                    value1 = tmpData21;
+                    value1 = virus;
                 }
                 else
                 {
                     distance1 = tmpdistance1;
-                    value1 = tmpData21;
+                    value1 = virus;
                 }
             }
-            else if (tmpData21.obj.localPosition.y < minPosY)
+            else if (virus.obj.localPosition.y < minPosY)
             {
                 if (tmpdistance1 >= distance2)
                 {
@@ -1482,21 +1446,20 @@ public class VirusSys
                 }
                 if (expectFullBlood)
                 {
-                    if (tmpData21.noBlood || tmpData21.blood.Compare(tmpData21.bloodHole) != -1)
+                    if (virus.noBlood || virus.blood.Compare(virus.bloodHole) != -1)
                     {
                         continue;
                     }
                     distance2 = tmpdistance1;
-                    value2 = tmpData21;
+                    value2 = virus;
                 }
                 else
                 {
                     distance2 = tmpdistance1;
-                    value2 = tmpData21;
+                    value2 = virus;
                 }
             }
         }
-        tmpData21 = null;
         if (value1 != null)
         {
             return value1;
@@ -1517,39 +1480,37 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData22 = en.Current.Value;
-            if (tmpData22.IsDead())
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead())
             {
                 continue;
             }
-            if (tmpData22.obj.localPosition.y < minPosY)
+            if (virus.obj.localPosition.y < minPosY)
             {
                 continue;
             }
-            if (tmpData22.obj.localPosition.y <= maxPosY)
+            if (virus.obj.localPosition.y <= maxPosY)
             {
-                if (tmpData22.gold <= smallestRate)
+                if (virus.gold <= smallestRate)
                 {
-                    value1 = tmpData22;
-                    tmpData22 = null;
+                    value1 = virus;
                     return value1;
                 }
-                if (tmpData22.gold >= rate1)
+                if (virus.gold >= rate1)
                 {
                     continue;
                 }
-                rate1 = tmpData22.gold;
-                value1 = tmpData22;
+                rate1 = virus.gold;
+                value1 = virus;
                 continue;
             }
-            if (tmpData22.gold > smallestRate && tmpData22.gold >= rate2)
+            if (virus.gold > smallestRate && virus.gold >= rate2)
             {
                 continue;
             }
-            value2 = tmpData22;
-            rate2 = tmpData22.gold;
+            value2 = virus;
+            rate2 = virus.gold;
         }
-        tmpData22 = null;
         if (value1 != null)
         {
             return value1;
@@ -1568,33 +1529,31 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData23 = en.Current.Value;
-            if (tmpData23.IsDead())
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead())
             {
                 continue;
             }
-            if (tmpData23.obj.localPosition.y < minPosY)
+            if (virus.obj.localPosition.y < minPosY)
             {
                 continue;
             }
-            if (tmpData23.obj.localPosition.y > maxPosY)
+            if (virus.obj.localPosition.y > maxPosY)
             {
                 continue;
             }
-            if (tmpData23.gold >= biggestRate)
+            if (virus.gold >= biggestRate)
             {
-                value = tmpData23;
-                tmpData23 = null;
+                value = virus;
                 return value;
             }
-            if (tmpData23.gold <= rate)
+            if (virus.gold <= rate)
             {
                 continue;
             }
-            rate = tmpData23.gold;
-            value = tmpData23;
+            rate = virus.gold;
+            value = virus;
         }
-        tmpData23 = null;
         return value;
     }
 
@@ -1606,22 +1565,21 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData24 = en.Current.Value;
-            if (tmpData24.IsDead())
+            VirusData virus = en.Current.Value;
+            if (virus.IsDead())
             {
                 continue;
             }
-            if (tmpData24.obj.localPosition.y < minPosY)
+            if (virus.obj.localPosition.y < minPosY)
             {
                 continue;
             }
-            if (tmpData24.obj.localPosition.y > maxPosY)
+            if (virus.obj.localPosition.y > maxPosY)
             {
                 continue;
             }
-            return tmpData24;
+            return virus;
         }
-        tmpData24 = null;
         return null;
     }
 
@@ -1632,29 +1590,28 @@ public class VirusSys
     public VirusData GetCollisionVirus(Vector3 pos)
     {
         BigNumber value = BigNumber.New("0");
-        en3 = _dicVirus.GetEnumerator();
-        while (en3.MoveNext())
+        Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
+        while (en.MoveNext())
         {
-            tmpData25 = en3.Current.Value;
-            if (tmpData25 == null || tmpData25.obj == null || tmpData25.IsDead() || tmpData25.IsUnHurt())
+            VirusData virus = en.Current.Value;
+            if (virus == null || virus.obj == null || virus.IsDead() || virus.IsUnHurt())
             {
                 continue;
             }
-            tmpR = tmpData25.GetCurRadius();
-            if (Mathf.Abs(tmpData25.obj.localPosition.x - pos.x) > tmpR)
+            float radius = virus.GetCurRadius();
+            if (Mathf.Abs(virus.obj.localPosition.x - pos.x) > radius)
             {
                 continue;
             }
-            if (Mathf.Abs(tmpData25.obj.localPosition.y - pos.y) > tmpR)
+            if (Mathf.Abs(virus.obj.localPosition.y - pos.y) > radius)
             {
                 continue;
             }
-            if (Vector3.Distance(tmpData25.obj.localPosition, pos) > tmpR)
+            if (Vector3.Distance(virus.obj.localPosition, pos) > radius)
             {
                 continue;
             }
-            tmpData25 = null;
-            return en3.Current.Value;
+            return en.Current.Value;
         }
         return null;
     }
@@ -1694,18 +1651,16 @@ public class VirusSys
         Dictionary<int, VirusData>.Enumerator en = _dicVirus.GetEnumerator();
         while (en.MoveNext())
         {
-            tmpData26 = en.Current.Value;
-            tmpData26.state = VirusState.InDeath;
-            tmpData26.Destroy();
+            VirusData virus = en.Current.Value;
+            virus.state = VirusState.InDeath;
+            virus.Destroy();
         }
-        tmpData26 = null;
         _dicVirus.Clear();
         _dicCollisionVirus.Clear();
         _virusToRemove.Clear();
         _virusToRemoveLocal.Clear();
         DianShiChengJinClear();
         tmpData = null;
-        tmpData2 = null;
         undeadState = 0;
         bottomRebound = false;
     }
