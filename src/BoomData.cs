@@ -16,10 +16,6 @@ public class BoomData
 
     private float tmpValue;
 
-    public BoomData()
-    {
-    }
-
     public void Init(int sortingOrder)
     {
         usedTime = 0;
@@ -56,7 +52,7 @@ public class BoomData
         tmpV3.y = tmpValue;
         tfBoom.localScale = tmpV3;
 
-        tmpValue = 1 * usedTime + 1;
+        tmpValue = usedTime + 1;
         tmpV3.x = 0.3f + tmpValue * 0.6f;
         tmpV3.y = 0;
         tfSmoke1.localPosition = tmpV3;

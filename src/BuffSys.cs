@@ -16,7 +16,6 @@ public class BuffSys
     private GameObject buffTemplate;
     private Transform tfParent;
     private BuffData tmpData;
-    private BuffData tmpData2;
     private int tmpSortingOrder = 0;
     private float screenHalf = 568;
     private Color tmpColor = Color.white;
@@ -50,10 +49,10 @@ public class BuffSys
             {
                 BuffData data = new BuffData();
                 data.obj = GameObject.Instantiate(buffTemplate).transform;
-                data.obj.transform.name = ("Buff" + i);
+                data.obj.name = ("Buff" + i);
                 data.spriteBack = data.obj.Find("Back").GetComponent<SpriteRenderer>();
                 data.spriteIcon = data.obj.Find("Icon").GetComponent<SpriteRenderer>();
-                data.obj.transform.SetParent(tfParent);
+                data.obj.SetParent(tfParent);
                 _buffPool.Enqueue(data);
             }
         }
@@ -63,17 +62,16 @@ public class BuffSys
     {
         if (_buffPool.Count > 0)
         {
-            tmpData2 = _buffPool.Dequeue();
-            return tmpData2;
+            return _buffPool.Dequeue();
         }
 
-        tmpData2 = new BuffData();
-        tmpData2.obj = GameObject.Instantiate(buffTemplate).transform;
-        tmpData2.obj.name = ("Buff");
-        tmpData2.spriteBack = tmpData2.obj.Find("Back").GetComponent<SpriteRenderer>();
-        tmpData2.spriteIcon = tmpData2.obj.Find("Icon").GetComponent<SpriteRenderer>(); 
-        tmpData2.obj.SetParent(tfParent);
-        return tmpData2;
+        BuffData data = new BuffData();
+        data.obj = GameObject.Instantiate(buffTemplate).transform;
+        data.obj.name = ("Buff");
+        data.spriteBack = data.obj.Find("Back").GetComponent<SpriteRenderer>();
+        data.spriteIcon = data.obj.Find("Icon").GetComponent<SpriteRenderer>(); 
+        data.obj.SetParent(tfParent);
+        return data;
     }
 
     public void RecoveryBuff(BuffData data)

@@ -27,10 +27,6 @@ public class DeadBoomData
     private Vector3 posFarAway = new Vector3(9799, 0, 0);
     private Color color = Color.white;
 
-    public DeadBoomData()
-    {
-    }
-
     /// <summary>
     /// Expects the children Boom, Lines/Line1 to Line5 and Smoke1, each with the named component.
     /// </summary>

@@ -17,9 +17,7 @@ public class DefineBoomData
     /// Values of zero or less mean no timed recovery; only the animation finish or Clear returns
     /// it.
     /// </summary>
-    public float fDestoryTime = -1;
-    private float tmpValue;
-    private Vector3 tmpV3 = Vector3.one;
+    public float fDestroyTime = -1;
 }
 [SLua.CustomLuaClassAttribute]
 public class BulletBoomSys
@@ -31,7 +29,6 @@ public class BulletBoomSys
     private Transform tfPlayParent;
     private BoomData tmpData;
     private float tmpDeltaTime;
-    private int tmpIndex;
     private Vector3 tmpV3;
     private int tmpSortingOrder;
     private Quaternion tmpQ = Quaternion.identity;
@@ -42,7 +39,7 @@ public class BulletBoomSys
     private Transform tfDeadPlayParent;
     private DeadBoomData tmpDeadData;
     private Vector3 scaleOne = Vector3.one;
-    int i = 0;
+    private int deadBoomRotateIndex = 0;
 
     private Transform tfDefinePlayParent;
     private DefineBoomData tmpDefineData;
@@ -207,14 +204,14 @@ public class BulletBoomSys
             tmpDeadData.obj.localScale = scaleOne * scale;
             // Rotation steps 5 degrees per burst and wraps after 72, one full turn, so
             // neighbouring bursts look different.
-            tmpDeadData.obj.eulerAngles = new Vector3(0, 0, i * 5);
+            tmpDeadData.obj.eulerAngles = new Vector3(0, 0, deadBoomRotateIndex * 5);
             tmpDeadData.RePlay();
 
             _deadBoomList.Add(tmpDeadData);
-            i++;
-            if (i >= 72)
+            deadBoomRotateIndex++;
+            if (deadBoomRotateIndex >= 72)
             {
-                i = 0;
+                deadBoomRotateIndex = 0;
             }
         }
     }
@@ -338,7 +335,7 @@ public class BulletBoomSys
         }
     }
 
-    public void PlayDefineBoom(string key, Transform tfBind, Vector3 pos, float scale, float destroyTime, bool autoDestory)
+    public void PlayDefineBoom(string key, Transform tfBind, Vector3 pos, float scale, float destroyTime, bool autoDestroy)
     {
         // Nothing is taken from the pool or the playing list without a bind to play on.
         DefineBoomData tmpData = tfBind != null ? GetOneDefineBoom(key) : null;
@@ -349,9 +346,9 @@ public class BulletBoomSys
             tmpData.obj.localScale = scaleOne * scale;
             // Stores the id so OnFinishPList can look the instance up by iParam.
             tmpData.plistMono.iParam = tmpData.id;
-            tmpData.fDestoryTime = destroyTime;
+            tmpData.fDestroyTime = destroyTime;
             tmpData.usedTime = 0;
-            tmpData.fAutoDestroy = autoDestory;
+            tmpData.fAutoDestroy = autoDestroy;
             if (tmpData.fAutoDestroy)
             {
                 tmpData.plistMono.onFinish = OnFinishPList;
@@ -428,10 +425,10 @@ public class BulletBoomSys
                 defineData = listDefineData[i];
                 // Only timed effects accumulate usedTime; the last expired one found is recovered
                 // this frame and the rest on later frames.
-                if (defineData.fDestoryTime > 0)
+                if (defineData.fDestroyTime > 0)
                 {
                     defineData.usedTime += Time.deltaTime;
-                    if (defineData.usedTime > defineData.fDestoryTime)
+                    if (defineData.usedTime > defineData.fDestroyTime)
                     {
                         toRemoveData = defineData;
                     }
@@ -455,12 +452,12 @@ public class BulletBoomSys
         InitPool(poolSize);
     }
 
-    public void InitDeadEffect(Transform templateDeadEffect, int poolSizeeadEffect, Transform playRoot)
+    public void InitDeadEffect(Transform templateDeadEffect, int poolSizeDeadEffect, Transform playRoot)
     {
         UtilTools.ResetSpriteRenderShader(templateDeadEffect);
         deadBoomTemplate = templateDeadEffect.gameObject;
         tfDeadPlayParent = playRoot;
-        InitDeadPool(poolSizeeadEffect);
+        InitDeadPool(poolSizeDeadEffect);
     }
 
     /// <summary>
@@ -485,7 +482,6 @@ public class BulletBoomSys
 
         Dictionary<string, List<DefineBoomData>>.Enumerator enDefineTmp = _definePlayingList.GetEnumerator();
         DefineBoomData defineData;
-        DefineBoomData toRemoveData = null;
         List<DefineBoomData> listDefineData;
         while (enDefineTmp.MoveNext())
         {
