@@ -12,7 +12,7 @@ public class AutoHideOrDestroyEffect : MonoBehaviour
     public EType _eType = EType.eAutoDestroy;                   //记录是自动隐藏还是自动销毁
     private bool _bStart;
     [HideInInspector]public event onDestroyDelegate onDestroyEvent;         //记录特效销毁记录的事件
-    private ParticleSystem[] arr;
+    private ParticleSystem[] particleSystems;
 
     public enum EType
     {
@@ -45,7 +45,7 @@ public class AutoHideOrDestroyEffect : MonoBehaviour
     public void StartPlay(int iType = 0)//开始播放
     {
         // Values above 2 become eNone, which leaves the object in place.
-        if (iType > 2)
+        if (iType > (int)EType.eAutoHide)
         {
             _eType = EType.eNone;
         }
@@ -70,26 +70,25 @@ public class AutoHideOrDestroyEffect : MonoBehaviour
         {
             return true;
         }
-        var b = false;
+        var stopped = false;
         //对每一个子类型粒子做处理
-        if (arr!=null)
+        if (particleSystems!=null)
         {
-            b = true;
-            foreach (ParticleSystem var in arr)
+            stopped = true;
+            foreach (ParticleSystem particle in particleSystems)
             {
-                var a = var.time;
                 // A system counts as done once stopped or once its main duration has passed since
                 // StartPlay or Replay, so looping systems also end.
-                var dB = Time.time - _fPlayStartTime > var.main.duration;
-                b = b && (var.isStopped || dB);
+                var durationPassed = Time.time - _fPlayStartTime > particle.main.duration;
+                stopped = stopped && (particle.isStopped || durationPassed);
             }
         }
-        return b;
+        return stopped;
     }
 
     void Start()
     {
-        arr = gameObject.GetComponentsInChildren<ParticleSystem>(true);
+        particleSystems = gameObject.GetComponentsInChildren<ParticleSystem>(true);
     }
 
     void Update()

@@ -27,11 +27,6 @@ public class CureBloodLinkMono : MonoBehaviour {
 	private Vector3 tmpPos2;
 	private Vector3 tmpScale = Vector3.one;
 
-	// Use this for initialization
-	void Start () {		
-	}
-
-	// Update is called once per frame
 	void Update () {
 		if (!bPlaying) return;
 		if (cureData.IsDead() || targetData.IsDead()) {

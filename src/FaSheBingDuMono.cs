@@ -105,9 +105,7 @@ public class FaSheBingDuMono : MonoBehaviour
     /// </summary>
     public void SetRotation(Vector3 direction)
     {
-        Transform transform = base.transform;
-        Quaternion localRotation = Quaternion.FromToRotation(Vector3.up, direction);
-        transform.localRotation = localRotation;
+        base.transform.localRotation = Quaternion.FromToRotation(Vector3.up, direction);
     }
 
     private float LerpScaleY(float startValue, float endValue, float percent)
@@ -160,7 +158,7 @@ public class FaSheBingDuMono : MonoBehaviour
             return 1;
         }
         // Keys shorter than 0.01 s snap to their value, which also avoids dividing by zero.
-        tmpPercent = ((!(curData.time >= 0.01f)) ? 1f : Mathf.Clamp01(tmpUsedTime / curData.time));
+        tmpPercent = curData.time < 0.01f ? 1f : Mathf.Clamp01(tmpUsedTime / curData.time);
         tmpValue = LerpScaleY(lastKeyValue, curData.value, tmpPercent);
         // Only height changes; x and z stay 1.
         tmpScale.y = tmpValue;

@@ -8,10 +8,6 @@ public class FollowMono : MonoBehaviour
 
     public bool bLocal;
 
-    public FollowMono()
-    {
-    }
-
     private void Update()
     {
         if (tfTarget == null)

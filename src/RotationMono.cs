@@ -148,15 +148,15 @@ public class RotationMono : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves curSpeed toward targetSpeed by at most changPer without overshooting, and leaves it
+    /// Moves curSpeed toward targetSpeed by at most changePer without overshooting, and leaves it
     /// alone inside ±0.01. Example: 100 toward 800 with a step of 20 gives 120.
     /// </summary>
-    float UpdateSpeed(float curSpeed, float targetSpeed, float changPer)
+    float UpdateSpeed(float curSpeed, float targetSpeed, float changePer)
     {
         tmpValue = curSpeed - targetSpeed;
         if(tmpValue > 0.01f)
         {
-            curSpeed = curSpeed - changPer;
+            curSpeed = curSpeed - changePer;
             if(curSpeed < targetSpeed)
             {
                 curSpeed = targetSpeed;
@@ -164,7 +164,7 @@ public class RotationMono : MonoBehaviour
         }
         else if(tmpValue < -0.01f)
         {
-            curSpeed = curSpeed + changPer;
+            curSpeed = curSpeed + changePer;
             if(curSpeed > targetSpeed)
             {
                 curSpeed = targetSpeed;

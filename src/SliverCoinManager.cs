@@ -53,7 +53,7 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
             sliver.coin.Translate(dir * Mathf.Min(sliver.speed * Time.deltaTime, Vector3.Distance(sliver.stageFinalPos, sliver.coin.position)));
             // First-stage speed decays by 10 per second from 85 down to 10, so a far stage end is
             // still reached.
-            sliver.speed = Mathf.Max(sliver.speed - 10 * UnityEngine.Time.deltaTime, 10);
+            sliver.speed = Mathf.Max(sliver.speed - 10 * Time.deltaTime, 10);
         } else if (sliver.state == (int)CoinMoveState.SecondMove) {
             Vector3 dir = _endPos - sliver.coin.position;
             dir = dir.normalized;
@@ -119,18 +119,16 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
 
     public void InitFinalPos(params float[] _params) {
         for (int i = 0; i < _params.Length; i++) {
-            var k = _params[i];
-            _listFinalPosY.Add(k);
+            _listFinalPosY.Add(_params[i]);
         }
     }
 
-    public void InitSliverCoin(Transform temp, Transform parent, int initCount, MoveOverCallback callback) {
-        Utils.UtilTools.ResetSpriteRenderShader(temp);
-        _sliverCoinPrefab = temp;
+    public void InitSliverCoin(Transform template, Transform parent, int initCount, MoveOverCallback callback) {
+        Utils.UtilTools.ResetSpriteRenderShader(template);
+        _sliverCoinPrefab = template;
         _parent = parent;
         for (int i = 0; i < initCount; i++) {
-            var t = CreateSliverCoin();
-            _listUnActiveCoin.Add(t);
+            _listUnActiveCoin.Add(CreateSliverCoin());
         }
         OnComplete = callback;
     }
@@ -140,12 +138,12 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
     }
 
     private SliverCoin CreateSliverCoin() {
-        SliverCoin t = new SliverCoin();
+        SliverCoin sliver = new SliverCoin();
         Transform coin = Instantiate(_sliverCoinPrefab, _parent);
-        t.coin = coin;
-        t.coinIcon = t.coin.Find("Icon");
-        Reset(t);
-        return t;
+        sliver.coin = coin;
+        sliver.coinIcon = sliver.coin.Find("Icon");
+        Reset(sliver);
+        return sliver;
     }
 
     /// <summary>
@@ -184,24 +182,24 @@ public class SliverCoinManager : Utils.Singleton<SliverCoinManager> {
         }
         // Completed coins are collected first because removing from _listActiveCoin while indexing
         // it would skip entries.
-        List<SliverCoin> temp = new List<SliverCoin>();
+        List<SliverCoin> completed = new List<SliverCoin>();
         for (int i = 0; i < _listActiveCoin.Count; i++) {
-            var k = _listActiveCoin[i];
-            CoinBehaviorByState(k);
-            if (IsComplete(k)) {
-                temp.Add(k);
+            var sliver = _listActiveCoin[i];
+            CoinBehaviorByState(sliver);
+            if (IsComplete(sliver)) {
+                completed.Add(sliver);
             }
         }
-        for (int i = 0; i < temp.Count; i++) {
-            var k = temp[i];
+        for (int i = 0; i < completed.Count; i++) {
+            var sliver = completed[i];
             if(OnComplete != null) {
                 // Callback runs before Reset so the caller still sees the coin's parameters; a
                 // callback that calls CoinBorn may reuse this coin only after it is pooled.
-                OnComplete(k.iParam, k.sParam);
+                OnComplete(sliver.iParam, sliver.sParam);
             }
-            Reset(k);
-            _listActiveCoin.Remove(k);
-            _listUnActiveCoin.Add(k);
+            Reset(sliver);
+            _listActiveCoin.Remove(sliver);
+            _listUnActiveCoin.Add(sliver);
         }
     }
     void Awake() {
