@@ -86,8 +86,6 @@ public class ChildAirBulletManager
 
 	private float tmpRotateSpeed;
 
-	private VirusData tmpData3;
-
 	private bool bNeedBigRotation;
 
 	private bool bFired;
@@ -97,8 +95,6 @@ public class ChildAirBulletManager
 	private VirusData tmpVirusData;
 
 	private Vector3 tmpCurPos;
-
-	private ChildAirPlainData tmpChild2;
 
 	private List<ChildAirBulletData> _tmpList = new List<ChildAirBulletData>();
 
@@ -110,9 +106,7 @@ public class ChildAirBulletManager
 
 	private Vector3 eulerAngle;
 
-	private float tmpAngle1;
-
-	private float tmpAngle2;
+	private float tmpAngle;
 
 	private Vector3 tmpMoveStep;
 
@@ -121,8 +115,6 @@ public class ChildAirBulletManager
 	private float tmpDis;
 
 	private Vector3 tmpPos;
-
-	private ChildAirBulletData tmpBullet2;
 
 	/// <summary>
 	/// Pool objects sit under a parent moved to x 9999, so idle bullets stay off screen without
@@ -138,10 +130,10 @@ public class ChildAirBulletManager
 			tfParent.name = "ChildBulletPool";
 		}
 		tfBulletTemplate = tfTpl;
-		SpriteRenderer componentInChildren = tfBulletTemplate.GetComponentInChildren<SpriteRenderer>();
-		if ((bool)componentInChildren)
+		SpriteRenderer templateRenderer = tfBulletTemplate.GetComponentInChildren<SpriteRenderer>();
+		if (templateRenderer)
 		{
-			componentInChildren.sortingOrder = BattleManager._sortingOrderBullet;
+			templateRenderer.sortingOrder = BattleManager._sortingOrderBullet;
 		}
 		_poolBullet.Clear();
 		for (int i = 0; i < count; i++)
@@ -254,14 +246,13 @@ public class ChildAirBulletManager
 					if (tmpChild.fUsedTime > tmpChild.fCD)
 					{
 						tmpChild.fUsedTime = 0f;
-						tmpData3 = tmpChild.dataVirus;
-						if (tmpData3 == null)
+						VirusData target = tmpChild.dataVirus;
+						if (target == null)
 						{
-							tmpData3 = curTarget;
+							target = curTarget;
 						}
-						Fire(tmpChild, fuPaoHuoLi, tmpData3.obj.localPosition, tmpData3);
+						Fire(tmpChild, fuPaoHuoLi, target.obj.localPosition, target);
 						bFired = true;
-						tmpData3 = null;
 					}
 				}
 			}
@@ -513,10 +504,10 @@ public class ChildAirBulletManager
 	{
 		if (_dicChildrenData.ContainsKey(childID))
 		{
-			tmpChild2 = _dicChildrenData[childID];
-			tmpChild2.state = 1;
-			tmpChild2.fUsedTime = 0f;
-			tmpChild2.SetMoveTarget(1, GetCurTarget(minPosY), null, Vector3.zero);
+			ChildAirPlainData child = _dicChildrenData[childID];
+			child.state = 1;
+			child.fUsedTime = 0f;
+			child.SetMoveTarget(1, GetCurTarget(minPosY), null, Vector3.zero);
 		}
 	}
 
@@ -524,10 +515,10 @@ public class ChildAirBulletManager
 	{
 		if (_dicChildrenData.ContainsKey(childID))
 		{
-			tmpChild2 = _dicChildrenData[childID];
-			tmpChild2.state = 1;
-			tmpChild2.fUsedTime = 0f;
-			tmpChild2.SetMoveTarget(2, null, tfPlain, offset);
+			ChildAirPlainData child = _dicChildrenData[childID];
+			child.state = 1;
+			child.fUsedTime = 0f;
+			child.SetMoveTarget(2, null, tfPlain, offset);
 		}
 	}
 
@@ -535,10 +526,10 @@ public class ChildAirBulletManager
 	{
 		if (_dicChildrenData.ContainsKey(childID))
 		{
-			tmpChild2 = _dicChildrenData[childID];
-			tmpChild2.state = 1;
-			tmpChild2.fUsedTime = 0f;
-			tmpChild2.SetMoveTarget(3, null, null, offset);
+			ChildAirPlainData child = _dicChildrenData[childID];
+			child.state = 1;
+			child.fUsedTime = 0f;
+			child.SetMoveTarget(3, null, null, offset);
 		}
 	}
 
@@ -546,8 +537,8 @@ public class ChildAirBulletManager
 	{
 		if (_dicChildrenData.ContainsKey(childID))
 		{
-			tmpChild2 = _dicChildrenData[childID];
-			tmpChild2.state = 2;
+			ChildAirPlainData child = _dicChildrenData[childID];
+			child.state = 2;
 		}
 	}
 
@@ -555,8 +546,8 @@ public class ChildAirBulletManager
 	{
 		if (_dicChildrenData.ContainsKey(childID))
 		{
-			tmpChild2 = _dicChildrenData[childID];
-			tmpChild2.state = 0;
+			ChildAirPlainData child = _dicChildrenData[childID];
+			child.state = 0;
 		}
 	}
 
@@ -600,12 +591,12 @@ public class ChildAirBulletManager
 	{
 		tmpDir = (targetPos - tfFly.localPosition).normalized;
 		Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, tmpDir);
-		tmpAngle1 = Vector3.Angle(tfFly.up, tmpDir);
+		tmpAngle = Vector3.Angle(tfFly.up, tmpDir);
 		// Only stepType is used: it shows whether the angle exceeds one frame's turn.
-		StepValue(0f, tmpAngle1, fRotateSpeed * Time.deltaTime, out stepType);
+		StepValue(0f, tmpAngle, fRotateSpeed * Time.deltaTime, out stepType);
 		tmpDis = Vector3.Distance(targetPos, tfFly.localPosition);
 		bNeedBigRotate = false;
-		if (tmpAngle1 >= 90f)
+		if (tmpAngle >= 90f)
 		{
 			bNeedBigRotate = true;
 		}
@@ -613,7 +604,7 @@ public class ChildAirBulletManager
 		{
 			// Slerp by the fraction of the angle this frame can cover, e.g. 180 deg/s at 0.02 s
 			// over 36 degrees gives 0.1.
-			tfFly.localRotation = Quaternion.Slerp(tfFly.localRotation, quaternion, fRotateSpeed * Time.deltaTime / tmpAngle1);
+			tfFly.localRotation = Quaternion.Slerp(tfFly.localRotation, quaternion, fRotateSpeed * Time.deltaTime / tmpAngle);
 		}
 		else if (stepType == 0 || stepType == 2)
 		{
@@ -664,21 +655,21 @@ public class ChildAirBulletManager
 	{
 		tfFly.localRotation = Quaternion.FromToRotation(Vector3.up, (tfTarget.localPosition - tfFly.localPosition).normalized);
 		tmpMoveStep = tfFly.up * fMoveSpeed * Time.deltaTime;
-		float num = Vector3.Distance(tfFly.localPosition + tmpMoveStep, tfTarget.localPosition);
-		if (num < 1f)
+		float distance = Vector3.Distance(tfFly.localPosition + tmpMoveStep, tfTarget.localPosition);
+		if (distance < 1f)
 		{
 			tfFly.localPosition += tmpMoveStep;
 			return true;
 		}
-		if (bulletMaxDistance > 0f && num > bulletMaxDistance)
+		if (bulletMaxDistance > 0f && distance > bulletMaxDistance)
 		{
 			tfFly.localPosition += tmpMoveStep;
 			return true;
 		}
-		if (num <= fCompleteDistance)
+		if (distance <= fCompleteDistance)
 		{
-			num = Vector3.Distance(tfFly.localPosition, tfTarget.localPosition);
-			tmpPos = Vector3.Lerp(tfTarget.localPosition, tfFly.localPosition, fCompleteDistance / num);
+			distance = Vector3.Distance(tfFly.localPosition, tfTarget.localPosition);
+			tmpPos = Vector3.Lerp(tfTarget.localPosition, tfFly.localPosition, fCompleteDistance / distance);
 			tfFly.localPosition = tmpPos;
 			return true;
 		}
@@ -741,40 +732,40 @@ public class ChildAirBulletManager
 	/// </summary>
 	public void Fire(ChildAirPlainData plainData, BigNumber power, Vector3 posTarget, VirusData dTarget)
 	{
-		tmpBullet2 = GetOne();
-		tmpBullet2.nFlyType = plainData.nBulletType;
-		tmpBullet2.ownerid = plainData.id;
-		tmpBullet2.power = power;
-		tmpBullet2.rotateSpeed = plainData.fRotateSpeedBullet;
-		tmpBullet2.rotateSpeedBig = plainData.fRotateSpeedBigBullet;
-		tmpBullet2.moveSpeed = plainData.fMoveSpeedBullet;
-		tmpBullet2.FlyToPos = posTarget;
-		tmpBullet2.dataVirus = dTarget;
-		tmpBullet2.obj.SetParent(_bulletRoot);
-		tmpBullet2.obj.localScale = defaultScale;
-		tmpBullet2.obj.position = plainData.obj.position;
-		tmpBullet2.fUsedTime = 0f;
+		ChildAirBulletData bullet = GetOne();
+		bullet.nFlyType = plainData.nBulletType;
+		bullet.ownerid = plainData.id;
+		bullet.power = power;
+		bullet.rotateSpeed = plainData.fRotateSpeedBullet;
+		bullet.rotateSpeedBig = plainData.fRotateSpeedBigBullet;
+		bullet.moveSpeed = plainData.fMoveSpeedBullet;
+		bullet.FlyToPos = posTarget;
+		bullet.dataVirus = dTarget;
+		bullet.obj.SetParent(_bulletRoot);
+		bullet.obj.localScale = defaultScale;
+		bullet.obj.position = plainData.obj.position;
+		bullet.fUsedTime = 0f;
 		if (dTarget != null)
 		{
-			tmpBullet2.virusRadius = dTarget.GetCurRadius();
+			bullet.virusRadius = dTarget.GetCurRadius();
 		}
 		if (plainData.nBulletType == 0)
 		{
-			tmpBullet2.obj.localRotation = Quaternion.FromToRotation(Vector3.up, (posTarget - plainData.obj.localPosition).normalized);
+			bullet.obj.localRotation = Quaternion.FromToRotation(Vector3.up, (posTarget - plainData.obj.localPosition).normalized);
 		}
 		else if (plainData.nBulletType == 1)
 		{
-			tmpBullet2.obj.localRotation = plainData.obj.localRotation;
+			bullet.obj.localRotation = plainData.obj.localRotation;
 		}
 		else if (plainData.nBulletType == 2)
 		{
-			tmpBullet2.obj.localRotation = plainData.obj.localRotation;
+			bullet.obj.localRotation = plainData.obj.localRotation;
 		}
 		else if (plainData.nBulletType == 3)
 		{
-			tmpBullet2.obj.localRotation = plainData.obj.localRotation;
+			bullet.obj.localRotation = plainData.obj.localRotation;
 		}
-		_listChildBullet.Add(tmpBullet2);
+		_listChildBullet.Add(bullet);
 	}
 
 	/// <summary>
@@ -822,8 +813,6 @@ public class ChildAirBulletManager
 		}
 		_dicChildrenData.Clear();
 		tmpChild = null;
-		tmpChild2 = null;
 		tmpBullet = null;
-		tmpBullet2 = null;
 	}
 }
