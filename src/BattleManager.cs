@@ -163,10 +163,10 @@ public class BattleManager : Utils.Singleton<BattleManager>
     }
 
     /// 初始化震动物体
-    public void InitShakeRoot(Transform tfRoot, Transform tfTransfrom)
+    public void InitShakeRoot(Transform tfRoot, Transform tfBackground)
     {
         _tfShakeRoot = tfRoot;
-        _tfBackgroundRoot = tfTransfrom;       // 背景根节点
+        _tfBackgroundRoot = tfBackground;       // 背景根节点
     }
 
 
@@ -614,32 +614,32 @@ public class BattleManager : Utils.Singleton<BattleManager>
     }
 
 #region debug
-    private static Texture2D m_texure = null;
-    private static Texture2D m_texure2 = null;
+    private static Texture2D m_texture = null;
+    private static Texture2D m_texture2 = null;
     private int width =10;
     private int height =10;
     private int offset;
     private bool bOnGUI = false;
     private bool bOnBulletGUI = false;
-    private float fRadiuBulletGUI = 10;
+    private float fRadiusBulletGUI = 10;
     private Transform tfBulletGUI;
     public void OnGUI()
     {
         if (bOnGUI)
         {
-            if (m_texure == null)
+            if (m_texture == null)
             {
-                m_texure = new Texture2D(width, height);
+                m_texture = new Texture2D(width, height);
                 // Vertical shift that centres a 1280-pixel-high layout on the current screen.
                 offset = System.Math.Abs(Screen.height - 1280) / 2;
                 for (int x = 0; x < 10; x++)
                 {
                     for (int y = 0; y < 10; y++)
                     {
-                        m_texure.SetPixel(x, y, Color.white);
+                        m_texture.SetPixel(x, y, Color.white);
                     }
                 }
-                m_texure.Apply();
+                m_texture.Apply();
             }
             for(int x = 0; x < bulletCollisionDetection.CENTER_X * 2; x++)
             {
@@ -648,7 +648,7 @@ public class BattleManager : Utils.Singleton<BattleManager>
                     // Debug view that draws each nonzero mask cell as an 8x8 pixel square.
                     if(bulletCollisionDetection.GetMask(x,y ) != 0)     // 背景色
                     {
-                        GUI.DrawTexture(new Rect(x * 8, y * 8 - offset, 8, 8), m_texure);
+                        GUI.DrawTexture(new Rect(x * 8, y * 8 - offset, 8, 8), m_texture);
                     }
                 }
             }
@@ -657,18 +657,18 @@ public class BattleManager : Utils.Singleton<BattleManager>
 
         if(bOnBulletGUI)
         {
-            if (m_texure2 == null)
+            if (m_texture2 == null)
             {
-                m_texure2 = new Texture2D(4, 4);
+                m_texture2 = new Texture2D(4, 4);
                 offset = System.Math.Abs(Screen.height - 1280) / 2;
                 for (int x = 0; x < 4; x++)
                 {
                     for (int y = 0; y < 4; y++)
                     {
-                        m_texure2.SetPixel(x, y, Color.white);
+                        m_texture2.SetPixel(x, y, Color.white);
                     }
                 }
-                m_texure2.Apply();
+                m_texture2.Apply();
             }
             if (tfBulletGUI != null)
             {
@@ -680,9 +680,9 @@ public class BattleManager : Utils.Singleton<BattleManager>
                 Vector3 circlePos = Vector3.zero;
                 for (int i = 0; i < 72; i++)
                 {
-                    circlePos.x = Mathf.Cos(5 * i) * fRadiuBulletGUI;
-                    circlePos.y = Mathf.Sin(5 * i) * fRadiuBulletGUI;
-                    GUI.DrawTexture(new Rect(offsetTmp.x + circlePos.x, offsetTmp.y + circlePos.y, 4, 4), m_texure2);
+                    circlePos.x = Mathf.Cos(5 * i) * fRadiusBulletGUI;
+                    circlePos.y = Mathf.Sin(5 * i) * fRadiusBulletGUI;
+                    GUI.DrawTexture(new Rect(offsetTmp.x + circlePos.x, offsetTmp.y + circlePos.y, 4, 4), m_texture2);
                 }
             }
         }

@@ -24,10 +24,6 @@ public class BulletCollisionDetection
 
     int curIndex = 0;
 
-    public BulletCollisionDetection()
-    {
-    }
-
     public void Init()
     {
         if (!BattleManager.bUseBulletSystem)

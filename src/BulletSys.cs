@@ -96,7 +96,6 @@ public class BulletSys
 
     int[] midArray;
     int tmp_num = 0;
-    Vector3 tmpViursPos;
 
     VirusData tmpData;
 

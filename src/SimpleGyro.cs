@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SimpleGyro : MonoBehaviour
 {
-    private Vector3 originalPositon;
+    private Vector3 originalPosition;
 
     private Vector3 m_MobileOrientation;
 
@@ -28,7 +28,7 @@ public class SimpleGyro : MonoBehaviour
         maxAnchoredPos.y = rectTF.anchoredPosition.y + offset;
         minAnchoredPos.x = rectTF.anchoredPosition.x - offset;
         minAnchoredPos.y = rectTF.anchoredPosition.y - offset;
-        originalPositon = transform.position;
+        originalPosition = transform.position;
     }
 
     void LateUpdate()

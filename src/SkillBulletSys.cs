@@ -52,7 +52,6 @@ public class SkillBulletSys
     float tmpAngle;
     Vector3 tmpMoveStep;
     private Random rnd = new Random();
-    VirusData tmpData2;
 
     #region Black Hole
 
@@ -389,7 +388,7 @@ public class SkillBulletSys
                     if (tmpData.obj.localPosition.x < -320 - tmpData.radius || tmpData.obj.localPosition.x > 320 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
                     {
                         _tmpList.Add(tmpData);
-                        ClearExpoldeData();
+                        ClearExplodeData();
                     }
 
                     // The fireball grows by scaleSpeed units per second on x and y. z is left at
@@ -498,7 +497,7 @@ public class SkillBulletSys
     /// Returns every blast owned by the current tmpData to its pool and clears the shared per-type
     /// blast lists. That clear affects every bullet's lookups, not just this one.
     /// </summary>
-    void ClearExpoldeData()
+    void ClearExplodeData()
     {
         if (tmpData.skillExplodeDatas.Count != 0)
         {
@@ -647,8 +646,8 @@ public class SkillBulletSys
         List<int> collision = virusSys.CircularCollision(tmpData.obj.localPosition.x, tmpData.obj.localPosition.y, tmpData.radius);
         if (collision.Count > 0)
         {
-            SkillExplodeData tmpData1 = GetExplodeOne(1);
-            if (tmpData1 != null)
+            SkillExplodeData explode = GetExplodeOne(1);
+            if (explode != null)
             {
                 SkillBulletData bullet = GetByID(tmpData.id);
                 if (bullet.state == 4)
@@ -671,24 +670,24 @@ public class SkillBulletSys
                     bullet.state = 1;
                 }
 
-                tmpData1.id = tmpData.id;
-                tmpData.SetSkillExplodeData(tmpData1);
-                Add(tmpData1, 1);
+                explode.id = tmpData.id;
+                tmpData.SetSkillExplodeData(explode);
+                Add(explode, 1);
                 AddComplete(1);
-                tmpData1.obj.SetParent(tmpData.bind);
-                tmpData1.obj.gameObject.SetActive(true);
+                explode.obj.SetParent(tmpData.bind);
+                explode.obj.gameObject.SetActive(true);
                 // The blast is placed at a fixed local offset, scale and rotation relative to the
                 // shield bind, so it appears at the shield's edge.
-                tmpData1.obj.localPosition = new Vector3(90, 0, 0);
-                tmpData1.obj.localScale = new Vector3(5f, 5f, 5f);
-                tmpData1.obj.localRotation = Quaternion.Euler(0, 0, -90);
-                PListMonoSpriteRender playEffect = tmpData1.obj.GetComponent<PListMonoSpriteRender>();
-                ComponentData com = tmpData1.obj.gameObject.GetComponent<ComponentData>();
+                explode.obj.localPosition = new Vector3(90, 0, 0);
+                explode.obj.localScale = new Vector3(5f, 5f, 5f);
+                explode.obj.localRotation = Quaternion.Euler(0, 0, -90);
+                PListMonoSpriteRender playEffect = explode.obj.GetComponent<PListMonoSpriteRender>();
+                ComponentData com = explode.obj.gameObject.GetComponent<ComponentData>();
                 if (com == null)
                 {
-                    com = tmpData1.obj.gameObject.AddComponent<ComponentData>();
+                    com = explode.obj.gameObject.AddComponent<ComponentData>();
                 }
-                com.Id = tmpData1.id;
+                com.Id = explode.id;
                 playEffect.Play(true, 1);
                 // The finish callback gets the blast id from the ComponentData on the object
                 // itself, because one pooled object can serve different ids over its lifetime.
@@ -804,7 +803,7 @@ public class SkillBulletSys
             if (tmpData.skillExplodeDatas.Count == 0)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
         }
 
@@ -816,7 +815,7 @@ public class SkillBulletSys
             if (tmpData.obj.localPosition.x < -320 - tmpData.radius || tmpData.obj.localPosition.x > 320 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
         }
     }
@@ -833,7 +832,7 @@ public class SkillBulletSys
             return;
         }
 
-        tmpData2 = virusSys.GetBiggestVirus(0, -9999);
+        VirusData biggest = virusSys.GetBiggestVirus(0, -9999);
 
         if (tmpData.tarGo == null)
         {
@@ -841,15 +840,15 @@ public class SkillBulletSys
             // speeds up over its whole life. Example: speed 100 at passTime 0.5 moves 50 units
             // this frame.
             tmpData.obj.localPosition += tmpData.dir * tmpData.passTime * tmpData.speed;
-            if (tmpData2 != null)
+            if (biggest != null)
             {
-                tmpData.tarGo = tmpData2.obj.gameObject;
+                tmpData.tarGo = biggest.obj.gameObject;
             }
 
             if (tmpData.obj.localPosition.x < -320 - tmpData.radius || tmpData.obj.localPosition.x > 320 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
         }
         else
@@ -921,7 +920,7 @@ public class SkillBulletSys
             else if (tmpData.obj.localPosition.x < -340 - tmpData.radius || tmpData.obj.localPosition.x > 340 + tmpData.radius || tmpData.obj.localPosition.y > 640 + tmpData.radius)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
         }
     }
@@ -961,7 +960,7 @@ public class SkillBulletSys
             if (tmpData.passTime > 0.6)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
 
         }
@@ -1011,7 +1010,7 @@ public class SkillBulletSys
             if (collision.Count == 0)
             {
                 _tmpList.Add(tmpData);
-                ClearExpoldeData();
+                ClearExplodeData();
             }
         }
     }
@@ -2136,7 +2135,6 @@ public class SkillBulletSys
         ClearBlackHoleData();
         ClearSpiningCutData();
         tmpData = null;
-        tmpData2 = null;
     }
 
     private List<SkillBulletData> _tmpList = new List<SkillBulletData>();
