@@ -7,10 +7,7 @@ public class Billboard : MonoBehaviour {
 
     void Start()
     {
-        direction.x = this.transform.localRotation.x;
-        direction.y = this.transform.localRotation.y;
-        direction.z = this.transform.localRotation.z;
-        direction.w = this.transform.localRotation.w;
+        direction = this.transform.localRotation;
     }
     void Update()
     {

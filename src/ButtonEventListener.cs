@@ -24,12 +24,11 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
     /// <summary>
     /// Holds shorter than this, 0.5 s, fire onPress on release instead of onLongPressed.
     /// </summary>
-    private float longPresseTime = .5f;
+    private float longPressTime = .5f;
 
     private float lastRealTime = 0;    //记录上次点击时间
 
     float longLastTime = 0;
-    bool longPresState = false;
     bool longBegin = false;
     bool bPressed = false;
 
@@ -202,7 +201,7 @@ public class ButtonEventListener : MonoBehaviour,IPointerDownHandler,IPointerUpH
             longBegin = false;
             // longLastTime grows by scaled deltaTime, so at timeScale 0.5 the 0.5 s threshold
             // takes 1 real second.
-            if (longLastTime >= longPresseTime)
+            if (longLastTime >= longPressTime)
             {
                 onLongPressed(this.gameObject, iParam, sParam);
             }

@@ -130,24 +130,24 @@ public class FruitAdjust : MonoBehaviour {
         float fromY2 = 1.02f;
         float toX2 = 0.87f;
         float toY2 = 0.87f;
-        float sm = (canvasHeight - 1136f) / 144f * (toX2 - fromX2) + fromX2;
-        float sz = (canvasHeight - 1136f) / 144f * (toY2 - fromY2) + fromY2;
+        float shenzhenX = (canvasHeight - 1136f) / 144f * (toX2 - fromX2) + fromX2;
+        float shenzhenY = (canvasHeight - 1136f) / 144f * (toY2 - fromY2) + fromY2;
         Transform spritmask_enough_bottomspin2 = transform.Find("Container/topbg/mianfei/jiemi_mianfei_light/k_lizi (2)/k_lizi2");
-        spritmask_enough_bottomspin2.localScale = new Vector3(sm, spritmask_enough_bottomspin2.localScale.y, spritmask_enough_bottomspin2.localScale.z);
+        spritmask_enough_bottomspin2.localScale = new Vector3(shenzhenX, spritmask_enough_bottomspin2.localScale.y, spritmask_enough_bottomspin2.localScale.z);
         Transform spritmask_enough_bottomspin2_11 = transform.Find("Container/topbg/mianfei/jiemi_mianfei_light/k_lizi (2)/k_l");
-        spritmask_enough_bottomspin2_11.localScale = new Vector3(sz, spritmask_enough_bottomspin2_11.localScale.y, spritmask_enough_bottomspin2_11.localScale.z);
+        spritmask_enough_bottomspin2_11.localScale = new Vector3(shenzhenY, spritmask_enough_bottomspin2_11.localScale.y, spritmask_enough_bottomspin2_11.localScale.z);
 
         //2.太子  285*442*1.017*1.06→243*442*1.04倍0.998
         float fromX5 = 1.03f;
         float fromY5 = 1.04f;
         float toX5 = 0.94f;
         float toY5 = 0.94f;
-        float zwei = (canvasHeight - 1136f) / 144f * (toX5 - fromX5) + fromX5;
-        float zwuy = (canvasHeight - 1136f) / 144f * (toY5 - fromY5) + fromY5;
+        float taiziX = (canvasHeight - 1136f) / 144f * (toX5 - fromX5) + fromX5;
+        float taiziY = (canvasHeight - 1136f) / 144f * (toY5 - fromY5) + fromY5;
         Transform spritmask_enough_bottomspin3 = transform.Find("Container/topbg/mianfei/jiemi_mianfei_light/k_lizi (3)/k_lizi2");
-        spritmask_enough_bottomspin3.localScale = new Vector3(zwei, spritmask_enough_bottomspin3.localScale.y, spritmask_enough_bottomspin3.localScale.z);
+        spritmask_enough_bottomspin3.localScale = new Vector3(taiziX, spritmask_enough_bottomspin3.localScale.y, spritmask_enough_bottomspin3.localScale.z);
         Transform spritmask_enough_bottomspin3_11 = transform.Find("Container/topbg/mianfei/jiemi_mianfei_light/k_lizi (3)/k_l");
-        spritmask_enough_bottomspin3_11.localScale = new Vector3(zwuy, spritmask_enough_bottomspin3_11.localScale.y, spritmask_enough_bottomspin3_11.localScale.z);
+        spritmask_enough_bottomspin3_11.localScale = new Vector3(taiziY, spritmask_enough_bottomspin3_11.localScale.y, spritmask_enough_bottomspin3_11.localScale.z);
     }
 
 }

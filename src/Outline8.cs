@@ -20,9 +20,9 @@ public class Outline8 : Shadow
 
 		// Eight shadow copies plus the text make nine times the vertices. Reserving this up front
 		// keeps the appends from regrowing the list. E.g. 60 text vertices need 540.
-		var neededCpacity = verts.Count * 9;
-		if (verts.Capacity < neededCpacity)
-			verts.Capacity = neededCpacity;
+		var neededCapacity = verts.Count * 9;
+		if (verts.Capacity < neededCapacity)
+			verts.Capacity = neededCapacity;
 
 		// Each pass turns the block [start, end) into a shadow and appends a fresh copy of it. The
 		// plain text therefore always sits in the last block and is drawn over all eight offsets.

@@ -48,7 +48,7 @@ public class PListMonoSpriteRender : MonoBehaviour
     /// counts the users, and a list is dropped when its count reaches zero.
     /// </summary>
     static Dictionary<string, BetterList<Sprite>> _dicPool = new Dictionary<string, BetterList<Sprite>>();
-    BetterList<Sprite> framSprites;      //当前播放的帧集合
+    BetterList<Sprite> frameSprites;      //当前播放的帧集合
 
     Dictionary<int, GameObject> dicFrames = new Dictionary<int, GameObject>();//每一帧生成的对象
 
@@ -81,13 +81,13 @@ public class PListMonoSpriteRender : MonoBehaviour
         }
 
         sKeyName = atlas.name + "+" + name;
-        framSprites = GetSpriteList(sKeyName);
+        frameSprites = GetSpriteList(sKeyName);
         // A non-empty list was already loaded by another instance, so only a reference is taken.
-        if (framSprites.size > 0)
+        if (frameSprites.size > 0)
         {
             AddRefCount(sKeyName);
             usedPool = true;
-            frameCount = framSprites.size;
+            frameCount = frameSprites.size;
         }
         else
         {
@@ -98,7 +98,7 @@ public class PListMonoSpriteRender : MonoBehaviour
                 tmpSprite = atlas.GetSprite(sGet);
                 if (tmpSprite != null)
                 {
-                    framSprites.Add(tmpSprite);
+                    frameSprites.Add(tmpSprite);
                     frameCount++;
                 }
                 else if (i != 0)
@@ -136,7 +136,7 @@ public class PListMonoSpriteRender : MonoBehaviour
         for (int i = 0; i < frameCount; i++)
         {
             if (dicFrames.ContainsKey(i))
-                dicFrames[i].GetComponent<SpriteRenderer>().sprite = framSprites[i];
+                dicFrames[i].GetComponent<SpriteRenderer>().sprite = frameSprites[i];
         }
 
         _playTimes = 1;
@@ -258,7 +258,7 @@ public class PListMonoSpriteRender : MonoBehaviour
             go.transform.localScale = spriteRenderFirst.transform.localScale;
             go.transform.localRotation = rotateZero;
             dicFrames.Add(nFrame, go);
-            go.GetComponent<SpriteRenderer>().sprite = framSprites[nFrame];
+            go.GetComponent<SpriteRenderer>().sprite = frameSprites[nFrame];
             spriteRenderFirst = go;
 
             UpdateCurFrameAlpha();
@@ -317,7 +317,7 @@ public class PListMonoSpriteRender : MonoBehaviour
 
     void Update()
     {
-        if (framSprites == null || framSprites.size <= 0)
+        if (frameSprites == null || frameSprites.size <= 0)
             return;
 
         if (bPauseByBattle)
@@ -445,7 +445,7 @@ public class PListMonoSpriteRender : MonoBehaviour
             nCurFrame = 0;
             // With a delay longer than 0.01 s, nothing is shown until the delay passes. Otherwise
             // frame 0 shows now and the next tick goes on from frame 1.
-            if (framSprites.size <= 0 || delay > 0.01f)
+            if (frameSprites.size <= 0 || delay > 0.01f)
             {
                 this.SetSprite(-1);
             }

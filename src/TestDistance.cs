@@ -9,13 +9,6 @@ public class TestDistance : MonoBehaviour
     public GameObject target;
     public float distance = 0;
 
-    // Use this for initialization
-    void Start()
-    {
-
-    }
-
-    // Update is called once per frame
     void Update()
     {
         if (target == null)
