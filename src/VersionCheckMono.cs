@@ -37,7 +37,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
     private Text versionShowLb;
 
     private GameObject loadingBox;
-    private Slider loadingBoxSilder;
+    private Slider loadingBoxSlider;
     private Text _loadingBoxTip;
 
     private float totalPackageSize = 1.0F;
@@ -45,7 +45,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
     private bool _bLoadPackageComplete;
     private bool _bLoadPackageFailed;
     private string _strLoadPackageFailed_code = string.Empty;
-    private string _strbLoadPackageFailed_msg = string.Empty;
+    private string _strLoadPackageFailed_msg = string.Empty;
     private bool _bUnpackingResource;
     private bool _bUnpackingStarted;
     private bool _bInstallSuccess = true;
@@ -53,9 +53,6 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
 
     private StartUpScene startUpMono;
 
-    public VersionCheckMono()
-    {
-    }
     public override void onStartAbstract()
     {
 
@@ -85,7 +82,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
     {
         _bLoadPackageFailed = true;
         _strLoadPackageFailed_code = statusCode;
-        _strbLoadPackageFailed_msg = msg;
+        _strLoadPackageFailed_msg = msg;
     }
 
     public override void onFinishAbstract()
@@ -120,7 +117,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
         versionShowLb.text = string.Format ("v{0}.{1}", ClientDefine.LOCAL_PROGRAM_VERSION, VersionData.GetLocalVersion ());
 
         loadingBox = transform.Find("Loading/BoxLoading").gameObject;
-        loadingBoxSilder = transform.Find<Slider>("Loading/BoxLoading/slider");
+        loadingBoxSlider = transform.Find<Slider>("Loading/BoxLoading/slider");
         _loadingBoxTip = transform.Find<Text>("Loading/BoxLoading/Tip");
 
         serverTip = transform.Find("Container/ServerListTip").gameObject;
@@ -159,25 +156,25 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
 
     public void SetServerListTip(string sTip, bool isShowProgress = false, float process = 0f)
     {
-        Transform loadingBoxTransfrom = null;
+        Transform loadingBoxTransform = null;
         if (serverTip == null)
         {
-            loadingBoxTransfrom = transform.Find("Container/ServerListTip");
+            loadingBoxTransform = transform.Find("Container/ServerListTip");
         }
             
-        if (loadingBoxTransfrom != null)
+        if (loadingBoxTransform != null)
         {
-            serverTip = loadingBoxTransfrom.gameObject;
+            serverTip = loadingBoxTransform.gameObject;
         }
            
         if (serverTip)
         {
             _loadingBoxTip.text = sTip;
-            loadingBoxSilder.gameObject.SetActive(isShowProgress);
-            loadingBoxSilder.value = process;
+            loadingBoxSlider.gameObject.SetActive(isShowProgress);
+            loadingBoxSlider.value = process;
             if (isShowProgress && Mathf.FloorToInt(process * 100.0F) == 100)
             {
-                loadingBoxSilder.gameObject.SetActive(false);
+                loadingBoxSlider.gameObject.SetActive(false);
             }
         }
         loadingBox.SetActive(!string.IsNullOrEmpty(sTip));
@@ -233,7 +230,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
         UpdateUIByState(VersionData.VersionType.UTYPE_TO_ANNOUNCEMENT);
     }
 
-    IEnumerator hideHeathTips()
+    IEnumerator hideHealthTips()
     {
         yield return new WaitForSeconds(2);
         if (_healthTips != null && _healthTips.gameObject.activeSelf)
@@ -352,7 +349,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
                         tfBoxLoading.gameObject.SetActive(true);
                         loadingTip.text = string.Empty;
                         loadingCheckTipPanel.SetActive(true);
-                        loadingCheckTip.text = string.Format("有新版本发布，快去下载吧");
+                        loadingCheckTip.text = "有新版本发布，快去下载吧";
                         tfOKButton.gameObject.SetActive(true);
                         tfSlider.gameObject.SetActive(false);
                         OKButtonText.text = "更   新";
@@ -395,7 +392,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
                         tfBoxLoading.gameObject.SetActive(true);
                         loadingTip.text = string.Empty;
                         loadingCheckTipPanel.SetActive(true);
-                        loadingCheckTip.text = string.Format("{0}(错误码：{1})", _strbLoadPackageFailed_msg, _strLoadPackageFailed_code);
+                        loadingCheckTip.text = string.Format("{0}(错误码：{1})", _strLoadPackageFailed_msg, _strLoadPackageFailed_code);
                         tfOKButton.gameObject.SetActive(true);
                         tfSlider.gameObject.SetActive(false);
                         OKButtonText.text = "重新下载";
@@ -409,7 +406,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
                             tfBoxLoading.gameObject.SetActive(true);
                             loadingTip.text = string.Empty;
                             loadingCheckTipPanel.SetActive(true);
-                            loadingCheckTip.text = string.Format("下载完成，继续安装");
+                            loadingCheckTip.text = "下载完成，继续安装";
                             tfOKButton.gameObject.SetActive(true);
                             OKButtonText.text = "安   装";
                             tfSlider.gameObject.SetActive(false);
@@ -418,7 +415,7 @@ public class VersionCheckMono : Utils.PellaViaGame_AsyncHttpResponseListner
                         {
                             tfOKButton.gameObject.SetActive(false);
                             tfSlider.gameObject.SetActive(true);
-                            loadingTip.text = string.Format("下载版本包完成，正在安装...");
+                            loadingTip.text = "下载版本包完成，正在安装...";
                             loadingCheckTipPanel.SetActive(false);
                             sliderProgress.value = (loadedPackageSize / totalPackageSize);
                         }

@@ -32,11 +32,11 @@ namespace Utils{
             /// </summary>
             public static void InitNumSprite(UnityEngine.U2D.SpriteAtlas atlas) {
                 _dicNumSprite.Clear();
-                for (int i = (int)'0'; i < (int)'9' + 1; i++) {
+                for (int i = '0'; i < '9' + 1; i++) {
                     var t = (char)i;
                     _dicNumSprite.Add(t, atlas.GetSprite(t.ToString()));
                 }
-                for (int i = (int)'A'; i < (int)'Z' + 1; i++) {
+                for (int i = 'A'; i < 'Z' + 1; i++) {
                     var t = (char)i;
                     _dicNumSprite.Add(t, atlas.GetSprite(t.ToString()));
                 }
@@ -90,9 +90,9 @@ namespace Utils{
                 // -0.3, 0.1, 0.4.
                 x = -(total / 2);
                 for (int i = 0; i < list.Count; i++) {
-                    var d = x + list[i].sprite.bounds.size.x / 2;
-                    list[i].transform.localPosition = new Vector3(d, list[i].transform.localPosition.y, list[i].transform.localPosition.z);
-                    x = d + list[i].sprite.bounds.size.x / 2;
+                    var center = x + list[i].sprite.bounds.size.x / 2;
+                    list[i].transform.localPosition = new Vector3(center, list[i].transform.localPosition.y, list[i].transform.localPosition.z);
+                    x = center + list[i].sprite.bounds.size.x / 2;
                 }
                 // Scales the row to fit MaxWidth at 0.6, capped at 1; a total of 0.5 gives 1.8,
                 // clamped to 1.
