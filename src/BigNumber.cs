@@ -659,30 +659,30 @@ public class BigNumber
         // Strip leading '0' characters left by the subtraction, but always keep at least one
         // digit. Example: 1000-999 gives "0001", which becomes "1", and 5-5 style results keep
         // "0".
-        int dzcount = 0;
+        int leadingzeros = 0;
         for (int i = 0; i < tempnum.Length; ++i)
         {
             if (tempnum[i] == '0')
             {
-                dzcount++;
+                leadingzeros++;
             }
             else
             {
                 break;
             }
         }
-        if (dzcount > 0)
+        if (leadingzeros > 0)
         {
-            if (tempnum.Length - dzcount == 0)
+            if (tempnum.Length - leadingzeros == 0)
             {
-                dzcount -= 1;
-                if (dzcount < 0)
-                    dzcount = 0;
+                leadingzeros -= 1;
+                if (leadingzeros < 0)
+                    leadingzeros = 0;
             }
-            char[] tempnum2 = new char[tempnum.Length - dzcount];
-            for (int i = tempnum.Length - 1; i >= dzcount; --i)
+            char[] tempnum2 = new char[tempnum.Length - leadingzeros];
+            for (int i = tempnum.Length - 1; i >= leadingzeros; --i)
             {
-                tempnum2[i - dzcount] = tempnum[i];
+                tempnum2[i - leadingzeros] = tempnum[i];
             }
             tempnum = tempnum2;
         }
@@ -824,30 +824,30 @@ public class BigNumber
             m -= 1;
         }
 
-        int dzcount = 0;
+        int leadingzeros = 0;
         for (int i = 0; i < tempnum.Length; ++i)
         {
             if (tempnum[i] == '0')
             {
-                dzcount++;
+                leadingzeros++;
             }
             else
             {
                 break;
             }
         }
-        if (dzcount > 0)
+        if (leadingzeros > 0)
         {
-            if (tempnum.Length - dzcount == 0)
+            if (tempnum.Length - leadingzeros == 0)
             {
-                dzcount -= 1;
-                if (dzcount < 0)
-                    dzcount = 0;
+                leadingzeros -= 1;
+                if (leadingzeros < 0)
+                    leadingzeros = 0;
             }
-            char[] tempnum2 = new char[tempnum.Length - dzcount];
-            for (int i = tempnum.Length - 1; i >= dzcount; --i)
+            char[] tempnum2 = new char[tempnum.Length - leadingzeros];
+            for (int i = tempnum.Length - 1; i >= leadingzeros; --i)
             {
-                tempnum2[i - dzcount] = tempnum[i];
+                tempnum2[i - leadingzeros] = tempnum[i];
             }
             tempnum = tempnum2;
         }
@@ -881,28 +881,28 @@ public class BigNumber
         for (int i = 0; i <= multiplicand.Length - 1; ++i)
         {
             int l = calculate.Length - i - 1;
-            int jw = 0;
+            int carry = 0;
             int count = 0;
             for (int j = bignum.Length - 1; j >= 0; --j)
             {
                 // Schoolbook multiplication. Each digit of multiplicand, taken from the right,
                 // times this whole number forms a partial product in calculate, ending at index
                 // 127.
-                int result = UtilTools.charNumber[bignum[j]] * UtilTools.charNumber[multiplicand.bignum[multiplicand.Length - i - 1]] + jw;
-                jw = 0;
+                int result = UtilTools.charNumber[bignum[j]] * UtilTools.charNumber[multiplicand.bignum[multiplicand.Length - i - 1]] + carry;
+                carry = 0;
                 if (result >= 10)
                 {
                     int temp = result;
                     result = result % 10;
-                    jw = temp / 10;
+                    carry = temp / 10;
                 }
                 calculate[l] = UtilTools.numberChar[result];
                 l -= 1;
                 count += 1;
             }
-            if (jw > 0)
+            if (carry > 0)
             {
-                calculate[l] = UtilTools.numberChar[jw];
+                calculate[l] = UtilTools.numberChar[carry];
                 count += 1;
             }
             // Shift the partial product for digit i by writing i trailing '0' characters. count
@@ -928,7 +928,7 @@ public class BigNumber
             else
             {
                 int l1 = System.Math.Max(outcount, count);
-                int jw1 = 0;
+                int carry1 = 0;
                 int mm1 = maxlength - 1;
                 for (int j = 0; j <= l1 - 1; ++j)
                 {
@@ -944,20 +944,20 @@ public class BigNumber
                     {
                         ii2 = UtilTools.charNumber[calculate[127 - j]];
                     }
-                    int result = ii + ii2 + jw1;
+                    int result = ii + ii2 + carry1;
 
-                    jw1 = 0;
+                    carry1 = 0;
                     if (result >= 10)
                     {
-                        jw1 = 1;
+                        carry1 = 1;
                         result -= 10;
                     }
                     tempnum[mm1] = UtilTools.numberChar[result];
                     mm1 -= 1;
                 }
-                if (jw1 > 0)
+                if (carry1 > 0)
                 {
-                    tempnum[mm1] = UtilTools.numberChar[jw1];
+                    tempnum[mm1] = UtilTools.numberChar[carry1];
                 }
             }
 
@@ -1039,25 +1039,25 @@ public class BigNumber
         for (int i = 0; i <= multiplicand.Length - 1; ++i)
         {
             int l = calculate.Length - i - 1;
-            int jw = 0;
+            int carry = 0;
             int count = 0;
             for (int j = bignum.Length - 1; j >= 0; --j)
             {
-                int result = UtilTools.charNumber[bignum[j]] * UtilTools.charNumber[multiplicand[multiplicand.Length - i - 1]] + jw;
-                jw = 0;
+                int result = UtilTools.charNumber[bignum[j]] * UtilTools.charNumber[multiplicand[multiplicand.Length - i - 1]] + carry;
+                carry = 0;
                 if (result >= 10)
                 {
                     int temp = result;
                     result = result % 10;
-                    jw = temp / 10;
+                    carry = temp / 10;
                 }
                 calculate[l] = UtilTools.numberChar[result];
                 l -= 1;
                 count += 1;
             }
-            if (jw > 0)
+            if (carry > 0)
             {
-                calculate[l] = UtilTools.numberChar[jw];
+                calculate[l] = UtilTools.numberChar[carry];
                 count += 1;
             }
             for (int j = calculate.Length - 1; j > calculate.Length - i - 1; --j)
@@ -1080,7 +1080,7 @@ public class BigNumber
             {
 
                 int l1 = System.Math.Max(outcount, count);
-                int jw1 = 0;
+                int carry1 = 0;
                 int mm1 = maxlength - 1;
                 for (int j = 0; j <= l1 - 1; ++j)
                 {
@@ -1094,20 +1094,20 @@ public class BigNumber
                     {
                         ii2 = UtilTools.charNumber[calculate[127 - j]];
                     }
-                    int result = ii + ii2 + jw1;
+                    int result = ii + ii2 + carry1;
 
-                    jw1 = 0;
+                    carry1 = 0;
                     if (result >= 10)
                     {
-                        jw1 = 1;
+                        carry1 = 1;
                         result -= 10;
                     }
                     tempnum[mm1] = UtilTools.numberChar[result];
                     mm1 -= 1;
                 }
-                if (jw1 > 0)
+                if (carry1 > 0)
                 {
-                    tempnum[mm1] = UtilTools.numberChar[jw1];
+                    tempnum[mm1] = UtilTools.numberChar[carry1];
                 }
             }
         }
@@ -1214,64 +1214,64 @@ public class BigNumber
                 if (isbigger)
                 {
                     char[] mult = new char[dividend.Length + 1];
-                    int mult_lenght = dividend.Length + 1;
+                    int mult_length = dividend.Length + 1;
                     // Try quotient digits from 9 down to 0. For each one, build dividend*j in
                     // mult, right-aligned. The first j whose product does not exceed the remainder
                     // is the digit. Example: remainder 25, dividend 7, tries 9, 8, ... until
                     // 7*3=21 <= 25, so the digit is 3 and the remainder becomes 4.
                     for (int j = 9; j >= 0; --j)
                     {
-                        int jw = 0;
-                         mult_lenght = dividend.Length + 1;
+                        int carry = 0;
+                         mult_length = dividend.Length + 1;
                         for (int k = 0; k <= dividend.Length - 1; ++k)
                         {
                             int ivalue = UtilTools.charNumber[dividend.bignum[dividend.Length - 1 - k]];
-                            int ilresult = ivalue * j + jw;
-                            jw = 0;
+                            int ilresult = ivalue * j + carry;
+                            carry = 0;
                             if (ilresult >= 10)
                             {
                                 int temp = ilresult;
                                 ilresult = ilresult % 10;
-                                jw = temp / 10;
+                                carry = temp / 10;
                             }
-                            mult[mult_lenght - 1 - k] = UtilTools.numberChar[ilresult];
+                            mult[mult_length - 1 - k] = UtilTools.numberChar[ilresult];
                         }
-                        if (jw > 0)
+                        if (carry > 0)
                         {
-                            mult[0] = UtilTools.numberChar[jw];
+                            mult[0] = UtilTools.numberChar[carry];
                         }
                         else
                         {
                             // When the top carry is zero, the product has only dividend.Length
                             // digits, and mult[0] is ignored in the comparisons that follow.
-                            mult_lenght--;
+                            mult_length--;
                         }
 
                         bool isequal = false;
                         bool greatequal = false;
-                        if (lm > mult_lenght)
+                        if (lm > mult_length)
                         {
                             greatequal = true;
                         }
-                        else if (lm == mult_lenght)
+                        else if (lm == mult_length)
                         {
-                            bool isquall = false;
+                            bool isless = false;
                             for (int k = 0; k < lm; ++k)
                             {
                                 // The digits are compared as chars. This gives the numeric order
                                 // because '0' to '9' are consecutive in char code order.
-                                if (calculate[128 - lm + k] > mult[mult.Length - mult_lenght + k])
+                                if (calculate[128 - lm + k] > mult[mult.Length - mult_length + k])
                                 {
                                     greatequal = true;
                                     break;
                                 }
-                                else if(calculate[128 - lm + k] < mult[mult.Length - mult_lenght + k])
+                                else if(calculate[128 - lm + k] < mult[mult.Length - mult_length + k])
                                 {
-                                    isquall = true;
+                                    isless = true;
                                     break;
                                 }
                             }
-                            if (!isquall && !greatequal)
+                            if (!isless && !greatequal)
                             {
                                 isequal = true;
                             }
@@ -1292,7 +1292,7 @@ public class BigNumber
                             else
                             {
                                 int borrow = 0;
-                                for (int k = 0; k < mult_lenght; ++k)
+                                for (int k = 0; k < mult_length; ++k)
                                 {
                                     int ilvalue = UtilTools.charNumber[calculate[127 - k]];
                                     int iivalue = UtilTools.charNumber[mult[mult.Length -1 - k]];
@@ -1305,7 +1305,7 @@ public class BigNumber
                                     }
                                     calculate[127 - k] = UtilTools.numberChar[result];
                                 }
-                                // A borrow left after mult_lenght digits means the remainder was
+                                // A borrow left after mult_length digits means the remainder was
                                 // one digit longer than the product. If that top digit drops to 0,
                                 // the remainder loses a digit.
                                 if (borrow > 0)
@@ -1405,56 +1405,56 @@ public class BigNumber
                     if (isbigger)
                     {
                         char[] mult = new char[dividend.Length + 1];
-                        int mult_lenght = dividend.Length + 1;
+                        int mult_length = dividend.Length + 1;
                         for (int j = 9; j >= 0; --j)
                         {
-                            int jw = 0;
-                            mult_lenght = dividend.Length + 1;
+                            int carry = 0;
+                            mult_length = dividend.Length + 1;
                             for (int k = 0; k <= dividend.Length - 1; ++k)
                             {
                                 int ivalue = UtilTools.charNumber[dividend.bignum[dividend.Length - 1 - k]];
-                                int ilresult = ivalue * j + jw;
-                                jw = 0;
+                                int ilresult = ivalue * j + carry;
+                                carry = 0;
                                 if (ilresult >= 10)
                                 {
                                     int temp = ilresult;
                                     ilresult = ilresult % 10;
-                                    jw = temp / 10;
+                                    carry = temp / 10;
                                 }
-                                mult[mult_lenght - 1 - k] = UtilTools.numberChar[ilresult];
+                                mult[mult_length - 1 - k] = UtilTools.numberChar[ilresult];
                             }
-                            if (jw > 0)
+                            if (carry > 0)
                             {
-                                mult[0] = UtilTools.numberChar[jw];
+                                mult[0] = UtilTools.numberChar[carry];
                             }
                             else
                             {
-                                mult_lenght--;
+                                mult_length--;
                             }
 
                             bool isequal = false;
                             bool greatequal = false;
-                            if (lm > mult_lenght)
+                            if (lm > mult_length)
                             {
                                 greatequal = true;
                             }
-                            else if (lm == mult_lenght)
+                            else if (lm == mult_length)
                             {
-                                bool isquall = false;
+                                bool isless = false;
                                 for (int k = 0; k < lm; ++k)
                                 {
-                                    if (calculate[128 - lm + k] > mult[mult.Length - mult_lenght + k])
+                                    if (calculate[128 - lm + k] > mult[mult.Length - mult_length + k])
                                     {
                                         greatequal = true;
                                         break;
                                     }
-                                    else if (calculate[128 - lm + k] < mult[mult.Length - mult_lenght + k])
+                                    else if (calculate[128 - lm + k] < mult[mult.Length - mult_length + k])
                                     {
-                                        isquall = true;
+                                        isless = true;
                                         break;
                                     }
                                 }
-                                if (!isquall && !greatequal)
+                                if (!isless && !greatequal)
                                 {
                                     isequal = true;
                                 }
@@ -1473,7 +1473,7 @@ public class BigNumber
                                 else
                                 {
                                     int borrow = 0;
-                                    for (int k = 0; k < mult_lenght; ++k)
+                                    for (int k = 0; k < mult_length; ++k)
                                     {
                                         int ilvalue = UtilTools.charNumber[calculate[127 - k]];
                                         int iivalue = UtilTools.charNumber[mult[mult.Length - 1 - k]];
@@ -1526,24 +1526,24 @@ public class BigNumber
                 lm -= qc;
             }
             #endregion
-            int dzcount = 0;
+            int leadingzeros = 0;
             for(int i = decimalnum.Length - 1;i >= 0; --i)
             {
                 // The check is against '\0' (unwritten), not against '0'. A computed zero digit is
                 // kept, and only the slots never filled are cut.
                 if (decimalnum[i] == 0)
                 {
-                    dzcount++;
+                    leadingzeros++;
                 }
                 else
                 {
                     break;
                 }
             }
-            if(dzcount > 0)
+            if(leadingzeros > 0)
             {
-                char[] tn = new char[decimalnum.Length - dzcount];
-                for(int i = 0; i < decimalnum.Length - dzcount; ++i)
+                char[] tn = new char[decimalnum.Length - leadingzeros];
+                for(int i = 0; i < decimalnum.Length - leadingzeros; ++i)
                 {
                     tn[i] = decimalnum[i];
                 }
@@ -1554,44 +1554,44 @@ public class BigNumber
 
         // The quotient is built at full dividend length. Leading '0' characters are stripped here.
         // Example: 1234 / 5 fills "0246" and keeps "246".
-        int dzcount2 = 0;
+        int leadingzeros2 = 0;
         for (int i = 0; i < tempnum.Length; ++i)
         {
             if (tempnum[i] == '0')
             {
-                dzcount2++;
+                leadingzeros2++;
             }
             else
             {
                 break;
             }
         }
-        int dzcount3 = 0;
+        int trailingempty = 0;
         for (int i = tempnum.Length - 1; i >= 0; --i)
         {
             if (tempnum[i] == 0)
             {
-                dzcount3++;
+                trailingempty++;
             }
             else
             {
                 break;
             }
         }
-        if (dzcount2 > 0 || dzcount3 > 0)
+        if (leadingzeros2 > 0 || trailingempty > 0)
         {
             // When every slot is stripped, the quotient becomes the single digit "0" rather than
             // an empty array.
-            if (tempnum.Length - dzcount2 - dzcount3 == 0)
+            if (tempnum.Length - leadingzeros2 - trailingempty == 0)
             {
                 bignum = new char[1];
                 bignum[0] = '0';
             }
             else
             {
-                bignum = new char[tempnum.Length - dzcount2 - dzcount3];
+                bignum = new char[tempnum.Length - leadingzeros2 - trailingempty];
                 int len = 0;
-                for (int i = dzcount2; i < dzcount2 + bignum.Length; ++i)
+                for (int i = leadingzeros2; i < leadingzeros2 + bignum.Length; ++i)
                 {
                     bignum[len] = tempnum[i];
                     len++;
@@ -1670,56 +1670,56 @@ public class BigNumber
                 if (isbigger)
                 {
                     char[] mult = new char[dividend.Length + 1];
-                    int mult_lenght = dividend.Length + 1;
+                    int mult_length = dividend.Length + 1;
                     for (int j = 9; j >= 0; --j)
                     {
-                        int jw = 0;
-                        mult_lenght = dividend.Length + 1;
+                        int carry = 0;
+                        mult_length = dividend.Length + 1;
                         for (int k = 0; k <= dividend.Length - 1; ++k)
                         {
                             int ivalue = UtilTools.charNumber[dividend.bignum[dividend.Length - 1 - k]];
-                            int ilresult = ivalue * j + jw;
-                            jw = 0;
+                            int ilresult = ivalue * j + carry;
+                            carry = 0;
                             if (ilresult >= 10)
                             {
                                 int temp = ilresult;
                                 ilresult = ilresult % 10;
-                                jw = temp / 10;
+                                carry = temp / 10;
                             }
-                            mult[mult_lenght - 1 - k] = UtilTools.numberChar[ilresult];
+                            mult[mult_length - 1 - k] = UtilTools.numberChar[ilresult];
                         }
-                        if (jw > 0)
+                        if (carry > 0)
                         {
-                            mult[0] = UtilTools.numberChar[jw];
+                            mult[0] = UtilTools.numberChar[carry];
                         }
                         else
                         {
-                            mult_lenght--;
+                            mult_length--;
                         }
 
                         bool isequal = false;
                         bool greatequal = false;
-                        if (lm > mult_lenght)
+                        if (lm > mult_length)
                         {
                             greatequal = true;
                         }
-                        else if (lm == mult_lenght)
+                        else if (lm == mult_length)
                         {
-                            bool isquall = false;
+                            bool isless = false;
                             for (int k = 0; k < lm; ++k)
                             {
-                                if (calculate[128 - lm + k] > mult[mult.Length - mult_lenght + k])
+                                if (calculate[128 - lm + k] > mult[mult.Length - mult_length + k])
                                 {
                                     greatequal = true;
                                     break;
                                 }
-                                else if (calculate[128 - lm + k] < mult[mult.Length - mult_lenght + k])
+                                else if (calculate[128 - lm + k] < mult[mult.Length - mult_length + k])
                                 {
-                                    isquall = true;
+                                    isless = true;
                                     break;
                                 }
                             }
-                            if (!isquall && !greatequal)
+                            if (!isless && !greatequal)
                             {
                                 isequal = true;
                             }
@@ -1738,7 +1738,7 @@ public class BigNumber
                             else
                             {
                                 int borrow = 0;
-                                for (int k = 0; k < mult_lenght; ++k)
+                                for (int k = 0; k < mult_length; ++k)
                                 {
                                     int ilvalue = UtilTools.charNumber[calculate[127 - k]];
                                     int iivalue = UtilTools.charNumber[mult[mult.Length - 1 - k]];
@@ -1840,56 +1840,56 @@ public class BigNumber
                     if (isbigger)
                     {
                         char[] mult = new char[dividend.Length + 1];
-                        int mult_lenght = dividend.Length + 1;
+                        int mult_length = dividend.Length + 1;
                         for (int j = 9; j >= 0; --j)
                         {
-                            int jw = 0;
-                            mult_lenght = dividend.Length + 1;
+                            int carry = 0;
+                            mult_length = dividend.Length + 1;
                             for (int k = 0; k <= dividend.Length - 1; ++k)
                             {
                                 int ivalue = UtilTools.charNumber[dividend.bignum[dividend.Length - 1 - k]];
-                                int ilresult = ivalue * j + jw;
-                                jw = 0;
+                                int ilresult = ivalue * j + carry;
+                                carry = 0;
                                 if (ilresult >= 10)
                                 {
                                     int temp = ilresult;
                                     ilresult = ilresult % 10;
-                                    jw = temp / 10;
+                                    carry = temp / 10;
                                 }
-                                mult[mult_lenght - 1 - k] = UtilTools.numberChar[ilresult];
+                                mult[mult_length - 1 - k] = UtilTools.numberChar[ilresult];
                             }
-                            if (jw > 0)
+                            if (carry > 0)
                             {
-                                mult[0] = UtilTools.numberChar[jw];
+                                mult[0] = UtilTools.numberChar[carry];
                             }
                             else
                             {
-                                mult_lenght--;
+                                mult_length--;
                             }
 
                             bool isequal = false;
                             bool greatequal = false;
-                            if (lm > mult_lenght)
+                            if (lm > mult_length)
                             {
                                 greatequal = true;
                             }
-                            else if (lm == mult_lenght)
+                            else if (lm == mult_length)
                             {
-                                bool isquall = false;
+                                bool isless = false;
                                 for (int k = 0; k < lm; ++k)
                                 {
-                                    if (calculate[128 - lm + k] > mult[mult.Length - mult_lenght + k])
+                                    if (calculate[128 - lm + k] > mult[mult.Length - mult_length + k])
                                     {
                                         greatequal = true;
                                         break;
                                     }
-                                    else if (calculate[128 - lm + k] < mult[mult.Length - mult_lenght + k])
+                                    else if (calculate[128 - lm + k] < mult[mult.Length - mult_length + k])
                                     {
-                                        isquall = true;
+                                        isless = true;
                                         break;
                                     }
                                 }
-                                if (!isquall && !greatequal)
+                                if (!isless && !greatequal)
                                 {
                                     isequal = true;
                                 }
@@ -1908,7 +1908,7 @@ public class BigNumber
                                 else
                                 {
                                     int borrow = 0;
-                                    for (int k = 0; k < mult_lenght; ++k)
+                                    for (int k = 0; k < mult_length; ++k)
                                     {
                                         int ilvalue = UtilTools.charNumber[calculate[127 - k]];
                                         int iivalue = UtilTools.charNumber[mult[mult.Length - 1 - k]];
@@ -1962,12 +1962,12 @@ public class BigNumber
             }
         }
         #endregion
-        int dzcount2 = 0;
+        int leadingzeros2 = 0;
         for (int i = 0; i < maxlength; ++i)
         {
             if (integer[i] == '0')
             {
-                dzcount2++;
+                leadingzeros2++;
             }
             else
             {
@@ -1979,7 +1979,7 @@ public class BigNumber
         // quotients are approximate.
         float result_v = 0f;
         int jk = 0;
-        for(int i = maxlength - 1; i >= dzcount2; --i)
+        for(int i = maxlength - 1; i >= leadingzeros2; --i)
         {
             result_v += (float)UtilTools.charNumber[integer[i]] * (float)System.Math.Pow(10, jk);
             jk++;

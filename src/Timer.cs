@@ -1,4 +1,3 @@
-using System.Threading;
 using System;
 using Utils;
 using UnityEngine;
